@@ -1,0 +1,76 @@
+using System;
+using System.Windows;
+using System.Windows.Media;
+using Telvibex.Common.App.Settings;
+using Telvibex.Common.Language.Get;
+using Telvibex.Common.Wpf.Helper;
+using Telvibex.DralaLin.Domain;
+
+namespace Telvibex.DralaLin.UI
+{
+  /// <summary>
+  /// The static members are used directly, without the singleton instance.
+  /// </summary>
+  public class UiHelper
+  {
+    #region Singleton
+
+    private static UiHelper instance;
+
+    public static UiHelper Instance
+    {
+      get
+      {
+        if (instance == null)
+        {
+          instance = new UiHelper();
+        }
+        return instance;
+      }
+    }
+
+    #endregion
+
+    /// <summary>
+    /// Matches on the tag prefix, so "de", "de-DE" and "de-AT" all count as German.
+    /// </summary>
+    public static bool GermanLanguageIsUsed => Common.Language.Get.Language.IetfLanguageTag.ToLower().StartsWith("de");
+
+    public static Brush GetVarianteBrush(Variante variante)
+    {
+      return new SolidColorBrush(ColorsHelper.ColorFromHexString(variante.VariantBrushHexString));
+    }
+
+    /// <summary>
+    /// Copies the main window's resources so that styles resolve in other windows.
+    /// </summary>
+    public static void MergeWithMainWindowResourceDictionary(ResourceDictionary currentWindowResourceDictionary)
+    {
+      try
+      {
+        // Without a main window there is nothing to copy.
+        if (Application.Current?.MainWindow == null) return;
+
+        foreach (var dictionary in Application.Current.MainWindow.Resources.MergedDictionaries)
+        {
+          currentWindowResourceDictionary?.MergedDictionaries.Add(dictionary);
+        }
+
+        foreach (var key in Application.Current.MainWindow.Resources.Keys)
+        {
+          var value = Application.Current.MainWindow.Resources[key];
+          // Add throws on a key that is already present. The catch ends the copy there and keeps
+          // the entries already added.
+          currentWindowResourceDictionary?.Add(key, value);
+        }
+      }
+      catch (Exception)
+      {
+      }
+    }
+
+    public void UpdateLanguage(string language)
+    {
+    }
+  }
+}

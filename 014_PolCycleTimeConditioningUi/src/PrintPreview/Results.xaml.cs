@@ -1,0 +1,13 @@
+using System.Windows.Controls;
+
+namespace PolCycleTime.Conditioning.Ui.PrintPreview
+{
+    public partial class Results
+    {
+
+        public Results()
+        {
+            InitializeComponent();
+        }
+    }
+}
