@@ -55,7 +55,7 @@ namespace Telvibex.PrismServices
 
         public bool IsTypeRegistered(Type type)
         {
-            return Instance.IsRegistered(type);
+            return ContainerLocator.Current.Resolve<IUnityContainer>().IsRegistered(type);
         }
 
         public void TearDown(Type type)
