@@ -6,6 +6,14 @@ namespace Telvibex.DataModel.Core.Climate {
     /// including null strings, passes straight through and callers must check ranges themselves.
     /// </summary>
     public class KlimaDaten {
+        /// <summary>
+        /// Values of TypeOfKlima: a room climate zone, or an outdoor climate named by its Köppen classes.
+        /// </summary>
+        public enum ETypeOfKlima {
+            Raumklimazone = 1,
+            StandardKlima = 2
+        }
+
         public long Id { get; set; }
         /// <summary>
         /// Null means no creation timestamp has been set; nothing here fills it automatically.

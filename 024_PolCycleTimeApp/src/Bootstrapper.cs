@@ -3,6 +3,7 @@ using System.IO;
 using Prism.Events;
 using Prism.Ioc;
 using Prism.Unity;
+using Telvibex.ClimateNet48.DataService;
 using Telvibex.LoggingService;
 using Telvibex.PrismServices;
 
@@ -23,6 +24,8 @@ namespace PolCycleTime.App
 
             PrismServiceManager.Instance.RegisterInstance<IEventAggregator>(new EventAggregator());
             PrismServiceManager.Instance.RegisterInstance<ILoggingService>(new FileLoggingService(LogFilePath));
+            // The modules resolve the data services by their classes; one instance each serves the program.
+            PrismServiceManager.Instance.RegisterType<Net48DataServiceClimate, Net48DataServiceClimate>("", singleton: true);
             return container;
         }
     }
