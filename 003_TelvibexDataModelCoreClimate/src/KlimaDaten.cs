@@ -10,8 +10,8 @@ namespace Telvibex.DataModel.Core.Climate {
         /// Values of TypeOfKlima: a room climate zone, or an outdoor climate named by its Köppen classes.
         /// </summary>
         public enum ETypeOfKlima {
-            Raumklimazone = 1,
-            StandardKlima = 2
+            StandardKlima = 1,
+            Raumklimazone = 2
         }
 
         public long Id { get; set; }
