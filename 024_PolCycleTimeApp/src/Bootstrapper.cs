@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using PolCycleTimeNet48.DataService;
 using Prism.Events;
 using Prism.Ioc;
 using Prism.Unity;
@@ -26,6 +27,7 @@ namespace PolCycleTime.App
             PrismServiceManager.Instance.RegisterInstance<ILoggingService>(new FileLoggingService(LogFilePath));
             // The modules resolve the data services by their classes; one instance each serves the program.
             PrismServiceManager.Instance.RegisterType<Net48DataServiceClimate, Net48DataServiceClimate>("", singleton: true);
+            PrismServiceManager.Instance.RegisterType<Net48DataServicePolCycleTime, Net48DataServicePolCycleTime>("", singleton: true);
             return container;
         }
     }
