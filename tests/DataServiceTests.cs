@@ -1,3 +1,4 @@
+using System.Globalization;
 using System.Linq;
 using PolCycleTime.Domain;
 using PolCycleTimeNet48.DataService;
@@ -114,6 +115,23 @@ namespace PolCycleTime.Tests
             Assert.Equal((240, 280), (masseVon, masseBis));
             Assert.True(formStoff.GetWkzKonturTemperaturEinspritzbeginnVonBis(out var konturVon, out var konturBis));
             Assert.Equal((60, 90), (konturVon, konturBis));
+        }
+
+        [Fact]
+        public void StoredNumbersReadTheSameUnderAGermanCulture()
+        {
+            var service = TestHost.Resolve<Net48DataServicePolCycleTime>();
+            var culture = CultureInfo.CurrentCulture;
+            try
+            {
+                CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+                Assert.Equal(0.20, new DmFormStoff(service.ReadFormstoffe().Single(f => f.Polymere.Kuerzel == "PA6")).GetWaermeleitzahlDerPolymerSchmelze());
+                Assert.Equal(2.55, DmZusatzStoff.GetDichteVon(service.ReadAllZusatzstoffe().Single(z => z.Kuerzel == "GF")));
+            }
+            finally
+            {
+                CultureInfo.CurrentCulture = culture;
+            }
         }
     }
 }

@@ -308,12 +308,12 @@ namespace PolCycleTime.Domain
 
 
         /// <summary>
-        /// Parses with the current culture, so "1,2" and "1.2" are read differently depending on
-        /// the machine locale. Null or unparseable text gives null.
+        /// The database stores numbers in the invariant format ("1.2"), read the same under every
+        /// machine locale. Null or unparseable text gives null.
         /// </summary>
         private double? ConvertToDouble(string value)
         {
-            return double.TryParse(value, out var d) ? d : (double?)null;
+            return double.TryParse(value, NumberStyles.Float, CultureInfo.InvariantCulture, out var d) ? d : (double?)null;
         }
 
         #endregion

@@ -1,12 +1,13 @@
 using System;
+using System.Globalization;
 using System.Linq;
 using PolCycleTime.DataModel.Core;
 
 namespace PolCycleTime.Domain
 {
     /// <summary>
-    /// Reads additive property values. Parsing uses the current culture, and any failure gives
-    /// null.
+    /// Reads additive property values. Numbers are parsed in the invariant format the database
+    /// stores, and any failure gives null.
     /// </summary>
     public class DmZusatzStoff
     {
@@ -29,7 +30,7 @@ namespace PolCycleTime.Domain
         {
             try
             {
-                return double.TryParse(zusatzStoff.StoffEigenschaftswertes.FirstOrDefault(m => m.Stoffeigenschaften.Key == "Dichte").WertVon, out var d) ? d : (double?)null;
+                return double.TryParse(zusatzStoff.StoffEigenschaftswertes.FirstOrDefault(m => m.Stoffeigenschaften.Key == "Dichte").WertVon, NumberStyles.Float, CultureInfo.InvariantCulture, out var d) ? d : (double?)null;
             }
             catch (Exception)
             {
@@ -48,7 +49,7 @@ namespace PolCycleTime.Domain
                 var stoffeigenschaftswert = zusatzStoff.StoffEigenschaftswertes.SingleOrDefault(m => m.Stoffeigenschaften.Key == nameStoffeigenschaft);
                 if (stoffeigenschaftswert == null) return null;
 
-                return double.TryParse(stoffeigenschaftswert.WertBis, out var d) ? d : (double?) null;
+                return double.TryParse(stoffeigenschaftswert.WertBis, NumberStyles.Float, CultureInfo.InvariantCulture, out var d) ? d : (double?) null;
             }
             catch (Exception)
             {
@@ -63,7 +64,7 @@ namespace PolCycleTime.Domain
                 var stoffeigenschaftswert = zusatzStoff.StoffEigenschaftswertes.SingleOrDefault(m => m.Stoffeigenschaften.Key == nameStoffeigenschaft);
                 if(stoffeigenschaftswert == null) return null;
 
-                return double.TryParse(stoffeigenschaftswert.WertVon, out var d) ? d : (double?)null;
+                return double.TryParse(stoffeigenschaftswert.WertVon, NumberStyles.Float, CultureInfo.InvariantCulture, out var d) ? d : (double?)null;
             }
             catch (Exception)
             {
@@ -81,7 +82,7 @@ namespace PolCycleTime.Domain
                 var stoffeigenschaftswert = ZusatzStoff.StoffEigenschaftswertes.SingleOrDefault(m => m.Stoffeigenschaften.Key == nameStoffeigenschaft);
                 if (stoffeigenschaftswert == null) return null;
 
-                return double.TryParse(stoffeigenschaftswert.WertVon, out var d) ? d : (double?)null;
+                return double.TryParse(stoffeigenschaftswert.WertVon, NumberStyles.Float, CultureInfo.InvariantCulture, out var d) ? d : (double?)null;
             }
             catch (Exception)
             {
