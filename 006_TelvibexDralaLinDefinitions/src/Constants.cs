@@ -35,7 +35,7 @@ namespace Telvibex.DralaLin.Definitions
         public const string RESULT_WIRTSCHAFTLICHE_FACHZAHL = "wirtschaftliche Fachzahl";
         public const string RESULT_WKZ_STCKKOSTEN = "Werkzeug-Stückkosten";
 
-        public static List<string> GetAllPublicConstantValues(string startsWith)
+        public static List<string> GetAllPublicConstantValues(string startsWith = null)
         {
             try
             {

@@ -2,7 +2,7 @@ using Telvibex.DralaLin.Language.Properties;
 
 namespace Telvibex.DralaLin.Definitions
 {
-    public abstract class Enums
+    public static class Enums
     {
         public enum ETypeOfAngussAnschnitt
         {
@@ -140,7 +140,7 @@ namespace Telvibex.DralaLin.Definitions
         }
 
         #region EnumsAndText
-        public static string AsReadableText(ETypeOfFertigungsvariante? typeOfFertigungsvariante)
+        public static string AsReadableText(this ETypeOfFertigungsvariante? typeOfFertigungsvariante)
         {
             if (!typeOfFertigungsvariante.HasValue)
             { return null; }
@@ -171,7 +171,7 @@ namespace Telvibex.DralaLin.Definitions
             return null;
         }
 
-        public static string AsReadableText(ETypeOfRitzhaerteNachMohs? typeOfRitzhaerteNachMohs)
+        public static string AsReadableText(this ETypeOfRitzhaerteNachMohs? typeOfRitzhaerteNachMohs)
         {
             if (!typeOfRitzhaerteNachMohs.HasValue)
             { return Resources.Polymer_ohne_feste_Zusatzstoffe; }
@@ -196,7 +196,7 @@ namespace Telvibex.DralaLin.Definitions
             return Resources.Polymer_ohne_feste_Zusatzstoffe;
         }
 
-        public static string AsReadableText(ETypeOfHaerteZustandStahlkontur? typeOfHaerteZustandStahlkontur)
+        public static string AsReadableText(this ETypeOfHaerteZustandStahlkontur? typeOfHaerteZustandStahlkontur)
         {
             if (!typeOfHaerteZustandStahlkontur.HasValue)
             { return null; }
@@ -226,7 +226,7 @@ namespace Telvibex.DralaLin.Definitions
             return null;
         }
 
-        public static string AsReadableText(ETypeOfFertigungsToleranzanforderung? typeOfFertigungsToleranzanforderung)
+        public static string AsReadableText(this ETypeOfFertigungsToleranzanforderung? typeOfFertigungsToleranzanforderung)
         {
             if (!typeOfFertigungsToleranzanforderung.HasValue)
             { return null; }
@@ -252,7 +252,7 @@ namespace Telvibex.DralaLin.Definitions
             return null;
         }
 
-        public static string AsReadableText(ETypeOfMaschinenBedienung? typeOfMaschinenBedienung)
+        public static string AsReadableText(this ETypeOfMaschinenBedienung? typeOfMaschinenBedienung)
         {
             if (!typeOfMaschinenBedienung.HasValue)
             { return null; }
@@ -275,7 +275,7 @@ namespace Telvibex.DralaLin.Definitions
             return null;
         }
 
-        public static string AsReadableText(ETypeOfKonturOberflaechenBeschaffenheit? typeOfKonturOberflaechenBeschaffenheit)
+        public static string AsReadableText(this ETypeOfKonturOberflaechenBeschaffenheit? typeOfKonturOberflaechenBeschaffenheit)
         {
             if (!typeOfKonturOberflaechenBeschaffenheit.HasValue)
             { return null; }
@@ -305,7 +305,7 @@ namespace Telvibex.DralaLin.Definitions
 
             return null;
         }
-        public static string AsReadableText(ETypeOfSchichtSystem? typeOfSchichtSystem)
+        public static string AsReadableText(this ETypeOfSchichtSystem? typeOfSchichtSystem)
         {
             if (!typeOfSchichtSystem.HasValue)
             { return null; }
@@ -329,7 +329,7 @@ namespace Telvibex.DralaLin.Definitions
             return null;
         }
 
-        public static string AsReadableText(ETypeOfEinspritzDruckBereich? typeOfEinspritzDruckBereich)
+        public static string AsReadableText(this ETypeOfEinspritzDruckBereich? typeOfEinspritzDruckBereich)
         {
             if (!typeOfEinspritzDruckBereich.HasValue)
             { return null; }
@@ -353,7 +353,7 @@ namespace Telvibex.DralaLin.Definitions
             return null;
         }
 
-        public static string AsReadableText(ETypeOfPressDruckBereich? typeOfPressDruckBereich)
+        public static string AsReadableText(this ETypeOfPressDruckBereich? typeOfPressDruckBereich)
         {
             if (!typeOfPressDruckBereich.HasValue)
             { return null; }
@@ -377,7 +377,7 @@ namespace Telvibex.DralaLin.Definitions
             return null;
         }
 
-        public static string AsReadableText(ETypeOfWerkzeug? typeOfWerkzeug)
+        public static string AsReadableText(this ETypeOfWerkzeug? typeOfWerkzeug)
         {
             if (!typeOfWerkzeug.HasValue)
             { return null; }

@@ -1,4 +1,4 @@
-using Telvibex.DralaLin.Definitions.Enums;
+using static Telvibex.DralaLin.Definitions.Enums;
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -1,4 +1,4 @@
-using Telvibex.DralaLin.Definitions.Enums;
+using static Telvibex.DralaLin.Definitions.Enums;
 
 namespace Telvibex.DralaLin.Domain
 {

@@ -1,4 +1,4 @@
-using Telvibex.DralaLin.Definitions.Enums;
+using static Telvibex.DralaLin.Definitions.Enums;
 using Telvibex.DralaLin.Domain.Werkzeug;
 using System;
 using System.Collections.Generic;
@@ -134,7 +134,7 @@ namespace Telvibex.DralaLin.Domain
         ///     Typ: Über 800 bars
         ///     u.a. Spritzgießen Duroplast
         /// </summary>
-        public bool? VerfahrenEinspritzdruckRelevant => _typeOfFertigungsverfahren.HasValue ? (bool?)(_typeOfFertigungsverfahren == ETypeOfFertigungsvariante.Thermoplastverarbeitung_Spritzguss || _typeOfFertigungsverfahren == ETypeOfFertigungsvariante.Duroplastverarbeitung_Spritzguss) : null;
+        public bool? VerfahrenEinspritzdruckRelevant => _typeOfFertigungsverfahren.HasValue ? (bool?)(_typeOfFertigungsverfahren == ETypeOfFertigungsvariante.SpritzgießenUndSpritzprägenVonThermoplastformmassen || _typeOfFertigungsverfahren == ETypeOfFertigungsvariante.SpritzgießenSpritzprägenUndSpritzpressenVonDuroplastformmassen) : null;
 
         public WerkzeugBase Werkzeug { get => _werkzeug; set => _werkzeug = value; }
         public int? WerkzeugkostenMaximalfachzahl { get => _werkzeugkostenMaximalfachzahl; set => _werkzeugkostenMaximalfachzahl = value; }
@@ -157,7 +157,7 @@ namespace Telvibex.DralaLin.Domain
             // Only an individually editable rate gets its own deep copy, so edits to this
             // variant's data do not reach the instance it was copied from; every other type
             // returns null.
-            if (variante.TypeOfMaschinenstundensatz == ETypeOfMaschinenstundensatz.Individuell_Editierbar && variante.StundensatzMaschineData != null)
+            if (variante.TypeOfMaschinenstundensatz == ETypeOfMaschinenstundensatz.Berechnung && variante.StundensatzMaschineData != null)
                 return variante.StundensatzMaschineData.DeepClone();
             else
                 return null;
@@ -168,7 +168,7 @@ namespace Telvibex.DralaLin.Domain
         /// survive. Otherwise it builds a fresh one and reports true to the callback only for a
         /// single-cavity tool. The new instance is returned, not assigned to Werkzeug.
         /// </summary>
-        public WerkzeugBase CreateOrGetWerkzeugInstanceIfTypeChanged(ETypeOfWerkzeug? typeOfWerkzeug, Action<bool> onNewCreated)
+        public WerkzeugBase CreateOrGetWerkzeugInstanceIfTypeChanged(ETypeOfWerkzeug? typeOfWerkzeug, Action<bool> onNewCreated = null)
         {
             if (!typeOfWerkzeug.HasValue)
                 return null;
@@ -178,7 +178,7 @@ namespace Telvibex.DralaLin.Domain
             {
                 switch (typeOfWerkzeug.Value)
                 {
-                    case ETypeOfWerkzeug.Einfach_WKZ:
+                    case ETypeOfWerkzeug.EinfachWerkzeug:
                         // The "is" test also accepts subclasses of EinfachWerkzeug.
                         if (Werkzeug != null && Werkzeug is EinfachWerkzeug)
                         {
@@ -191,7 +191,7 @@ namespace Telvibex.DralaLin.Domain
                         }
                         break;
 
-                    case ETypeOfWerkzeug.Mehrfach_WKZ:
+                    case ETypeOfWerkzeug.MehrfachWerkzeug:
                         // An exact type match is needed here, because MehrfachWerkzeugPaarweise
                         // derives from MehrfachWerkzeug and an "is" test would keep a pair tool
                         // when a plain multi-cavity tool was asked for.
@@ -206,7 +206,7 @@ namespace Telvibex.DralaLin.Domain
                         }
                         break;
 
-                    case ETypeOfWerkzeug.MehrfachPaarweise:
+                    case ETypeOfWerkzeug.MehrfachWerkzeugPaarweise:
                         // A pair tool is kept as it is; any other tool is replaced by a new pair
                         // tool.
                         if (Werkzeug != null && Werkzeug is MehrfachWerkzeugPaarweise)
@@ -242,7 +242,7 @@ namespace Telvibex.DralaLin.Domain
         /// True only for the two injection moulding processes, the same set that makes injection
         /// pressure relevant.
         /// </summary>
-        public bool FertigungsverfahrenMitMoeglichenAngussAbfall() => _typeOfFertigungsverfahren != null && (_typeOfFertigungsverfahren.Value == ETypeOfFertigungsvariante.Thermoplastverarbeitung_Spritzguss || _typeOfFertigungsverfahren.Value == ETypeOfFertigungsvariante.Duroplastverarbeitung_Spritzguss);
+        public bool FertigungsverfahrenMitMoeglichenAngussAbfall() => _typeOfFertigungsverfahren != null && (_typeOfFertigungsverfahren.Value == ETypeOfFertigungsvariante.SpritzgießenUndSpritzprägenVonThermoplastformmassen || _typeOfFertigungsverfahren.Value == ETypeOfFertigungsvariante.SpritzgießenSpritzprägenUndSpritzpressenVonDuroplastformmassen);
 
         /// <summary>
         ///     siehe bei verfahrenEinspritzdruckRelevant
@@ -254,18 +254,18 @@ namespace Telvibex.DralaLin.Domain
             // pressing gives 510 whenever no range is chosen.
             if (VerfahrenEinspritzdruckRelevant == true)
             {
-                if (TypeOfEinspritzdruckBereich == ETypeOfEinspritzDruckBereich.Bis_800_bar)
+                if (TypeOfEinspritzdruckBereich == ETypeOfEinspritzDruckBereich.EinspritzDruckUnter600bar)
                     return 500;
-                else if (TypeOfEinspritzdruckBereich == ETypeOfEinspritzDruckBereich.Bis_1000_bar)
+                else if (TypeOfEinspritzdruckBereich == ETypeOfEinspritzDruckBereich.EinspritzDruck600Bis1200bar)
                     return 900;
                 else
                     return 1300;
             }
             else if (VerfahrenEinspritzdruckRelevant == false)
             {
-                if (TypeOfPressdruckBereich == ETypeOfPressDruckBereich.Bis_30_t_pro_cm2)
+                if (TypeOfPressdruckBereich == ETypeOfPressDruckBereich.PressDruckUnter250bar)
                     return 240;
-                else if (TypeOfPressdruckBereich == ETypeOfPressDruckBereich.ZwischenWert)
+                else if (TypeOfPressdruckBereich == ETypeOfPressDruckBereich.PressDruck250bis500bar)
                     return 375;
                 else
                     return 510;
@@ -307,11 +307,11 @@ namespace Telvibex.DralaLin.Domain
                 return null;
 
             if (_werkzeug.GetType() == typeof(EinfachWerkzeug))
-                return ETypeOfWerkzeug.Einfach_WKZ;
+                return ETypeOfWerkzeug.EinfachWerkzeug;
             else if (_werkzeug.GetType() == typeof(MehrfachWerkzeug))
-                return ETypeOfWerkzeug.Mehrfach_WKZ;
+                return ETypeOfWerkzeug.MehrfachWerkzeug;
             else
-                return ETypeOfWerkzeug.MehrfachPaarweise;
+                return ETypeOfWerkzeug.MehrfachWerkzeugPaarweise;
         }
 
         /// <summary>

@@ -2,7 +2,7 @@ using System;
 using Telvibex.EventLogging;
 using Telvibex.LoggingService;
 using Telvibex.DralaLin.Definitions;
-using Telvibex.DralaLin.Definitions.Enums;
+using static Telvibex.DralaLin.Definitions.Enums;
 using Telvibex.DralaLin.Domain;
 using Telvibex.DralaLin.Domain.Werkzeug;
 using Telvibex.DralaLin.Interaction.Provider;
@@ -132,7 +132,7 @@ namespace Telvibex.DralaLin.Interaction
             {
                 var countVariants = _stateProvider.Varianten.Count;
                 var copy = new Variante();
-                copy.Werkzeug = baseVariante.CreateOrGetWerkzeugInstanceIfTypeChanged(baseVariante.GetTypeOfWerkzeug());
+                copy.Werkzeug = copy.CreateOrGetWerkzeugInstanceIfTypeChanged(baseVariante.GetTypeOfWerkzeug());
                 copy.StundensatzMaschineData = baseVariante.CreateMaschinenstundensatzInstance(baseVariante);
                 copy.UpdateJahresStueckZahlen(baseVariante.JahresStueckzahlen.ToList());
                 copy.ArbeitszeitKostensatz = baseVariante.ArbeitszeitKostensatz;
@@ -689,8 +689,8 @@ namespace Telvibex.DralaLin.Interaction
                         result.Name = nameOfResult;
                         result.Unit = "h";
                         result.TypeOfValue = typeof(int?);
-                        result.ValueVon = jahresMaschinenlaufzeit * zeitauslastungsgrad.Key;
-                        result.ValueBis = jahresMaschinenlaufzeit * zeitauslastungsgrad.Value;
+                        result.ValueVon = jahresMaschinenlaufzeit * zeitauslastungsgrad.Key is double von ? (int?)Math.Round(von) : null;
+                        result.ValueBis = jahresMaschinenlaufzeit * zeitauslastungsgrad.Value is double bis ? (int?)Math.Round(bis) : null;
                         break;
 
                     case "Verschleiß-Standzahl (Abschätzung)":
@@ -734,8 +734,8 @@ namespace Telvibex.DralaLin.Interaction
                         result.Name = nameOfResult;
                         result.Unit = "%";
                         result.TypeOfValue = typeof(int?);
-                        result.ValueVon = 100 * (1d - auslastungsgrad.Value);
-                        result.ValueBis = 100 * (1d - auslastungsgrad.Key);
+                        result.ValueVon = 100 * (1d - auslastungsgrad.Value) is double prozentVon ? (int?)Math.Round(prozentVon) : null;
+                        result.ValueBis = 100 * (1d - auslastungsgrad.Key) is double prozentBis ? (int?)Math.Round(prozentBis) : null;
                         break;
 
                     case "Stückzahl für Werkzeugabschreibung":
@@ -1052,12 +1052,12 @@ namespace Telvibex.DralaLin.Interaction
                 var antainzahl = variante.VerschleissStandzahl;
                 var featureQuantities = variante.GetGesamtMengeSerienStueckzahl();
                 var rejectPercent = variante.ProzentAusschuss;
-                var toolCount = Fachzahl.VerschleissbedingteFachzahl(featureQuantities, rejectPercent, antainzahl);
+                var toolCount = Fachzahl.VerschleissbedingteFachzahl(featureQuantities, rejectPercent, antainzahl, 1);
                 var lastMachineTime =
                     Zeiten.VerfuegbareMaschinenlaufzeit(variante.KalendarischVerfuegbareMaschinenlaufzeitProJahr,
                         variante.StillstandzeitenProzent);
                 var cavities = Fachzahl.FertigungsbedingteFachzahl(variante.Zykluszeit, variante.MaximalStueckzahlDerSerie(), rejectPercent,
-                    lastMachineTime);
+                    lastMachineTime, 1);
 
                 double? personenanzahlDauerndAmArbeitsplatz =
                     Bedarfe.PersonenanzahlDauerndAmArbeitsplatz(variante.TypeOfMaschinenBedienung, variante.PersonenProMaschine_MaschinenProPerson);

@@ -1,4 +1,4 @@
-using Telvibex.DralaLin.Definitions.Enums;
+using static Telvibex.DralaLin.Definitions.Enums;
 
 namespace Telvibex.DralaLin.Logics
 {
@@ -17,21 +17,20 @@ namespace Telvibex.DralaLin.Logics
 
             switch (typeOfFertigungsvariante)
             {
-                // Both injection-moulding runner variants use the hot-runner machine. The
-                // remaining listed variants, including both compression-moulding ones, use the
-                // cold-runner machine.
-                case ETypeOfFertigungsvariante.SpritzgiesswerkzeugHeisskanal:
-                case ETypeOfFertigungsvariante.SpritzgiesswerkzeugKaltkanal:
+                // Both injection-moulding variants use the injection-moulding machine. The
+                // remaining listed variants, the compression and flow moulding ones, use the press.
+                case ETypeOfFertigungsvariante.SpritzgießenUndSpritzprägenVonThermoplastformmassen:
+                case ETypeOfFertigungsvariante.SpritzgießenSpritzprägenUndSpritzpressenVonDuroplastformmassen:
 
-                    return ETypeOfMaschine.HeisskanalMaschine;
+                    return ETypeOfMaschine.SpritzgiessMaschine;
 
-                case ETypeOfFertigungsvariante.SpritzgiesswerkzeugPaintuebertragung:
-                case ETypeOfFertigungsvariante.FormpresswerkzeugHeisskanal:
-                case ETypeOfFertigungsvariante.FormpresswerkzeugKaltkanal:
-                case ETypeOfFertigungsvariante.LSRTwerkzeug:
-                case ETypeOfFertigungsvariante.FormspritzwerkzeugKaltkanal:
+                case ETypeOfFertigungsvariante.FormpressenFlüssigerBzwVorplastizierterDuroplastformmassen:
+                case ETypeOfFertigungsvariante.FormpressenTeigartigerOderVorgewärmterDuroplastformmassen:
+                case ETypeOfFertigungsvariante.FormpressenFesterUnvorgewärmterDuroplastformmassen:
+                case ETypeOfFertigungsvariante.FormpressenGlasmattenverstärkterThermoplaste:
+                case ETypeOfFertigungsvariante.FließpressenGlasmattenverstärkterThermoplaste:
 
-                    return ETypeOfMaschine.KaltkanalMaschine;
+                    return ETypeOfMaschine.Presse;
 
                 default:
 

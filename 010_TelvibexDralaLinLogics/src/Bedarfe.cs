@@ -2,7 +2,7 @@ using System;
 
 using Telvibex.EventLogging;
 
-using Telvibex.DralaLin.Definitions.Enums;
+using static Telvibex.DralaLin.Definitions.Enums;
 
 namespace Telvibex.DralaLin.Logics
 {
@@ -53,7 +53,7 @@ namespace Telvibex.DralaLin.Logics
 
             // Persons per machine is returned as given and is not logged. Machines per person is
             // turned into its reciprocal, so 4 machines per person gives 0.25 persons.
-            if (typeOfMaschinenBedienung == ETypeOfMaschinenBedienung.PersonenProMaschine)
+            if (typeOfMaschinenBedienung == ETypeOfMaschinenBedienung.EinmaschinenBedienung)
             {
                 return personenProMaschineOderMaschinenProPerson.Value;
             }

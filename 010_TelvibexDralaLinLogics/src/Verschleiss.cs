@@ -1,5 +1,5 @@
 using Telvibex.EventLogging;
-using Telvibex.DralaLin.Definitions.Enums;
+using static Telvibex.DralaLin.Definitions.Enums;
 using Telvibex.DralaLin.Domain;
 using System;
 using System.Collections.Generic;
@@ -32,10 +32,10 @@ namespace Telvibex.DralaLin.Logics
                 // hardness rises.
                 switch (variante.TypeOfRitzhaerteNachMohs)
                 {
-                    case ETypeOfRitzhaerteNachMohs.Bis2: return 1;
-                    case ETypeOfRitzhaerteNachMohs.Bis5: return .85;
-                    case ETypeOfRitzhaerteNachMohs.Bis7: return .7;
-                    case ETypeOfRitzhaerteNachMohs.Ueber7: return .5;
+                    case ETypeOfRitzhaerteNachMohs.Von1Bis2: return 1;
+                    case ETypeOfRitzhaerteNachMohs.Über2Bis4: return .85;
+                    case ETypeOfRitzhaerteNachMohs.Über4Bis6: return .7;
+                    case ETypeOfRitzhaerteNachMohs.Über6: return .5;
                 }
             }
 
@@ -54,14 +54,14 @@ namespace Telvibex.DralaLin.Logics
             // listed gives null.
             switch (typeOfFertigungsvariante)
             {
-                case ETypeOfFertigungsvariante.SpritzgiesswerkzeugHeisskanal: return 2800000;
-                case ETypeOfFertigungsvariante.SpritzgiesswerkzeugKaltkanal:
-                case ETypeOfFertigungsvariante.SpritzgiesswerkzeugPaintuebertragung:
+                case ETypeOfFertigungsvariante.SpritzgießenUndSpritzprägenVonThermoplastformmassen: return 2800000;
+                case ETypeOfFertigungsvariante.SpritzgießenSpritzprägenUndSpritzpressenVonDuroplastformmassen:
+                case ETypeOfFertigungsvariante.FormpressenFlüssigerBzwVorplastizierterDuroplastformmassen:
                     return 1400000;
-                case ETypeOfFertigungsvariante.FormpresswerkzeugHeisskanal: return 1000000;
-                case ETypeOfFertigungsvariante.FormpresswerkzeugKaltkanal: return 700000;
-                case ETypeOfFertigungsvariante.LSRTwerkzeug: return 2200000;
-                case ETypeOfFertigungsvariante.FormspritzwerkzeugKaltkanal: return 1600000;
+                case ETypeOfFertigungsvariante.FormpressenTeigartigerOderVorgewärmterDuroplastformmassen: return 1000000;
+                case ETypeOfFertigungsvariante.FormpressenFesterUnvorgewärmterDuroplastformmassen: return 700000;
+                case ETypeOfFertigungsvariante.FormpressenGlasmattenverstärkterThermoplaste: return 2200000;
+                case ETypeOfFertigungsvariante.FließpressenGlasmattenverstärkterThermoplaste: return 1600000;
             }
 
             return null;

@@ -1,6 +1,6 @@
 using Telvibex.EventLogging;
 
-using Telvibex.DralaLin.Definitions.Enums;
+using static Telvibex.DralaLin.Definitions.Enums;
 using Telvibex.DralaLin.Domain;
 using Telvibex.DralaLin.Domain.Werkzeug;
 

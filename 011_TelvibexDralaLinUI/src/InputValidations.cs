@@ -1,5 +1,5 @@
 using System;
-using Telvibex.DralaLin.Definitions.Enums;
+using static Telvibex.DralaLin.Definitions.Enums;
 using Telvibex.DralaLin.Domain;
 
 namespace Telvibex.DralaLin.UI
@@ -52,7 +52,7 @@ namespace Telvibex.DralaLin.UI
       {
         // A rate taken from the machine-hour calculator needs its data object. Without it the
         // check fails with no message.
-        if (variante.TypeOfMaschinenstundensatz == ETypeOfMaschinenstundensatz.NachMaschinenstundenRechner && variante.StundensatzMaschineData == null)
+        if (variante.TypeOfMaschinenstundensatz == ETypeOfMaschinenstundensatz.Berechnung && variante.StundensatzMaschineData == null)
         {
           return false;
         }
@@ -63,7 +63,7 @@ namespace Telvibex.DralaLin.UI
         }
 
         // Several machines per person allows 1 to 10. Every other operating type allows 1 to 20.
-        if (variante.TypeOfMaschinenBedienung == ETypeOfMaschinenBedienung.MehrereMaschinenEinePerson)
+        if (variante.TypeOfMaschinenBedienung == ETypeOfMaschinenBedienung.MehrmaschinenBedienung)
         {
           if (variante.PersonenProMaschine_MaschinenProPerson <= 0 || variante.PersonenProMaschine_MaschinenProPerson > 10)
           {
@@ -289,17 +289,17 @@ namespace Telvibex.DralaLin.UI
 
       switch (variante.TypeOfMaschinenstundensatz.Value)
       {
-        case ETypeOfMaschinenstundensatz.NachMaschinenstundenRechner:
+        case ETypeOfMaschinenstundensatz.Berechnung:
           return true;
 
-        case ETypeOfMaschinenstundensatz.ManuelEingabe:
+        case ETypeOfMaschinenstundensatz.Stundensatz_1:
           return variante.MaschinenStundensatz.HasValue && variante.GemeinkostenZuschlagsFaktorArbeitszeitKosten.HasValue &&
                  variante.ArbeitszeitKostensatz.HasValue;
 
-        case ETypeOfMaschinenstundensatz.ArbeitszeitKostensatzProStunde:
+        case ETypeOfMaschinenstundensatz.Stundensatz_2:
           return variante.MaschinenStundensatz.HasValue && variante.ArbeitszeitKostensatz.HasValue;
 
-        case ETypeOfMaschinenstundensatz.FixeMaschinenkosten:
+        case ETypeOfMaschinenstundensatz.Stundensatz_3:
           return variante.MaschinenStundensatz.HasValue;
 
         default:

@@ -2,7 +2,7 @@ using System;
 using System.Linq;
 using System.Reflection;
 using Telvibex.LoggingService;
-using Telvibex.DralaLin.Definitions.Enums;
+using static Telvibex.DralaLin.Definitions.Enums;
 using Telvibex.DralaLin.Domain;
 using Telvibex.DralaLin.Language.Properties;
 using Telvibex.PrismEvents;
@@ -80,7 +80,7 @@ namespace Telvibex.DralaLin.Interaction.Provider
 			    && possibleNamesOfDemoMembers != null
 			    && possibleNamesOfDemoMembers.Contains("TypeOfFertigungsverfahren"))
 			{
-				if (varianteToUpdate.TypeOfFertigungsverfahren != ETypeOfFertigungsvariante.TROTZSCHNECKE_OHNE_runder_Kompaktkanal)
+				if (varianteToUpdate.TypeOfFertigungsverfahren != ETypeOfFertigungsvariante.SpritzgießenUndSpritzprägenVonThermoplastformmassen)
 				{
 					varianteToUpdate.TypeOfFertigungsverfahren = null;
 					var demoInfo = varianteToUpdate.Name + ": " + Resources.Demo_Fertigungsverfahren;
@@ -93,7 +93,7 @@ namespace Telvibex.DralaLin.Interaction.Provider
 			    && possibleNamesOfDemoMembers != null
 			    && possibleNamesOfDemoMembers.Contains("TypeOfFertigungsToleranzanforderung"))
 			{
-				if (varianteToUpdate.TypeOfFertigungsToleranzanforderung != ETypeOfFertigungsToleranzanforderung.Kontur_Standardteil)
+				if (varianteToUpdate.TypeOfFertigungsToleranzanforderung != ETypeOfFertigungsToleranzanforderung.NormalFertigung)
 				{
 					varianteToUpdate.TypeOfFertigungsToleranzanforderung = null;
 					var demoInfo = varianteToUpdate.Name + ": " + Resources.Demo_Fertigungsgenauigkeit;
@@ -120,8 +120,8 @@ namespace Telvibex.DralaLin.Interaction.Provider
 			    && possibleNamesOfDemoMembers != null
 			    && possibleNamesOfDemoMembers.Contains("TypeOfKonturOberflaechenBeschaffenheit"))
 			{
-				if (    varianteToUpdate.TypeOfKonturOberflaechenBeschaffenheit != ETypeOfKonturOberflaechenBeschaffenheit.Fuenf_RaGefordert
-				     && varianteToUpdate.TypeOfKonturOberflaechenBeschaffenheit != ETypeOfKonturOberflaechenBeschaffenheit.Einskommafuenf_RaGefordert)
+				if (    varianteToUpdate.TypeOfKonturOberflaechenBeschaffenheit != ETypeOfKonturOberflaechenBeschaffenheit.TechnischRauh
+				     && varianteToUpdate.TypeOfKonturOberflaechenBeschaffenheit != ETypeOfKonturOberflaechenBeschaffenheit.Glatt)
 				{
 					varianteToUpdate.TypeOfKonturOberflaechenBeschaffenheit = null;
 					var demoInfo = varianteToUpdate.Name + ": " + Resources.Demo_KonturOberflächenbeschaffenheit;
@@ -172,11 +172,11 @@ namespace Telvibex.DralaLin.Interaction.Provider
 
 			// Overwrites any values already in neu, and changes the passed object itself as well
 			// as returning it.
-			neu.TypeOfFertigungsverfahren = ETypeOfFertigungsvariante.TROTZSCHNECKE_OHNE_runder_Kompaktkanal;
-			neu.TypeOfFertigungsToleranzanforderung = ETypeOfFertigungsToleranzanforderung.Kontur_Standardteil;
+			neu.TypeOfFertigungsverfahren = ETypeOfFertigungsvariante.SpritzgießenUndSpritzprägenVonThermoplastformmassen;
+			neu.TypeOfFertigungsToleranzanforderung = ETypeOfFertigungsToleranzanforderung.NormalFertigung;
 			neu.FertigteilMasseGrammProStck = 45;
 			neu.MaterialVerrechnungPreisEuroProKg = 1.6;
-			neu.TypeOfKonturOberflaechenBeschaffenheit = ETypeOfKonturOberflaechenBeschaffenheit.Fuenf_RaGefordert;
+			neu.TypeOfKonturOberflaechenBeschaffenheit = ETypeOfKonturOberflaechenBeschaffenheit.TechnischRauh;
 			neu.Zykluszeit = 25;
 
 			return neu;

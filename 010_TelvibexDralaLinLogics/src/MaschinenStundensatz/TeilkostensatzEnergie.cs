@@ -60,16 +60,16 @@ namespace Telvibex.DralaLin.Logics.MaschinenStundensatz
             // A machine type other than the two handled stays null here, so the division and the
             // log carry null rather than a number.
             double? teilkostensatz = null;
-            if (this._typeOfMaschine.GetValueOrDefault() == Definitions.Enums.ETypeOfMaschine.Spritzgiess)
+            if (this._typeOfMaschine.GetValueOrDefault() == Definitions.Enums.ETypeOfMaschine.SpritzgiessMaschine)
             {
                 // Injection moulding weights drive power by 0.4 and heating power by 0.8. Example:
                 // drive 50, heating 20, price 15 gives (20 + 16) * 15 = 540, then 5.4 after the
                 // division by 100.
                 teilkostensatz = new double?((0.4 * this._installierteAntriebsleistung.Value + 0.8 * this._installierteHeizleistung.Value) * this._energiePreis.Value);
             }
-            else if (this._typeOfMaschine.GetValueOrDefault() == Definitions.Enums.ETypeOfMaschine.Extruder)
+            else if (this._typeOfMaschine.GetValueOrDefault() == Definitions.Enums.ETypeOfMaschine.Presse)
             {
-                // Extruders use one factor 0.4 for drive and heating together. Example: drive 50,
+                // Presses use one factor 0.4 for drive and heating together. Example: drive 50,
                 // heating 20, price 15 gives 0.4 * 70 * 15 = 420, then 4.2.
                 teilkostensatz = new double?(0.4 * (this._installierteAntriebsleistung.Value + this._installierteHeizleistung.Value) * this._energiePreis.Value);
             }

@@ -35,25 +35,25 @@ namespace Telvibex.DralaLin.Logics.Stueckkosten
             if (!typeOfMaschinenstundensatz.HasValue)
                 return default(double?);
             double? result = null;
-            // FeinKalkukation applies an overhead factor to labour. Example: 40 + 1.5 * 1 * 30 =
+            // Stundensatz_1 applies an overhead factor to labour. Example: 40 + 1.5 * 1 * 30 =
             // 85.
-            if (typeOfMaschinenstundensatz.GetValueOrDefault() == Definitions.Enums.ETypeOfMaschinenstundensatz.FeinKalkukation)
+            if (typeOfMaschinenstundensatz.GetValueOrDefault() == Definitions.Enums.ETypeOfMaschinenstundensatz.Stundensatz_1)
             {
                 if (!maschinenStundensatz.HasValue || !arbeitszeitKostensatz.HasValue || !personenanzahlDauerndAmArbeitsplatz.HasValue || !gemeinkostenZuschlagsFaktorArbeitszeitKosten.HasValue)
                     return default(double?);
                 result = new double?(maschinenStundensatz.Value + gemeinkostenZuschlagsFaktorArbeitszeitKosten.Value * personenanzahlDauerndAmArbeitsplatz.Value * arbeitszeitKostensatz.Value);
             }
-            else if (typeOfMaschinenstundensatz.GetValueOrDefault() == Definitions.Enums.ETypeOfMaschinenstundensatz.GrobKalkulation)
+            else if (typeOfMaschinenstundensatz.GetValueOrDefault() == Definitions.Enums.ETypeOfMaschinenstundensatz.Stundensatz_2)
             {
-                // GrobKalkulation adds labour without an overhead factor. Example: 40 + 1 * 30 =
+                // Stundensatz_2 adds labour without an overhead factor. Example: 40 + 1 * 30 =
                 // 70.
                 if (!maschinenStundensatz.HasValue || !arbeitszeitKostensatz.HasValue || !personenanzahlDauerndAmArbeitsplatz.HasValue)
                     return default(double?);
                 result = new double?(maschinenStundensatz.Value + personenanzahlDauerndAmArbeitsplatz.Value * arbeitszeitKostensatz.Value);
             }
-            else if (typeOfMaschinenstundensatz.GetValueOrDefault() == Definitions.Enums.ETypeOfMaschinenstundensatz.NichtGegeben)
+            else if (typeOfMaschinenstundensatz.GetValueOrDefault() == Definitions.Enums.ETypeOfMaschinenstundensatz.Stundensatz_3)
             {
-                // NichtGegeben takes the machine hourly rate alone.
+                // Stundensatz_3 takes the machine hourly rate alone.
                 if (!maschinenStundensatz.HasValue)
                     return default(double?);
                 result = new double?(maschinenStundensatz.Value);

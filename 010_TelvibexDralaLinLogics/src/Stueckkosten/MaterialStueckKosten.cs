@@ -1,5 +1,5 @@
 using Telvibex.EventLogging;
-using Telvibex.DralaLin.Definitions.Enums;
+using static Telvibex.DralaLin.Definitions.Enums;
 
 namespace Telvibex.DralaLin.Logics.Stueckkosten
 {

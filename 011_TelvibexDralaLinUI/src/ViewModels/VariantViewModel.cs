@@ -2,7 +2,7 @@ using Telvibex.Common;
 using Telvibex.Common.Wpf.Helper;
 using Telvibex.MVVM;
 using Telvibex.DralaLin.Definitions;
-using Telvibex.DralaLin.Definitions.Enums;
+using static Telvibex.DralaLin.Definitions.Enums;
 using Telvibex.DralaLin.Domain;
 using Telvibex.DralaLin.Domain.Werkzeug;
 using Telvibex.DralaLin.Interaction;
@@ -85,10 +85,10 @@ namespace Telvibex.DralaLin.UI.ViewModels
                     case null:
                         return Resources._0__kein_Angußabfall_;
 
-                    case ETypeOfAngussAnschnitt.Einfach:
+                    case ETypeOfAngussAnschnitt.EinfachAnschnitt:
                         return string.Format(Resources._0_N2___Einfach_Anschnitt_, AngussAbfallZuschlag);
 
-                    case ETypeOfAngussAnschnitt.Mehrfach:
+                    case ETypeOfAngussAnschnitt.MehrfachAnschnitt:
                         return string.Format(Resources._0_N2___Mehrfach_Anschnitt_, AngussAbfallZuschlag);
 
                     // An undefined enum value gives null, so the binding shows nothing.
@@ -146,7 +146,7 @@ namespace Telvibex.DralaLin.UI.ViewModels
                 else
                 {
                     string result;
-                    if (TypeOfMaschinenBedienung == ETypeOfMaschinenBedienung.Eine_Maschine)
+                    if (TypeOfMaschinenBedienung == ETypeOfMaschinenBedienung.EinmaschinenBedienung)
                     {
                         // The singular text applies only to one person on one machine. Every other
                         // mode, including no mode chosen, uses the "machines per person" text.
@@ -331,8 +331,8 @@ namespace Telvibex.DralaLin.UI.ViewModels
             {
                 // A manufacturing cost surcharge has to be entered only for the calculated rate
                 // and rate 1.
-                return TypeOfMaschinenstundensatz == ETypeOfMaschinenstundensatz.Calculated ||
-                       TypeOfMaschinenstundensatz == ETypeOfMaschinenstundensatz.Input_1;
+                return TypeOfMaschinenstundensatz == ETypeOfMaschinenstundensatz.Berechnung ||
+                       TypeOfMaschinenstundensatz == ETypeOfMaschinenstundensatz.Stundensatz_1;
             }
         }
 
@@ -345,19 +345,19 @@ namespace Telvibex.DralaLin.UI.ViewModels
         {
             get
             {
-                return TypeOfMaschinenstundensatz == ETypeOfMaschinenstundensatz.Input_2 ||
-                       TypeOfMaschinenstundensatz == ETypeOfMaschinenstundensatz.Input_3;
+                return TypeOfMaschinenstundensatz == ETypeOfMaschinenstundensatz.Stundensatz_2 ||
+                       TypeOfMaschinenstundensatz == ETypeOfMaschinenstundensatz.Stundensatz_3;
             }
         }
 
         public bool IsMaschinenStundensatz3
         {
-            get { return (TypeOfMaschinenstundensatz == ETypeOfMaschinenstundensatz.Input_3); }
+            get { return (TypeOfMaschinenstundensatz == ETypeOfMaschinenstundensatz.Stundensatz_3); }
         }
 
         public bool IsMaschinenStundensatzCalculated
         {
-            get { return TypeOfMaschinenstundensatz == ETypeOfMaschinenstundensatz.Calculated; }
+            get { return TypeOfMaschinenstundensatz == ETypeOfMaschinenstundensatz.Berechnung; }
         }
 
         public string JaehrlichVerfuegbareMaschinenLaufzeit_Berechnet
@@ -499,22 +499,22 @@ namespace Telvibex.DralaLin.UI.ViewModels
                 {
                     switch (_variante.TypeOfMaschinenstundensatz.Value)
                     {
-                        case ETypeOfMaschinenstundensatz.Calculated:
+                        case ETypeOfMaschinenstundensatz.Berechnung:
                             {
                                 return Resources.Berechnung;
                             }
 
-                        case ETypeOfMaschinenstundensatz.Input_1:
+                        case ETypeOfMaschinenstundensatz.Stundensatz_1:
                             {
                                 return Resources.Stundensatz___1__Eingabe___enthält_folgende_Kostenanteile;
                             }
 
-                        case ETypeOfMaschinenstundensatz.Input_2:
+                        case ETypeOfMaschinenstundensatz.Stundensatz_2:
                             {
                                 return Resources.Stundensatz___2__Eingabe___enthält_folgende_Kostenanteile;
                             }
 
-                        case ETypeOfMaschinenstundensatz.Input_3:
+                        case ETypeOfMaschinenstundensatz.Stundensatz_3:
                             {
                                 return Resources.Stundensatz___3__Eingabe___enthält_folgende_Kostenanteile;
                             }
@@ -595,7 +595,7 @@ namespace Telvibex.DralaLin.UI.ViewModels
                 {
                     // Switching on always starts with a single gate and the current reference
                     // surcharge, overwriting any earlier manual value.
-                    _variante.TypeOfAngussAnschnitt = ETypeOfAngussAnschnitt.Einfach;
+                    _variante.TypeOfAngussAnschnitt = ETypeOfAngussAnschnitt.EinfachAnschnitt;
                     // Unlike the read-only orientation getters, this line dereferences _ui without
                     // a null check. Turning the sprue option on therefore needs a view model built
                     // with a non-null IProjectView. A missing reference value becomes a surcharge
@@ -954,22 +954,22 @@ namespace Telvibex.DralaLin.UI.ViewModels
 
                 switch (_variante.TypeOfMaschinenstundensatz)
                 {
-                    case ETypeOfMaschinenstundensatz.Calculated:
+                    case ETypeOfMaschinenstundensatz.Berechnung:
                         {
                             return Resources.Berechnung;
                         }
 
-                    case ETypeOfMaschinenstundensatz.Input_1:
+                    case ETypeOfMaschinenstundensatz.Stundensatz_1:
                         {
                             return Resources.Eingabe + " - " + Resources.Stundensatz_1;
                         }
 
-                    case ETypeOfMaschinenstundensatz.Input_2:
+                    case ETypeOfMaschinenstundensatz.Stundensatz_2:
                         {
                             return Resources.Eingabe + " - " + Resources.Stundensatz_2;
                         }
 
-                    case ETypeOfMaschinenstundensatz.Input_3:
+                    case ETypeOfMaschinenstundensatz.Stundensatz_3:
                         {
                             return Resources.Eingabe + " - " + Resources.Stundensatz_3;
                         }

@@ -3,7 +3,7 @@ using System.Reflection;
 using System.Windows;
 using System.Windows.Controls.Primitives;
 using Telvibex.LoggingService;
-using Telvibex.DralaLin.Definitions.Enums;
+using static Telvibex.DralaLin.Definitions.Enums;
 using Telvibex.DralaLin.Domain;
 using Telvibex.DralaLin.Interaction;
 using Telvibex.DralaLin.Interfaces;

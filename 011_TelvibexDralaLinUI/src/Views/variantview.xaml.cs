@@ -6,7 +6,7 @@ using System.Windows;
 using System.Windows.Media;
 using Telvibex.DralaLin.UI.Views.Dialogs;
 using System.Windows.Controls;
-using Telvibex.DralaLin.Definitions.Enums;
+using static Telvibex.DralaLin.Definitions.Enums;
 using Telvibex.DralaLin.Domain;
 using Telvibex.DralaLin.Interfaces;
 using Telvibex.DralaLin.UI.Prism;
@@ -210,7 +210,7 @@ namespace Telvibex.DralaLin.UI.Views
 			var wkzProperties    = new EditVerschleissWindow();
 			var clonedVariante   = _viewModel.Variante.DeepClone() as Variante;
 			var variantViewModel = new VariantViewModel(clonedVariante, _ui);
-			variantViewModel.CreateTodos(ETypeOfEntscheidungsKontext.Oberfläche_und_Verschleiß);
+			variantViewModel.CreateTodos(ETypeOfEntscheidungsKontext.Verschleiss);
 			wkzProperties.DataContext = variantViewModel;
 			if (wkzProperties.ShowDialog() == true)
 			{

@@ -10,7 +10,7 @@ using Telvibex.DralaLin.UI.ViewModels;
 using Telvibex.DralaLin.Language.Properties;
 using Telvibex.DralaLin.UI.Views.Results;
 using Telvibex.DralaLin.UI.Views.ShowVariant;
-using Telvibex.DralaLin.Definitions.Enums;
+using static Telvibex.DralaLin.Definitions.Enums;
 using Telvibex.PrismServices;
 using Telvibex.PrismEvents;
 using Prism.Events;

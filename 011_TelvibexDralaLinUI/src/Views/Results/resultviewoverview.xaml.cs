@@ -1,5 +1,5 @@
 using System.Windows.Controls;
-using Telvibex.DralaLin.Definitions.Enums;
+using static Telvibex.DralaLin.Definitions.Enums;
 using Telvibex.DralaLin.Domain;
 using Telvibex.DralaLin.UI.ViewModels;
 using PM = Telvibex.DralaLin.Language.Properties.Resources;

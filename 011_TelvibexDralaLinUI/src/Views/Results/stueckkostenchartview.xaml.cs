@@ -4,7 +4,7 @@ using Xceed.Wpf.Toolkit.Chart;
 using Telvibex.DralaLin.UI.ViewModels;
 using Telvibex.DralaLin.Interfaces;
 using System.Windows.Media.Imaging;
-using Telvibex.DralaLin.Definitions.Enums;
+using static Telvibex.DralaLin.Definitions.Enums;
 using System.Windows;
 using System.Collections.Generic;
 using Telvibex.DralaLin.Domain;
