@@ -3,13 +3,6 @@ using System;
 
 namespace Telvibex.Common.Logics
 {
-    public enum EKunststoffeWerkstoffGruppe : ushort
-    {
-        TeilkristallineTP_Und_TPE_ShoreDGrößer60 = 0,
-        AmorpheTP_Und_TPE_ShoreDGrößer60 = 1,
-        Duroplaste = 2,
-        PTFE = 3,
-    }
     public abstract class BasisdatenZahnrad
     {
         /// <summary>

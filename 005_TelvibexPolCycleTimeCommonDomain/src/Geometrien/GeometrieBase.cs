@@ -1,4 +1,3 @@
-using JsonNet.ContractResolvers.Attributes;
 using Telvibex.EventLogging;
 using Telvibex.PolCycleTime.Common.Domain.CycleTime;
 using Newtonsoft.Json;

@@ -1,5 +1,4 @@
 using System;
-using PolCycleTime.Domain.Geometrien.FormdatenAnalyse;
 using Telvibex.DataContainer;
 using System.Collections.Concurrent;
 using PolCycleTime.Language.Properties;
