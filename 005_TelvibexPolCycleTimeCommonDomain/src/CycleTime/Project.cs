@@ -924,7 +924,7 @@ namespace Telvibex.PolCycleTime.Common.Domain.CycleTime
                 return null;
 
             
-            if (RelatedDomainFormStoff.FormStoff.ZusatzStoffAnteiles.Any())
+            if (_dmZusatzStoffAnteile.Any())
             {
                 double summeProzentZusatzStoffAnteile;
                 double fc;
