@@ -336,7 +336,7 @@ namespace PolCycleTime.Conditioning.Ui
         }
 
         /// <summary>
-        /// The demo version offers only the user-defined types. The full version offers every type
+        /// The demo version offers only Zylinder and Hohlkugel. The full version offers every type
         /// except the ones removed below, which are therefore not offered for new geometries.
         /// </summary>
         public List<GeometrieBase.ETypeOfGeometrie> GetTypesOfGeometriesAreUseable()
@@ -345,20 +345,20 @@ namespace PolCycleTime.Conditioning.Ui
             {
                 return new List<GeometrieBase.ETypeOfGeometrie>
                 {
-                    GeometrieBase.ETypeOfGeometrie.UserDefined,
-                    GeometrieBase.ETypeOfGeometrie.UserDefinedFixedParamK
+                    GeometrieBase.ETypeOfGeometrie.Zylinder,
+                    GeometrieBase.ETypeOfGeometrie.Hohlkugel
                 };
             }
 
             var typesOfGeometrie = Enum.GetValues(typeof(GeometrieBase.ETypeOfGeometrie))
                 .Cast<GeometrieBase.ETypeOfGeometrie>()
                 .ToList();
-            typesOfGeometrie.Remove(GeometrieBase.ETypeOfGeometrie.Plate);
-            typesOfGeometrie.Remove(GeometrieBase.ETypeOfGeometrie.Long);
-            typesOfGeometrie.Remove(GeometrieBase.ETypeOfGeometrie.Sphere);
-            typesOfGeometrie.Remove(GeometrieBase.ETypeOfGeometrie.RingClosed);
-            typesOfGeometrie.Remove(GeometrieBase.ETypeOfGeometrie.Ring);
-            typesOfGeometrie.Remove(GeometrieBase.ETypeOfGeometrie.UserDefinedFixedParamK);
+            typesOfGeometrie.Remove(GeometrieBase.ETypeOfGeometrie.UnendlichePlatte);
+            typesOfGeometrie.Remove(GeometrieBase.ETypeOfGeometrie.KanalVerteilerRund);
+            typesOfGeometrie.Remove(GeometrieBase.ETypeOfGeometrie.Vollkugel);
+            typesOfGeometrie.Remove(GeometrieBase.ETypeOfGeometrie.Flachring);
+            typesOfGeometrie.Remove(GeometrieBase.ETypeOfGeometrie.Rundring);
+            typesOfGeometrie.Remove(GeometrieBase.ETypeOfGeometrie.Hohlkugel);
             return typesOfGeometrie;
         }
 
@@ -601,8 +601,8 @@ namespace PolCycleTime.Conditioning.Ui
                 return false;
             }
 
-            if (project.TypeOfKonditionierung == ConditioningProject.ETypeOfKonditionierung.Atmosphaere
-                || project.TypeOfKonditionierung == ConditioningProject.ETypeOfKonditionierung.Wasser)
+            if (project.TypeOfKonditionierung == ConditioningProject.ETypeOfKonditionierung.Konditionierung_Klimaschrank
+                || project.TypeOfKonditionierung == ConditioningProject.ETypeOfKonditionierung.Konditionierung_Freiluftklima)
             {
                 if (project.KlimaId == null || project.MittlererWassergehalt == null)
                 {
