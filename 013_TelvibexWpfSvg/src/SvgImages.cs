@@ -28,6 +28,7 @@ namespace Telvibex.Wpf.Svg
                         // OnLoad decodes the whole stream during EndInit, so the image stays
                         // usable after the stream is gone.
                         bitmapImage.CacheOption = BitmapCacheOption.OnLoad;
+                        output.Position = 0;
                         bitmapImage.StreamSource = output; 
                         bitmapImage.EndInit();
                     }
@@ -55,6 +56,7 @@ namespace Telvibex.Wpf.Svg
                         bitmapImage = new BitmapImage();
                         bitmapImage.BeginInit();
                         bitmapImage.CacheOption = BitmapCacheOption.OnLoad;
+                        output.Position = 0;
                         bitmapImage.StreamSource = output;
                         bitmapImage.EndInit();
                         // GetBuffer returns the stream's internal array, which can be longer than
