@@ -2,7 +2,6 @@ using System;
 using System.Windows;
 using System.Windows.Media;
 using Telvibex.Common.App.Settings;
-using Telvibex.Common.Language.Get;
 using Telvibex.Common.Wpf.Helper;
 using Telvibex.DralaLin.Domain;
 
@@ -34,39 +33,11 @@ namespace Telvibex.DralaLin.UI
     /// <summary>
     /// Matches on the tag prefix, so "de", "de-DE" and "de-AT" all count as German.
     /// </summary>
-    public static bool GermanLanguageIsUsed => Common.Language.Get.Language.IetfLanguageTag.ToLower().StartsWith("de");
+    public static bool GermanLanguageIsUsed => PolCycleTime.Language.Get.Language.IetfLanguageTag.ToLower().StartsWith("de");
 
     public static Brush GetVarianteBrush(Variante variante)
     {
       return new SolidColorBrush(ColorsHelper.ColorFromHexString(variante.VariantBrushHexString));
-    }
-
-    /// <summary>
-    /// Copies the main window's resources so that styles resolve in other windows.
-    /// </summary>
-    public static void MergeWithMainWindowResourceDictionary(ResourceDictionary currentWindowResourceDictionary)
-    {
-      try
-      {
-        // Without a main window there is nothing to copy.
-        if (Application.Current?.MainWindow == null) return;
-
-        foreach (var dictionary in Application.Current.MainWindow.Resources.MergedDictionaries)
-        {
-          currentWindowResourceDictionary?.MergedDictionaries.Add(dictionary);
-        }
-
-        foreach (var key in Application.Current.MainWindow.Resources.Keys)
-        {
-          var value = Application.Current.MainWindow.Resources[key];
-          // Add throws on a key that is already present. The catch ends the copy there and keeps
-          // the entries already added.
-          currentWindowResourceDictionary?.Add(key, value);
-        }
-      }
-      catch (Exception)
-      {
-      }
     }
 
     public void UpdateLanguage(string language)

@@ -575,7 +575,7 @@ namespace PolCycleTime.Conditioning.Ui
             _demoVersionProvider.RegisterForOnDemoVersionInfo(info =>
             {
                 MessageBox.Show(info,
-                    Telvibex.Common.Language.Properties.Resources.DemoVersion,
+                    PolCycleTime.Language.Properties.Resources.DemoVersion,
                     MessageBoxButton.OK, MessageBoxImage.Warning);
             });
         }

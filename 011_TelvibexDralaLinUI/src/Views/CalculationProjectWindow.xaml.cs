@@ -22,7 +22,7 @@ namespace Telvibex.DralaLin.UI.Views
     {
       InitializeComponent();
       // Runs after InitializeComponent, so it adds to the window's loaded resources.
-      UiHelper.MergeWithMainWindowResourceDictionary(Resources);
+      Common.App.UI.UiHelper.MergeWithMainWindowResourceDictionary(Resources);
 
       Title = String.Format(PolCycleTime.Language.Properties.Resources.TitleCalculation, System.IO.Path.GetFileName(filePath));
     }

@@ -16,7 +16,7 @@ namespace Telvibex.DralaLin.UI.Views
         public MaschinenStundensatzWindow()
         {
             InitializeComponent();
-            UiHelper.MergeWithMainWindowResourceDictionary(Resources);
+            Common.App.UI.UiHelper.MergeWithMainWindowResourceDictionary(Resources);
 
             try
             {

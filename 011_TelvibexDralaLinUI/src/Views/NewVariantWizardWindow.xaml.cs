@@ -25,7 +25,7 @@ namespace Telvibex.DralaLin.UI.Views
         public NewVariantWizardWindow()
         {
             InitializeComponent();
-            UiHelper.MergeWithMainWindowResourceDictionary(Resources);
+            Common.App.UI.UiHelper.MergeWithMainWindowResourceDictionary(Resources);
             loggingService = PrismServiceManager.Instance.Resolve<ILoggingService>();
 
             DataContextChanged += (sender, args) => { _viewModel = DataContext as NewVariantWizardViewModel; };

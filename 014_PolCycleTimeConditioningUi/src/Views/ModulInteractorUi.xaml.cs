@@ -323,7 +323,7 @@ namespace PolCycleTime.Conditioning.Ui.Views
                 //Bei der Demo-Version: Gef. Geometrien entfernen bzw. wegen Projekt-Version-Upgrade.
                 if (_interactor.DemoVersionCleanUp(ref aktuellesProjekt))
                 {
-                    MessageBox.Show(PolCycleTime.Language.Properties.Resources.Es_wurden_die_Geometrien_aus_dem_Projekt_entfernt__die_in_der_DEMO_Version_nicht_nutzbar_sind_, Telvibex.Common.Language.Properties.Resources.DemoVersion, MessageBoxButton.OK, MessageBoxImage.Warning);
+                    MessageBox.Show(PolCycleTime.Language.Properties.Resources.Es_wurden_die_Geometrien_aus_dem_Projekt_entfernt__die_in_der_DEMO_Version_nicht_nutzbar_sind_, PolCycleTime.Language.Properties.Resources.DemoVersion, MessageBoxButton.OK, MessageBoxImage.Warning);
                 }
 
                 // The result is ignored here, so the loaded project is always shown and

@@ -174,7 +174,7 @@ namespace PolCycleTime.Ui.ViewModels
                 if (instance == null)
                 {
                     instance =
-                        new ProjectViewModel(Telvibex.Common.Language.Get.Language.IetfLanguageTag);
+                        new ProjectViewModel(PolCycleTime.Language.Get.Language.IetfLanguageTag);
                 }
 
                 return instance;
@@ -1449,7 +1449,7 @@ namespace PolCycleTime.Ui.ViewModels
             {
                 MessageBox.Show(WindowsHelper.GetAppMainWindow(),
                     dialogText,
-                    Telvibex.Common.Language.Properties.Resources.DemoVersion,
+                    PolCycleTime.Language.Properties.Resources.DemoVersion,
                     MessageBoxButton.OK, MessageBoxImage.Information);
             }
         }

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Windows;
 using System.Windows.Input;
 using Telvibex.Common.App.Settings;
-using Telvibex.Common.Language;
+using PolCycleTime.Language;
 using Telvibex.Common.Wpf.Applications.DataExchange;
 using Telvibex.Common.Wpf.Helper;
 using Telvibex.MVVM;
@@ -256,7 +256,7 @@ namespace PolCycleTime.Ui.Views
             bool allowed = InteractorCycleTime.Instance.CheckAgainstDemoVersion(args, projectViewModel.Project, out message);
             if (!string.IsNullOrWhiteSpace(message))
             {
-               MessageBox.Show(WindowsHelper.GetAppMainWindow(), message, Telvibex.Common.Language.Properties.Resources.DemoVersion, MessageBoxButton.OK, MessageBoxImage.Asterisk);
+               MessageBox.Show(WindowsHelper.GetAppMainWindow(), message, PolCycleTime.Language.Properties.Resources.DemoVersion, MessageBoxButton.OK, MessageBoxImage.Asterisk);
             }
             return allowed;
          };

@@ -1,4 +1,5 @@
 using Telvibex.Common.Wpf;
+using Telvibex.Common.App.UI;
 
 namespace Telvibex.DralaLin.UI.Views.PrintPreview
 {

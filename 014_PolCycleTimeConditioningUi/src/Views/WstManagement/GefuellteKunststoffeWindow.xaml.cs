@@ -12,7 +12,7 @@ namespace PolCycleTime.Conditioning.Ui.Views.WstManagement
 		public GefüllteKunststoffeWindow()
 		{
 			InitializeComponent();
-			UiHelper.MergeWithMainWindowResourceDictionary(this.Resources);
+			Telvibex.Common.App.UI.UiHelper.MergeWithMainWindowResourceDictionary(this.Resources);
 		}
 
 		public bool IsModal
