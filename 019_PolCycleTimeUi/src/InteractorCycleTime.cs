@@ -30,7 +30,6 @@ using PolCycleTime.Ui.ViewModels.Go;
 using Telvibex.Common.Logics;
 using Telvibex.Common.Wpf;
 using PolCycleTimeNet48.DataService;
-using Telvibex.Common.Wpf.Common;
 
 namespace PolCycleTime.Ui
 {

@@ -3,8 +3,6 @@ using System.Windows;
 using Telvibex.Common.App.Settings;
 using Telvibex.Common.App.UI;
 using Telvibex.Common.Wpf.Interfaces;
-using Telvibex.Common.Wpf.Resources;
-using Telvibex.MVVM.Helpers;
 using Visiblox.Charts;
 using PolCycleTime.Ui.PrismEvents;
 using PolCycleTime.Ui.ViewModels;
