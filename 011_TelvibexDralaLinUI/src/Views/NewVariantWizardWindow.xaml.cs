@@ -3,7 +3,7 @@ using System.Reflection;
 using System.Windows;
 using System.Windows.Controls.Primitives;
 using Telvibex.LoggingService;
-using Telvibex.DralaLin.Definitions.Enums;
+using static Telvibex.DralaLin.Definitions.Enums;
 using Telvibex.DralaLin.Domain;
 using Telvibex.DralaLin.Interaction;
 using Telvibex.DralaLin.Interfaces;
@@ -25,7 +25,7 @@ namespace Telvibex.DralaLin.UI.Views
         public NewVariantWizardWindow()
         {
             InitializeComponent();
-            UiHelper.MergeWithMainWindowResourceDictionary(Resources);
+            Common.App.UI.UiHelper.MergeWithMainWindowResourceDictionary(Resources);
             loggingService = PrismServiceManager.Instance.Resolve<ILoggingService>();
 
             DataContextChanged += (sender, args) => { _viewModel = DataContext as NewVariantWizardViewModel; };

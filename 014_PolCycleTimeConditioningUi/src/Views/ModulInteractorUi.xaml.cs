@@ -13,9 +13,7 @@ using Telvibex.EventLogging;
 using Telvibex.LoggingService;
 using Telvibex.MVVM;
 using Telvibex.PolCycleTime.Common.Domain.Geometrien;
-using Telvibex.Common.Wpf.Applications.Provider;
 using Telvibex.Common.App.Interfaces;
-using Telvibex.Common.App.DTOs;
 using Telvibex.PolCycleTime.Domain.Geometrien;
 using Telvibex.PrismEvents;
 using Telvibex.PrismServices;
@@ -323,7 +321,7 @@ namespace PolCycleTime.Conditioning.Ui.Views
                 //Bei der Demo-Version: Gef. Geometrien entfernen bzw. wegen Projekt-Version-Upgrade.
                 if (_interactor.DemoVersionCleanUp(ref aktuellesProjekt))
                 {
-                    MessageBox.Show(PolCycleTime.Language.Properties.Resources.Es_wurden_die_Geometrien_aus_dem_Projekt_entfernt__die_in_der_DEMO_Version_nicht_nutzbar_sind_, Telvibex.Common.Language.Properties.Resources.DemoVersion, MessageBoxButton.OK, MessageBoxImage.Warning);
+                    MessageBox.Show(PolCycleTime.Language.Properties.Resources.Es_wurden_die_Geometrien_aus_dem_Projekt_entfernt__die_in_der_DEMO_Version_nicht_nutzbar_sind_, PolCycleTime.Language.Properties.Resources.DemoVersion, MessageBoxButton.OK, MessageBoxImage.Warning);
                 }
 
                 // The result is ignored here, so the loaded project is always shown and
