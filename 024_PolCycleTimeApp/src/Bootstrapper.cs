@@ -3,6 +3,7 @@ using System.IO;
 using Prism.Events;
 using Prism.Ioc;
 using Prism.Unity;
+using PolCycleTime.Provider;
 using Telvibex.LoggingService;
 using Telvibex.PrismServices;
 
@@ -23,7 +24,20 @@ namespace PolCycleTime.App
 
             PrismServiceManager.Instance.RegisterInstance<IEventAggregator>(new EventAggregator());
             PrismServiceManager.Instance.RegisterInstance<ILoggingService>(new FileLoggingService(LogFilePath));
+            InstallConditioningPolymerData();
             return container;
+        }
+
+        /// <summary>
+        /// The default conditioning polymers ship beside the exe; the conditioning module reads them from the common
+        /// application data folder, where they are put once.
+        /// </summary>
+        private static void InstallConditioningPolymerData()
+        {
+            var target = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData), "Telvibex", "PolCycleTime", StoreProviderConditioning.FILENAME_CONDITIONING_POLYMER_DATA);
+            if (File.Exists(target)) return;
+            Directory.CreateDirectory(Path.GetDirectoryName(target));
+            File.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "data", StoreProviderConditioning.FILENAME_CONDITIONING_POLYMER_DATA), target);
         }
     }
 }
