@@ -20,7 +20,6 @@ using System.Windows.Input;
 using System.Windows.Media;
 using Telvibex.Common.App.Settings;
 using Telvibex.Common.Language;
-using Telvibex.Common.Wpf.Controls;
 using Telvibex.Common.Wpf.Helper;
 using Telvibex.LoggingService;
 using Microsoft.Win32;
@@ -30,7 +29,6 @@ using PolCycleTime.Modules.SharedUi.ItemViewModels;
 using PolCycleTime.Modules.SharedUi.PrismEvents;
 using PolCycleTime.Modules.SharedUi.ViewModels;
 using System.Reflection;
-using Telvibex.Common.App.Dto;
 using Telvibex.PolCycleTime.Common.Domain.CycleTime;
 using Telvibex.PolCycleTime.Common.Domain.Geometrien;
 using Telvibex.Common;
@@ -174,7 +172,7 @@ namespace PolCycleTime.Ui.ViewModels
                 if (instance == null)
                 {
                     instance =
-                        new ProjectViewModel(Telvibex.Common.Language.Get.Language.IetfLanguageTag);
+                        new ProjectViewModel(PolCycleTime.Language.Get.Language.IetfLanguageTag);
                 }
 
                 return instance;
@@ -1449,7 +1447,7 @@ namespace PolCycleTime.Ui.ViewModels
             {
                 MessageBox.Show(WindowsHelper.GetAppMainWindow(),
                     dialogText,
-                    Telvibex.Common.Language.Properties.Resources.DemoVersion,
+                    PolCycleTime.Language.Properties.Resources.DemoVersion,
                     MessageBoxButton.OK, MessageBoxImage.Information);
             }
         }
