@@ -2,7 +2,6 @@ using System;
 using System.Windows;
 using System.Windows.Media;
 using Telvibex.Common.App.Settings;
-using Telvibex.Common.Language.Get;
 using Telvibex.Common.Wpf.Helper;
 using Telvibex.DralaLin.Domain;
 
@@ -34,7 +33,7 @@ namespace Telvibex.DralaLin.UI
     /// <summary>
     /// Matches on the tag prefix, so "de", "de-DE" and "de-AT" all count as German.
     /// </summary>
-    public static bool GermanLanguageIsUsed => Common.Language.Get.Language.IetfLanguageTag.ToLower().StartsWith("de");
+    public static bool GermanLanguageIsUsed => PolCycleTime.Language.Get.Language.IetfLanguageTag.ToLower().StartsWith("de");
 
     public static Brush GetVarianteBrush(Variante variante)
     {

@@ -117,7 +117,7 @@ namespace Telvibex.DralaLin.UI.ViewModels
 
         public double? AngussAbfallZuschlag_Orientierung
         {
-            get { return _ui?.OnGetAngussAbfallzuschlag_Orientierung?.Invoke(Variante, extended: true); }
+            get { return _ui?.OnGetAngussAbfallzuschlag_Orientierung?.Invoke(Variante, true); }
         }
 
         public double? ArbeitszeitKostensatz
@@ -302,7 +302,7 @@ namespace Telvibex.DralaLin.UI.ViewModels
 
         public int? FormkonturKosten_Orientierung
         {
-            get { return _ui?.OnGetFormkonturKosten_Orientierung?.Invoke(Variante, extended: true); }
+            get { return _ui?.OnGetFormkonturKosten_Orientierung?.Invoke(Variante, true); }
         }
 
         public double? GemeinkostenZuschlagsFaktorArbeitszeitKosten
@@ -686,7 +686,7 @@ namespace Telvibex.DralaLin.UI.ViewModels
 
         public double? QualitaetsSicherungZuschlagsSatz_Orientierung
         {
-            get { return _ui?.OnGetQualitaetsSicherungZuschlagsSatz_Orientierung?.Invoke(Variante, extended: true); }
+            get { return _ui?.OnGetQualitaetsSicherungZuschlagsSatz_Orientierung?.Invoke(Variante, true); }
         }
 
         public double? RuestzeitUmstellungFertLose
@@ -740,7 +740,7 @@ namespace Telvibex.DralaLin.UI.ViewModels
         {
             get
             {
-                var range = _ui?.OnGetStillstandzeitenProzent_Orientierung?.Invoke(Variante, extended: true);
+                var range = _ui?.OnGetStillstandzeitenProzent_Orientierung?.Invoke(Variante, true);
 
                 // No callback, a null range or a default tuple all hide the reference range.
                 // Otherwise it reads like "5...10%".
@@ -768,7 +768,7 @@ namespace Telvibex.DralaLin.UI.ViewModels
 
         public int? StueckzahlFuerWkzAbschreibung_Orientierung
         {
-            get { return _ui?.OnGetStueckzahlFuerWkzAbschreibung_Orientierung?.Invoke(Variante, extended: true); }
+            get { return _ui?.OnGetStueckzahlFuerWkzAbschreibung_Orientierung?.Invoke(Variante, true); }
         }
 
         public double? SummeStueckkosten
@@ -1098,11 +1098,11 @@ namespace Telvibex.DralaLin.UI.ViewModels
                 if (!(
                          InputValidations.IsValid_Allgemeines(_variante) &&
                          InputValidations.IsValid_Fertigungsverfahren(_variante) &&
-                         InputValidations.IsValid_MaschinenlaufzeitZykluszeit(_variante) &&
-                         InputValidations.IsValid_StueckzahlenAusschussLosfertigung(_variante) &&
-                         InputValidations.IsValid_Verschleiss(_variante) &&
-                         InputValidations.IsValid_WerkzeugFachzahlen(_variante) &&
-                         InputValidations.IsValid_Kosten(_variante)
+                         InputValidations.IsValid_MaschinenlaufzeitZykluszeit(_variante, out _) &&
+                         InputValidations.IsValid_StueckzahlenAusschussLosfertigung(_variante, out _) &&
+                         InputValidations.IsValid_Verschleiss(_variante, out _) &&
+                         InputValidations.IsValid_WerkzeugFachzahlen(_variante, out _) &&
+                         InputValidations.IsValid_Kosten(_variante, out _)
                     ))
                 {
                     return System.Windows.Media.Brushes.IndianRed;
@@ -1180,7 +1180,7 @@ namespace Telvibex.DralaLin.UI.ViewModels
         {
             get
             {
-                if (!InputValidations.IsValid_WerkzeugFachzahlen(_variante))
+                if (!InputValidations.IsValid_WerkzeugFachzahlen(_variante, out _))
                 {
                     return System.Windows.Media.Brushes.IndianRed;
                 }
@@ -1265,7 +1265,7 @@ namespace Telvibex.DralaLin.UI.ViewModels
 
         public int? VerschleissStandzahl_Orientierung
         {
-            get { return _ui?.OnGetVerschleissStandzahl_Orientierung?.Invoke(Variante, extended: true); }
+            get { return _ui?.OnGetVerschleissStandzahl_Orientierung?.Invoke(Variante, true); }
         }
 
         public int? VerschleissStueckzahl
@@ -1297,7 +1297,7 @@ namespace Telvibex.DralaLin.UI.ViewModels
 
         public int? WerkzeugKostenFürKalkulation_Orientierung
         {
-            get { return _ui?.OnGetWkzKosten_Orientierung?.Invoke(Variante, extended: true); }
+            get { return _ui?.OnGetWkzKosten_Orientierung?.Invoke(Variante, true); }
         }
 
         public int? WerkzeugkostenMaximalfachzahl
@@ -1761,14 +1761,14 @@ namespace Telvibex.DralaLin.UI.ViewModels
         /// </summary>
         private void UpdateOrientierungsWert_StueckzahlFuerWkzAbschreibung()
         {
-            _ui?.OnGetStueckzahlFuerWkzAbschreibung_Orientierung?.Invoke(Variante, extended: true);
+            _ui?.OnGetStueckzahlFuerWkzAbschreibung_Orientierung?.Invoke(Variante, true);
 
             NotifyPropertyChanged(m => StueckzahlFuerWkzAbschreibung_Orientierung);
         }
 
         private void UpdateOrientierungsWert_VerschleissStandzahl()
         {
-            _ui?.OnGetVerschleissStandzahl_Orientierung?.Invoke(Variante, extended: true);
+            _ui?.OnGetVerschleissStandzahl_Orientierung?.Invoke(Variante, true);
 
             NotifyPropertyChanged(m => VerschleissStandzahl_Orientierung);
         }
@@ -1779,11 +1779,11 @@ namespace Telvibex.DralaLin.UI.ViewModels
         /// </summary>
         private void UpdateOrientierungsWerte_FormkonturUndWerkzeugKosten()
         {
-            _ui?.OnGetFormkonturKosten_Orientierung?.Invoke(Variante, extended: true);
+            _ui?.OnGetFormkonturKosten_Orientierung?.Invoke(Variante, true);
 
             NotifyPropertyChanged(m => FormkonturKosten_Orientierung);
 
-            _ui?.OnGetWkzKosten_Orientierung?.Invoke(Variante, extended: true);
+            _ui?.OnGetWkzKosten_Orientierung?.Invoke(Variante, true);
 
             NotifyPropertyChanged(m => WerkzeugKostenFürKalkulation_Orientierung);
         }

@@ -15,7 +15,6 @@ using Telvibex.DralaLin.UI.Views.Project;
 using Telvibex.PrismEvents;
 using Microsoft.Win32;
 using Telvibex.Common.App.Interfaces;
-using Telvibex.Common.Language.Get;
 
 namespace Telvibex.DralaLin.UI.Views
 {
@@ -47,7 +46,7 @@ namespace Telvibex.DralaLin.UI.Views
       UiHelper.MergeWithMainWindowResourceDictionary(Resources);
 
       // The language is captured once here and used for every later load through this handler.
-      RegisterForCalculationUiActions(this, Common.Language.Get.Language.IetfLanguageTag);
+      RegisterForCalculationUiActions(this, PolCycleTime.Language.Get.Language.IetfLanguageTag);
     }
 
     #endregion

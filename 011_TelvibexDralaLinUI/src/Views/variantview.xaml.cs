@@ -4,7 +4,6 @@ using System;
 using System.Collections.Generic;
 using System.Windows;
 using System.Windows.Media;
-using Telvibex.DralaLin.UI.Views.Dialogs;
 using System.Windows.Controls;
 using static Telvibex.DralaLin.Definitions.Enums;
 using Telvibex.DralaLin.Domain;
@@ -98,7 +97,7 @@ namespace Telvibex.DralaLin.UI.Views
 			string errorMessageNull = _ui.OnWerkzeugInputsAreValid?.Invoke(variante);
 			if (!string.IsNullOrWhiteSpace(errorMessageNull))
 			{
-				System.Windows.MessageBox.Show(errorMessageNull, Resources.Prüfung_der_Eingaben_Entscheidungen, MessageBoxButton.OK, MessageBoxImage.Error);
+				System.Windows.MessageBox.Show(errorMessageNull, Telvibex.DralaLin.Language.Properties.Resources.Prüfung_der_Eingaben_Entscheidungen, MessageBoxButton.OK, MessageBoxImage.Error);
 				return false;
 			}
 			return true;
@@ -116,7 +115,7 @@ namespace Telvibex.DralaLin.UI.Views
 		private void DeleteVariant_OnClick(object sender, RoutedEventArgs e)
 		{
 			// No is the default button, so pressing Enter keeps the variant.
-			var result = MessageBox.Show(Resources.Soll_die_Variante_wirklich_gelöscht_werden_, Resources.Variante_löschen, MessageBoxButton.YesNo, MessageBoxImage.Question, MessageBoxResult.No);
+			var result = MessageBox.Show(Telvibex.DralaLin.Language.Properties.Resources.Soll_die_Variante_wirklich_gelöscht_werden_, Telvibex.DralaLin.Language.Properties.Resources.Variante_löschen, MessageBoxButton.YesNo, MessageBoxImage.Question, MessageBoxResult.No);
 
 			if (result == MessageBoxResult.No) return;
 

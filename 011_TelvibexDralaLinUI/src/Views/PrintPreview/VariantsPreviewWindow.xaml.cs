@@ -1,3 +1,4 @@
+using Telvibex.Common.App.UI;
 using Telvibex.Common.Wpf;
 
 namespace Telvibex.DralaLin.UI.Views.PrintPreview

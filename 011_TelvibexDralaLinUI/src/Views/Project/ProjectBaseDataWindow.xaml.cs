@@ -1,4 +1,5 @@
 using System.Windows;
+using Telvibex.Common.App.UI;
 
 namespace Telvibex.DralaLin.UI.Views.Project
 {

@@ -150,7 +150,7 @@ public partial class ProjectView : IProjectView
 
     public void ShowMessageBoxDemoInfo(string demoInfo)
     {
-        MessageBox.Show(demoInfo, Resources.TitleDemoInfo, MessageBoxButton.OK, MessageBoxImage.Information);
+        MessageBox.Show(demoInfo, Telvibex.DralaLin.Language.Properties.Resources.TitleDemoInfo, MessageBoxButton.OK, MessageBoxImage.Information);
     }
 
 

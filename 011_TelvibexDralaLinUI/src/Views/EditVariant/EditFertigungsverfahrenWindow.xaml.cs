@@ -1,0 +1,10 @@
+namespace Telvibex.DralaLin.UI.Views.EditVariant
+{
+    public partial class EditFertigungsverfahrenWindow
+    {
+        public EditFertigungsverfahrenWindow()
+        {
+            InitializeComponent();
+        }
+    }
+}
