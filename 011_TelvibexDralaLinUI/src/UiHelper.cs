@@ -68,8 +68,12 @@ namespace Telvibex.DralaLin.UI
       }
     }
 
+    /// <summary>
+    /// Texts read from the module's resources after the call come in the given language, e.g. "en".
+    /// </summary>
     public void UpdateLanguage(string language)
     {
+      Language.Properties.Resources.Culture = System.Globalization.CultureInfo.GetCultureInfo(language);
     }
   }
 }

@@ -216,8 +216,9 @@ namespace Telvibex.DralaLin.UI.ViewModels
                 // Both false and null mean the wizard was cancelled.
                 if (result == true)
                 {
-                    _ui.OnAddWizardVariante?.Invoke(newVariantWizardViewModel.NewVariantViewModel.Variante);
+                    // The view model must exist before the results are pushed to it.
                     VariantViewModel vm = AddVariantViewModel(newVariantWizardViewModel.NewVariantViewModel.Variante);
+                    _ui.OnAddWizardVariante?.Invoke(newVariantWizardViewModel.NewVariantViewModel.Variante);
                     vm.UpdateVariante(vm.Variante);
                     _eventAggregator.GetEvent<VariantAddedEvent>().Publish(vm.Variante);
                 }

@@ -170,6 +170,10 @@ namespace Telvibex.DralaLin.UI.Views
         return;
 
       var newVariantWizardViewModel = NewVariantWizardWindow.HandleNewWizardVariant(out bool? dialogResult);
+      // A cancelled or failed wizard creates no project.
+      if (dialogResult != true)
+        return;
+
       var programDralaLin = new ProgramDralaLin(UserSettingsProvider.GetValue("Language"), "PolCycleTime");
       // The target file is set up before the wizard's variant is written into it.
       programDralaLin.InitForNew(filePath);
