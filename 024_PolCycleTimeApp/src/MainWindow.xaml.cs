@@ -13,6 +13,7 @@ namespace PolCycleTime.App
         public MainWindow()
         {
             InitializeComponent();
+            PrismServiceManager.Instance.Resolve<IEventAggregator>().GetEvent<ZoomChangedEvent>().Subscribe(KalkulationUi.OnZoomChangedEvent);
         }
 
         private void OnZoomChanged(object sender, RoutedPropertyChangedEventArgs<double> e)
