@@ -45,32 +45,9 @@ namespace Telvibex.DralaLin.UI
     /// </summary>
     public static void MergeWithMainWindowResourceDictionary(ResourceDictionary currentWindowResourceDictionary)
     {
-      try
-      {
-        // Without a main window there is nothing to copy.
-        if (Application.Current?.MainWindow == null) return;
-
-        foreach (var dictionary in Application.Current.MainWindow.Resources.MergedDictionaries)
-        {
-          currentWindowResourceDictionary?.MergedDictionaries.Add(dictionary);
-        }
-
-        foreach (var key in Application.Current.MainWindow.Resources.Keys)
-        {
-          var value = Application.Current.MainWindow.Resources[key];
-          // Add throws on a key that is already present. The catch ends the copy there and keeps
-          // the entries already added.
-          currentWindowResourceDictionary?.Add(key, value);
-        }
-      }
-      catch (Exception)
-      {
-      }
+      Telvibex.Common.App.UI.UiHelper.MergeWithMainWindowResourceDictionary(currentWindowResourceDictionary);
     }
 
-    /// <summary>
-    /// Texts read from the module's resources after the call come in the given language, e.g. "en".
-    /// </summary>
     public void UpdateLanguage(string language)
     {
       Language.Properties.Resources.Culture = System.Globalization.CultureInfo.GetCultureInfo(language);
