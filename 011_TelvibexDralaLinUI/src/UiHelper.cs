@@ -40,14 +40,6 @@ namespace Telvibex.DralaLin.UI
       return new SolidColorBrush(ColorsHelper.ColorFromHexString(variante.VariantBrushHexString));
     }
 
-    /// <summary>
-    /// Copies the main window's resources so that styles resolve in other windows.
-    /// </summary>
-    public static void MergeWithMainWindowResourceDictionary(ResourceDictionary currentWindowResourceDictionary)
-    {
-      Telvibex.Common.App.UI.UiHelper.MergeWithMainWindowResourceDictionary(currentWindowResourceDictionary);
-    }
-
     public void UpdateLanguage(string language)
     {
       Language.Properties.Resources.Culture = System.Globalization.CultureInfo.GetCultureInfo(language);

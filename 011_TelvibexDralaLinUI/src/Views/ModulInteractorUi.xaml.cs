@@ -43,7 +43,7 @@ namespace Telvibex.DralaLin.UI.Views
       // The view model must exist first, because Init fills the recent list through it.
       CalculationsInteractor.Instance.Init(this);
 
-      UiHelper.MergeWithMainWindowResourceDictionary(Resources);
+      Common.App.UI.UiHelper.MergeWithMainWindowResourceDictionary(Resources);
 
       // The language is captured once here and used for every later load through this handler.
       RegisterForCalculationUiActions(this, PolCycleTime.Language.Get.Language.IetfLanguageTag);

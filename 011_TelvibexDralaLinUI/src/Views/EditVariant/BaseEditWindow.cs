@@ -11,7 +11,7 @@ namespace Telvibex.DralaLin.UI.Views.EditVariant
     {
         public BaseEditWindow()
         {
-            UiHelper.MergeWithMainWindowResourceDictionary(Resources);
+            Common.App.UI.UiHelper.MergeWithMainWindowResourceDictionary(Resources);
         }
 
         public object ViewModel => DataContext;

@@ -1,5 +1,5 @@
-using Telvibex.Common.App.UI;
 using Telvibex.Common.Wpf;
+using Telvibex.Common.App.UI;
 
 namespace Telvibex.DralaLin.UI.Views.PrintPreview
 {
