@@ -9,10 +9,8 @@ using Telvibex.PolCycleTime.Common.Domain.CycleTime;
 using Telvibex.PrismEvents;
 using Telvibex.PrismServices;
 using Telvibex.Constants;
-using Telvibex.Interfaces;
 
 using PolCycleTime.DataModel.Core;
-using PolCycleTime.DataModel.Factories;
 using PolCycleTime.Domain;
 using PolCycleTime.Domain.DTO;
 using PolCycleTime.Language;
@@ -26,11 +24,9 @@ using PolCycleTime.Ui.Provider;
 using PolCycleTime.Ui.ViewModels;
 
 using Prism.Events;
-using PolCycleTime.Ui.ViewModels.Go;
 using Telvibex.Common.Logics;
 using Telvibex.Common.Wpf;
 using PolCycleTimeNet48.DataService;
-using Telvibex.Common.Wpf.Common;
 
 namespace PolCycleTime.Ui
 {
@@ -127,7 +123,7 @@ namespace PolCycleTime.Ui
             }
 
             // The store fills info itself when it refuses.
-            if (_storeProviderOwnData.CanSaveIt(zusatzStoff, ref info) == false)
+            if (_storeProviderOwnData.CanSaveIt(zusatzStoff, out info) == false)
             {
                 return false;
             }
@@ -168,7 +164,7 @@ namespace PolCycleTime.Ui
                 return false;
             }
 
-            if (_storeProviderOwnData.CanSaveIt(maschine, ref info) == false)
+            if (_storeProviderOwnData.CanSaveIt(maschine, out info) == false)
             {
                 return false;
             }
@@ -208,7 +204,7 @@ namespace PolCycleTime.Ui
                 return false;
             }
 
-            if (_storeProviderOwnData.CanSaveIt(polymer, ref info) == false)
+            if (_storeProviderOwnData.CanSaveIt(polymer, out info) == false)
             {
                 return false;
             }

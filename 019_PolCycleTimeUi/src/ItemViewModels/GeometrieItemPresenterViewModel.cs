@@ -166,20 +166,33 @@ namespace PolCycleTime.Ui.ItemViewModels
 
 			switch (typeOfGeometrie)
 			{
-				case GeometrieBase.ETypeOfGeometrie.Flächig:
-				case GeometrieBase.ETypeOfGeometrie.FlachringMitKern:
-				case GeometrieBase.ETypeOfGeometrie.FlachringOhneKern:
-				case GeometrieBase.ETypeOfGeometrie.GekruemmterKegelstumpf:
-				case GeometrieBase.ETypeOfGeometrie.EllipsenPrisma:
+				case GeometrieBase.ETypeOfGeometrie.KegelStangenVerteiler:
+				case GeometrieBase.ETypeOfGeometrie.KanalVerteilerRund:
+				case GeometrieBase.ETypeOfGeometrie.KanalVerteilerTrapezAbgerundet:
+				case GeometrieBase.ETypeOfGeometrie.KanalVerteilerTrapez:
+				case GeometrieBase.ETypeOfGeometrie.KanalVerteilerKreissegment:
+				case GeometrieBase.ETypeOfGeometrie.SchirmPlattenSpaltVerteiler:
+				case GeometrieBase.ETypeOfGeometrie.UnendlichePlatte:
 				case GeometrieBase.ETypeOfGeometrie.GekruemmtePlatte:
-				case GeometrieBase.ETypeOfGeometrie.GekruemmterHohlzylinder:
-				case GeometrieBase.ETypeOfGeometrie.ZylinderOhneOeseOhneWandstaerke:
-				case GeometrieBase.ETypeOfGeometrie.ZylinderOhneOeseMitWandstaerke:
-				case GeometrieBase.ETypeOfGeometrie.Noppen:
-				case GeometrieBase.ETypeOfGeometrie.Schale:
-				case GeometrieBase.ETypeOfGeometrie.ZylinderMitOhneOese:
-				case GeometrieBase.ETypeOfGeometrie.ZylinderMitOeseOhneWandstaerke:
-				case GeometrieBase.ETypeOfGeometrie.ZylinderMitOeseWandstaerke:
+				case GeometrieBase.ETypeOfGeometrie.HohlProfileKonstWanddicke:
+				case GeometrieBase.ETypeOfGeometrie.Quader:
+				case GeometrieBase.ETypeOfGeometrie.Keilstumpf:
+				case GeometrieBase.ETypeOfGeometrie.Keil:
+				case GeometrieBase.ETypeOfGeometrie.RundeckPrisma:
+				case GeometrieBase.ETypeOfGeometrie.SegmentPrisma:
+				case GeometrieBase.ETypeOfGeometrie.Zylinder:
+				case GeometrieBase.ETypeOfGeometrie.Scheibe:
+				case GeometrieBase.ETypeOfGeometrie.KegelStumpf:
+				case GeometrieBase.ETypeOfGeometrie.KuebelPrisma:
+				case GeometrieBase.ETypeOfGeometrie.Hohlzylinder:
+				case GeometrieBase.ETypeOfGeometrie.HohlkegelStumpf:
+				case GeometrieBase.ETypeOfGeometrie.Vollkugel:
+				case GeometrieBase.ETypeOfGeometrie.KugelAehnlicherVollkoerper:
+				case GeometrieBase.ETypeOfGeometrie.KugelKalotte:
+				case GeometrieBase.ETypeOfGeometrie.Hohlkugel:
+				case GeometrieBase.ETypeOfGeometrie.Rundring:
+				case GeometrieBase.ETypeOfGeometrie.Flachring:
+				case GeometrieBase.ETypeOfGeometrie.EllipsenPrisma:
 					return new GeometrieItemPresenterViewModel(geometrie);
 				default:
 					// Any enum value not listed above has no presenter and throws.

@@ -27,14 +27,14 @@ namespace PolCycleTime.Ui.Provider
             if (args.PropertyName == "FormmasseFliessfaehigkeit")
             {
                 if (project.FormmasseFliessfaehigkeit.HasValue && 
-                    project.FormmasseFliessfaehigkeit != Project.ETypeOfFormmasseFliessfaehigkeit.MittlereFliessfaehigkeit)
+                    project.FormmasseFliessfaehigkeit != Project.ETypeOfFormmasseFliessfaehigkeit.mittel)
                 {
                     info = Resources.In_der_Demo_Version_kann_nur__mittlere_Fließfähigkeit_;
 
                     // Writing the project property back here may raise another change event for
                     // the same property; that second check passes because the value is now the
                     // allowed one.
-                    project.FormmasseFliessfaehigkeit = Project.ETypeOfFormmasseFliessfaehigkeit.MittlereFliessfaehigkeit;
+                    project.FormmasseFliessfaehigkeit = Project.ETypeOfFormmasseFliessfaehigkeit.mittel;
 
                     return false;
                 }
@@ -43,11 +43,11 @@ namespace PolCycleTime.Ui.Provider
             if (args.PropertyName == "TypeOfWerkzeugKonturWerkstoffe")
             {
                 if (project.TypeOfWerkzeugKonturWerkstoffe.HasValue &&
-                    project.TypeOfWerkzeugKonturWerkstoffe != Project.ETypeOfWerkzeugKonturWerkstoffe.Chromstahl)
+                    project.TypeOfWerkzeugKonturWerkstoffe != Project.ETypeOfWerkzeugKonturWerkstoffe.ChromStaehle)
                 {
                     info = Resources.In_der_Demo_Version_kann_nur__Chromstähle_____;
 
-                    project.TypeOfWerkzeugKonturWerkstoffe = Project.ETypeOfWerkzeugKonturWerkstoffe.Chromstahl;
+                    project.TypeOfWerkzeugKonturWerkstoffe = Project.ETypeOfWerkzeugKonturWerkstoffe.ChromStaehle;
 
                     return false;
                 }
@@ -83,21 +83,21 @@ namespace PolCycleTime.Ui.Provider
             }
 
             if (project.FormmasseFliessfaehigkeit.HasValue &&
-                project.FormmasseFliessfaehigkeit != Project.ETypeOfFormmasseFliessfaehigkeit.MittlereFliessfaehigkeit)
+                project.FormmasseFliessfaehigkeit != Project.ETypeOfFormmasseFliessfaehigkeit.mittel)
             {
                 info = Resources.In_der_Demo_Version_kann_nur__mittlere_Fließfähigkeit_;
 
-                project.FormmasseFliessfaehigkeit = Project.ETypeOfFormmasseFliessfaehigkeit.MittlereFliessfaehigkeit;
+                project.FormmasseFliessfaehigkeit = Project.ETypeOfFormmasseFliessfaehigkeit.mittel;
 
                 return false;
             }
 
             if (project.TypeOfWerkzeugKonturWerkstoffe.HasValue &&
-                project.TypeOfWerkzeugKonturWerkstoffe != Project.ETypeOfWerkzeugKonturWerkstoffe.Chromstahl)
+                project.TypeOfWerkzeugKonturWerkstoffe != Project.ETypeOfWerkzeugKonturWerkstoffe.ChromStaehle)
             {
                 info = Resources.In_der_Demo_Version_kann_nur__Chromstähle_____;
 
-                project.TypeOfWerkzeugKonturWerkstoffe = Project.ETypeOfWerkzeugKonturWerkstoffe.Chromstahl;
+                project.TypeOfWerkzeugKonturWerkstoffe = Project.ETypeOfWerkzeugKonturWerkstoffe.ChromStaehle;
 
                 return false;
             }

@@ -205,17 +205,17 @@ namespace PolCycleTime.Ui.ViewModels
                 switch (this._typeOfChartValue.Value)
                 {
                     case ETypeOfChartValue.FertigungsGenauigkeit:
-                        return Language.Properties.Resources.Fertigungsgenauigkeit;
+                        return PolCycleTime.Language.Properties.Resources.Fertigungsgenauigkeit;
                     case ETypeOfChartValue.FliessFaehigkeit:
-                        return Language.Properties.Resources.Fliessfaehigkeit;
+                        return PolCycleTime.Language.Properties.Resources.Fliessfaehigkeit;
                     case ETypeOfChartValue.FliessWiderstand:
-                        return Language.Properties.Resources.Fliesswiderstand;
+                        return PolCycleTime.Language.Properties.Resources.Fliesswiderstand;
                     case ETypeOfChartValue.KonturStaehle:
-                        return Language.Properties.Resources.Konturstaehle;
+                        return PolCycleTime.Language.Properties.Resources.Konturstaehle;
                     case ETypeOfChartValue.KonturTemperatur:
-                        return Language.Properties.Resources.WkzKonturTemperatur;
+                        return PolCycleTime.Language.Properties.Resources.WkzKonturTemperatur;
                     case ETypeOfChartValue.MasseTemperatur:
-                        return Language.Properties.Resources.Massetemperatur;
+                        return PolCycleTime.Language.Properties.Resources.Massetemperatur;
                     default:
                         return null;
                 }
@@ -482,19 +482,19 @@ namespace PolCycleTime.Ui.ViewModels
             this._projectClone.TypeOfFertigungsGenauigkeit = Project.ETypeOfFertigungsGenauigkeit.Normalfertigung;
             this._projectClone.ResetProjectCalculationMembers();
             this._projectClone.CalculationIfPossible();
-            this._xValues.Add(new Tuple<string, double?, bool>(Language.Properties.Resources.Normalfertigung_Bezeichnung, this._projectClone.GetKuehlzeitByGeometrieId(this._selectedGeometrieItemPresenterViewModel.GeometrieItemViewModelObject.GeometrieObj.Id), typeOfFertigungsGenauigkeit == Project.ETypeOfFertigungsGenauigkeit.Normalfertigung));
+            this._xValues.Add(new Tuple<string, double?, bool>(PolCycleTime.Language.Properties.Resources.Normalfertigung_Bezeichnung, this._projectClone.GetKuehlzeitByGeometrieId(this._selectedGeometrieItemPresenterViewModel.GeometrieItemViewModelObject.GeometrieObj.Id), typeOfFertigungsGenauigkeit == Project.ETypeOfFertigungsGenauigkeit.Normalfertigung));
 
             /// Genaufertigung.
             this._projectClone.TypeOfFertigungsGenauigkeit = Project.ETypeOfFertigungsGenauigkeit.Genaufertigung;
             this._projectClone.ResetProjectCalculationMembers();
             this._projectClone.CalculationIfPossible();
-            this._xValues.Add(new Tuple<string, double?, bool>(Language.Properties.Resources.Genaufertigung_Bezeichnung, this._projectClone.GetKuehlzeitByGeometrieId(this._selectedGeometrieItemPresenterViewModel.GeometrieItemViewModelObject.GeometrieObj.Id), typeOfFertigungsGenauigkeit == Project.ETypeOfFertigungsGenauigkeit.Genaufertigung));
+            this._xValues.Add(new Tuple<string, double?, bool>(PolCycleTime.Language.Properties.Resources.Genaufertigung_Bezeichnung, this._projectClone.GetKuehlzeitByGeometrieId(this._selectedGeometrieItemPresenterViewModel.GeometrieItemViewModelObject.GeometrieObj.Id), typeOfFertigungsGenauigkeit == Project.ETypeOfFertigungsGenauigkeit.Genaufertigung));
 
             /// Präzisionsfertigung.
             this._projectClone.TypeOfFertigungsGenauigkeit = Project.ETypeOfFertigungsGenauigkeit.Praezisionsfertigung;
             this._projectClone.ResetProjectCalculationMembers();
             this._projectClone.CalculationIfPossible();
-            this._xValues.Add(new Tuple<string, double?, bool>(Language.Properties.Resources.Praezisionsfertigung_Bezeichnung, this._projectClone.GetKuehlzeitByGeometrieId(this._selectedGeometrieItemPresenterViewModel.GeometrieItemViewModelObject.GeometrieObj.Id), typeOfFertigungsGenauigkeit == Project.ETypeOfFertigungsGenauigkeit.Praezisionsfertigung));
+            this._xValues.Add(new Tuple<string, double?, bool>(PolCycleTime.Language.Properties.Resources.Praezisionsfertigung_Bezeichnung, this._projectClone.GetKuehlzeitByGeometrieId(this._selectedGeometrieItemPresenterViewModel.GeometrieItemViewModelObject.GeometrieObj.Id), typeOfFertigungsGenauigkeit == Project.ETypeOfFertigungsGenauigkeit.Praezisionsfertigung));
 
             this.NotifyPropertyChanged(m => this.BarChartDataPoints);
         }
@@ -506,22 +506,22 @@ namespace PolCycleTime.Ui.ViewModels
                 return;
 
             /// Fliessfaehigkeit.Gering.
-            this._projectClone.FormmasseFliessfaehigkeit = Project.ETypeOfFormmasseFliessfaehigkeit.Gering;
+            this._projectClone.FormmasseFliessfaehigkeit = Project.ETypeOfFormmasseFliessfaehigkeit.gering;
             this._projectClone.ResetProjectCalculationMembers();
             this._projectClone.CalculationIfPossible();
-            this._xValues.Add(new Tuple<string, double?, bool>(Language.Properties.Resources.Gering, this._projectClone.GetKuehlzeitByGeometrieId(this._selectedGeometrieItemPresenterViewModel.GeometrieItemViewModelObject.GeometrieObj.Id), typeOfFormmasseFliessfaehigkeit == Project.ETypeOfFormmasseFliessfaehigkeit.Gering));
+            this._xValues.Add(new Tuple<string, double?, bool>(PolCycleTime.Language.Properties.Resources.Gering, this._projectClone.GetKuehlzeitByGeometrieId(this._selectedGeometrieItemPresenterViewModel.GeometrieItemViewModelObject.GeometrieObj.Id), typeOfFormmasseFliessfaehigkeit == Project.ETypeOfFormmasseFliessfaehigkeit.gering));
 
             /// Fliessfaehigkeit.Mittel.
-            this._projectClone.FormmasseFliessfaehigkeit = Project.ETypeOfFormmasseFliessfaehigkeit.Mittel;
+            this._projectClone.FormmasseFliessfaehigkeit = Project.ETypeOfFormmasseFliessfaehigkeit.mittel;
             this._projectClone.ResetProjectCalculationMembers();
             this._projectClone.CalculationIfPossible();
-            this._xValues.Add(new Tuple<string, double?, bool>(Language.Properties.Resources.Mittel, this._projectClone.GetKuehlzeitByGeometrieId(this._selectedGeometrieItemPresenterViewModel.GeometrieItemViewModelObject.GeometrieObj.Id), typeOfFormmasseFliessfaehigkeit == Project.ETypeOfFormmasseFliessfaehigkeit.Mittel));
+            this._xValues.Add(new Tuple<string, double?, bool>(PolCycleTime.Language.Properties.Resources.Mittel, this._projectClone.GetKuehlzeitByGeometrieId(this._selectedGeometrieItemPresenterViewModel.GeometrieItemViewModelObject.GeometrieObj.Id), typeOfFormmasseFliessfaehigkeit == Project.ETypeOfFormmasseFliessfaehigkeit.mittel));
 
             /// Fliessfaehigkeit.Gross.
-            this._projectClone.FormmasseFliessfaehigkeit = Project.ETypeOfFormmasseFliessfaehigkeit.Gross;
+            this._projectClone.FormmasseFliessfaehigkeit = Project.ETypeOfFormmasseFliessfaehigkeit.gross;
             this._projectClone.ResetProjectCalculationMembers();
             this._projectClone.CalculationIfPossible();
-            this._xValues.Add(new Tuple<string, double?, bool>(Language.Properties.Resources.Gross, this._projectClone.GetKuehlzeitByGeometrieId(this._selectedGeometrieItemPresenterViewModel.GeometrieItemViewModelObject.GeometrieObj.Id), typeOfFormmasseFliessfaehigkeit == Project.ETypeOfFormmasseFliessfaehigkeit.Gross));
+            this._xValues.Add(new Tuple<string, double?, bool>(PolCycleTime.Language.Properties.Resources.Gross, this._projectClone.GetKuehlzeitByGeometrieId(this._selectedGeometrieItemPresenterViewModel.GeometrieItemViewModelObject.GeometrieObj.Id), typeOfFormmasseFliessfaehigkeit == Project.ETypeOfFormmasseFliessfaehigkeit.gross));
 
             this.NotifyPropertyChanged(m => this.BarChartDataPoints);
         }
@@ -533,22 +533,22 @@ namespace PolCycleTime.Ui.ViewModels
                 return;
 
             /// Fliesswiderstand.Gering.
-            this._projectClone.FliesswiderstandWkzKonturen = Project.ETypeOfFliessWiderstandWkzKonturen.Gering;
+            this._projectClone.FliesswiderstandWkzKonturen = Project.ETypeOfFliessWiderstandWkzKonturen.gering;
             this._projectClone.ResetProjectCalculationMembers();
             this._projectClone.CalculationIfPossible();
-            this._xValues.Add(new Tuple<string, double?, bool>(Language.Properties.Resources.Gering, this._projectClone.GetKuehlzeitByGeometrieId(this._selectedGeometrieItemPresenterViewModel.GeometrieItemViewModelObject.GeometrieObj.Id), typeOfFliessWiderstandWkzKonturen == Project.ETypeOfFliessWiderstandWkzKonturen.Gering));
+            this._xValues.Add(new Tuple<string, double?, bool>(PolCycleTime.Language.Properties.Resources.Gering, this._projectClone.GetKuehlzeitByGeometrieId(this._selectedGeometrieItemPresenterViewModel.GeometrieItemViewModelObject.GeometrieObj.Id), typeOfFliessWiderstandWkzKonturen == Project.ETypeOfFliessWiderstandWkzKonturen.gering));
 
             /// Fliesswiderstand.Mittel.
-            this._projectClone.FliesswiderstandWkzKonturen = Project.ETypeOfFliessWiderstandWkzKonturen.Mittel;
+            this._projectClone.FliesswiderstandWkzKonturen = Project.ETypeOfFliessWiderstandWkzKonturen.mittel;
             this._projectClone.ResetProjectCalculationMembers();
             this._projectClone.CalculationIfPossible();
-            this._xValues.Add(new Tuple<string, double?, bool>(Language.Properties.Resources.Mittel, this._projectClone.GetKuehlzeitByGeometrieId(this._selectedGeometrieItemPresenterViewModel.GeometrieItemViewModelObject.GeometrieObj.Id), typeOfFliessWiderstandWkzKonturen == Project.ETypeOfFliessWiderstandWkzKonturen.Mittel));
+            this._xValues.Add(new Tuple<string, double?, bool>(PolCycleTime.Language.Properties.Resources.Mittel, this._projectClone.GetKuehlzeitByGeometrieId(this._selectedGeometrieItemPresenterViewModel.GeometrieItemViewModelObject.GeometrieObj.Id), typeOfFliessWiderstandWkzKonturen == Project.ETypeOfFliessWiderstandWkzKonturen.mittel));
 
             /// Fliesswiderstand.Gross.
-            this._projectClone.FliesswiderstandWkzKonturen = Project.ETypeOfFliessWiderstandWkzKonturen.Gross;
+            this._projectClone.FliesswiderstandWkzKonturen = Project.ETypeOfFliessWiderstandWkzKonturen.gross;
             this._projectClone.ResetProjectCalculationMembers();
             this._projectClone.CalculationIfPossible();
-            this._xValues.Add(new Tuple<string, double?, bool>(Language.Properties.Resources.Gross, this._projectClone.GetKuehlzeitByGeometrieId(this._selectedGeometrieItemPresenterViewModel.GeometrieItemViewModelObject.GeometrieObj.Id), typeOfFliessWiderstandWkzKonturen == Project.ETypeOfFliessWiderstandWkzKonturen.Gross));
+            this._xValues.Add(new Tuple<string, double?, bool>(PolCycleTime.Language.Properties.Resources.Gross, this._projectClone.GetKuehlzeitByGeometrieId(this._selectedGeometrieItemPresenterViewModel.GeometrieItemViewModelObject.GeometrieObj.Id), typeOfFliessWiderstandWkzKonturen == Project.ETypeOfFliessWiderstandWkzKonturen.gross));
 
             this.NotifyPropertyChanged(m => this.BarChartDataPoints);
         }
@@ -561,34 +561,34 @@ namespace PolCycleTime.Ui.ViewModels
                 return;
 
             /// Konturstaehle.Uebl.
-            this._projectClone.TypeOfWerkzeugKonturWerkstoffe = Project.ETypeOfWerkzeugKonturWerkstoffe.Uebliche;
+            this._projectClone.TypeOfWerkzeugKonturWerkstoffe = Project.ETypeOfWerkzeugKonturWerkstoffe.UeblicheKonturstaehle;
             this._projectClone.ResetProjectCalculationMembers();
             this._projectClone.CalculationIfPossible();
-            this._xValues.Add(new Tuple<string, double?, bool>(Language.Properties.Resources.UeblKonturStaehle, this._projectClone.GetKuehlzeitByGeometrieId(this._selectedGeometrieItemPresenterViewModel.GeometrieItemViewModelObject.GeometrieObj.Id), typeOfWerkzeugKonturWerkstoffe == Project.ETypeOfWerkzeugKonturWerkstoffe.Uebliche));
+            this._xValues.Add(new Tuple<string, double?, bool>(PolCycleTime.Language.Properties.Resources.UeblKonturStaehle, this._projectClone.GetKuehlzeitByGeometrieId(this._selectedGeometrieItemPresenterViewModel.GeometrieItemViewModelObject.GeometrieObj.Id), typeOfWerkzeugKonturWerkstoffe == Project.ETypeOfWerkzeugKonturWerkstoffe.UeblicheKonturstaehle));
 
             /// Konturstaehle.Chromstaehle.
-            this._projectClone.TypeOfWerkzeugKonturWerkstoffe = Project.ETypeOfWerkzeugKonturWerkstoffe.Chromstaehle;
+            this._projectClone.TypeOfWerkzeugKonturWerkstoffe = Project.ETypeOfWerkzeugKonturWerkstoffe.ChromStaehle;
             this._projectClone.ResetProjectCalculationMembers();
             this._projectClone.CalculationIfPossible();
-            this._xValues.Add(new Tuple<string, double?, bool>(Language.Properties.Resources.Chromstaehle_Bezeichnung, this._projectClone.GetKuehlzeitByGeometrieId(this._selectedGeometrieItemPresenterViewModel.GeometrieItemViewModelObject.GeometrieObj.Id), typeOfWerkzeugKonturWerkstoffe == Project.ETypeOfWerkzeugKonturWerkstoffe.Chromstaehle));
+            this._xValues.Add(new Tuple<string, double?, bool>(PolCycleTime.Language.Properties.Resources.Chromstaehle_Bezeichnung, this._projectClone.GetKuehlzeitByGeometrieId(this._selectedGeometrieItemPresenterViewModel.GeometrieItemViewModelObject.GeometrieObj.Id), typeOfWerkzeugKonturWerkstoffe == Project.ETypeOfWerkzeugKonturWerkstoffe.ChromStaehle));
 
             /// Konturstaehle.NurNeWerkstoffe.
-            this._projectClone.TypeOfWerkzeugKonturWerkstoffe = Project.ETypeOfWerkzeugKonturWerkstoffe.NurNeWerkstoffe;
+            this._projectClone.TypeOfWerkzeugKonturWerkstoffe = Project.ETypeOfWerkzeugKonturWerkstoffe.NeWerkstoffe;
             this._projectClone.ResetProjectCalculationMembers();
             this._projectClone.CalculationIfPossible();
-            this._xValues.Add(new Tuple<string, double?, bool>(Language.Properties.Resources.NurNeWerkstoffe, this._projectClone.GetKuehlzeitByGeometrieId(this._selectedGeometrieItemPresenterViewModel.GeometrieItemViewModelObject.GeometrieObj.Id), typeOfWerkzeugKonturWerkstoffe == Project.ETypeOfWerkzeugKonturWerkstoffe.NurNeWerkstoffe));
+            this._xValues.Add(new Tuple<string, double?, bool>(PolCycleTime.Language.Properties.Resources.NurNeWerkstoffe, this._projectClone.GetKuehlzeitByGeometrieId(this._selectedGeometrieItemPresenterViewModel.GeometrieItemViewModelObject.GeometrieObj.Id), typeOfWerkzeugKonturWerkstoffe == Project.ETypeOfWerkzeugKonturWerkstoffe.NeWerkstoffe));
 
             /// Konturstaehle.Aluspezial.
-            this._projectClone.TypeOfWerkzeugKonturWerkstoffe = Project.ETypeOfWerkzeugKonturWerkstoffe.AluSpezial;
+            this._projectClone.TypeOfWerkzeugKonturWerkstoffe = Project.ETypeOfWerkzeugKonturWerkstoffe.AluSpezialLegierungen;
             this._projectClone.ResetProjectCalculationMembers();
             this._projectClone.CalculationIfPossible();
-            this._xValues.Add(new Tuple<string, double?, bool>(Language.Properties.Resources.AluSpezial, this._projectClone.GetKuehlzeitByGeometrieId(this._selectedGeometrieItemPresenterViewModel.GeometrieItemViewModelObject.GeometrieObj.Id), typeOfWerkzeugKonturWerkstoffe == Project.ETypeOfWerkzeugKonturWerkstoffe.AluSpezial));
+            this._xValues.Add(new Tuple<string, double?, bool>(PolCycleTime.Language.Properties.Resources.AluSpezial, this._projectClone.GetKuehlzeitByGeometrieId(this._selectedGeometrieItemPresenterViewModel.GeometrieItemViewModelObject.GeometrieObj.Id), typeOfWerkzeugKonturWerkstoffe == Project.ETypeOfWerkzeugKonturWerkstoffe.AluSpezialLegierungen));
 
             /// Konturstaehle.NurHartNickel.
-            this._projectClone.TypeOfWerkzeugKonturWerkstoffe = Project.ETypeOfWerkzeugKonturWerkstoffe.NurHartNickel;
+            this._projectClone.TypeOfWerkzeugKonturWerkstoffe = Project.ETypeOfWerkzeugKonturWerkstoffe.HartNickel;
             this._projectClone.ResetProjectCalculationMembers();
             this._projectClone.CalculationIfPossible();
-            this._xValues.Add(new Tuple<string, double?, bool>(Language.Properties.Resources.NurHartNickel, this._projectClone.GetKuehlzeitByGeometrieId(this._selectedGeometrieItemPresenterViewModel.GeometrieItemViewModelObject.GeometrieObj.Id), typeOfWerkzeugKonturWerkstoffe == Project.ETypeOfWerkzeugKonturWerkstoffe.NurHartNickel));
+            this._xValues.Add(new Tuple<string, double?, bool>(PolCycleTime.Language.Properties.Resources.NurHartNickel, this._projectClone.GetKuehlzeitByGeometrieId(this._selectedGeometrieItemPresenterViewModel.GeometrieItemViewModelObject.GeometrieObj.Id), typeOfWerkzeugKonturWerkstoffe == Project.ETypeOfWerkzeugKonturWerkstoffe.HartNickel));
 
             this.NotifyPropertyChanged(m => this.BarChartDataPoints);
         }

@@ -1,9 +1,6 @@
 using System.Linq.Expressions;
-using Telvibex.Common.Logics.Polymers;
-using Telvibex.Interfaces.AppCommon;
 using Telvibex.MVVM;
 using Telvibex.PolCycleTime.Common.Domain.CycleTime;
-using Telvibex.PolCycleTime.Common.Domain.Partsmakers;
 using Telvibex.PrismEvents;
 using PolCycleTime.Domain;
 using PolCycleTime.Modules.SharedUi.ItemViewModels;
@@ -46,10 +43,10 @@ namespace PolCycleTime.Ui.ViewModels
 
         private void OnLicenseChecked(LicenseCheckedPayload payload)
         {
-            // Only a demo run with manually demoulded sprue parts forces the demo-only filter; the
+            // Only a demo run moulding without sprue waste forces the demo-only filter; the
             // flag is never reset to false here, so a later full license leaves it set.
-            if (ProjectViewModel.Instance.Project.TypeOfAngussEntformung is Project.ETypeOfAngussEntformung.AngussteileManuellEntformt &&
-                ProjectViewModel.Instance.LicenseChecked.Value is false) // Demoversion
+            if (ProjectViewModel.Instance.Project.TypeOfAngussEntformung is Project.ETypeOfAngussEntformung.KeinAngussAbfall &&
+                ProjectViewModel.Instance.IsDemoVersion) // Demoversion
                 NurGeometrienDerDemoVersionAnzeigen = true;
 
             // Raised on every license check, whichever branch ran, so bindings re-read the demo
@@ -71,7 +68,7 @@ namespace PolCycleTime.Ui.ViewModels
         #region Bestimmt, ob Geometrie_Angussteile_Auswahl möglich ist
 
         /// <summary>
-        /// True while no demoulding type is set; false only for manually demoulded sprue parts.
+        /// True while no demoulding type is set; false only for moulding without sprue waste.
         /// </summary>
         public bool AngussGeometrieAuswahlMoeglich
         {
@@ -81,7 +78,7 @@ namespace PolCycleTime.Ui.ViewModels
                     return true;
 
                 return ProjectViewModel.Instance.Project.TypeOfAngussEntformung.Value is
-                           not Project.ETypeOfAngussEntformung.AngussteileManuellEntformt;
+                           not Project.ETypeOfAngussEntformung.KeinAngussAbfall;
             }
         }
 

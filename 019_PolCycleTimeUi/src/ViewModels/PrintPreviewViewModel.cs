@@ -10,7 +10,7 @@ using System.Windows.Documents;
 using System.Windows.Input;
 using Telvibex.LoggingService;
 using Telvibex.MVVM;
-using Telvibex.PolCycleTime.Common.Domain.CycleTime.Project;
+using static Telvibex.PolCycleTime.Common.Domain.CycleTime.Project;
 using Telvibex.PrismServices;
 using PolCycleTime.Domain;
 using PolCycleTime.Language.Properties;
@@ -74,7 +74,7 @@ namespace PolCycleTime.Ui.ViewModels
                 // The note is added only when an extra cooling type is set and it is not the
                 // variant whose cooling share counts toward the cycle time.
                 if (ProjectVM.TypeOfZusatzkuehlung.HasValue &&
-                    ProjectVM.TypeOfZusatzkuehlung != ETypeOfZusatzkuehlung.mit_Kühlzeitanteil_durch_Zusatzkühlung)
+                    ProjectVM.TypeOfZusatzkuehlung != ETypeOfZusatzkuehlung.Keine)
                 {
                     result += " [" + Resources.ohne_Kühlzeitanteil_durch_Zusatzkühlung__Temperierbad_Erkaltungslehre_ +
                               "]";
@@ -95,7 +95,7 @@ namespace PolCycleTime.Ui.ViewModels
                 // Removal time is shown only when the cycle time inputs are valid and the fixed 10
                 // s removal mode is not selected.
                 if (ProjectVM.ZykluszeitInputsOk && ProjectVM.Project.ZyklusZeitTypeOfEntformung !=
-                    EZykluszeitTypeOfEntformung.mit_Entformzeit_10s)
+                    EZykluszeitTypeOfEntformung.Schwerkraft)
                 {
                     return Visibility.Visible;
                 }

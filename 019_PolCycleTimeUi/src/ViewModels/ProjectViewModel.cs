@@ -20,17 +20,15 @@ using System.Windows.Input;
 using System.Windows.Media;
 using Telvibex.Common.App.Settings;
 using Telvibex.Common.Language;
-using Telvibex.Common.Wpf.Controls;
+using Telvibex.Common.Wpf;
 using Telvibex.Common.Wpf.Helper;
 using Telvibex.LoggingService;
 using Microsoft.Win32;
 using PolCycleTime.Language;
-using PolCycleTime.Modules.SharedUi.ComboBoxItems;
 using PolCycleTime.Modules.SharedUi.ItemViewModels;
 using PolCycleTime.Modules.SharedUi.PrismEvents;
 using PolCycleTime.Modules.SharedUi.ViewModels;
 using System.Reflection;
-using Telvibex.Common.App.Dto;
 using Telvibex.PolCycleTime.Common.Domain.CycleTime;
 using Telvibex.PolCycleTime.Common.Domain.Geometrien;
 using Telvibex.Common;
@@ -130,7 +128,7 @@ namespace PolCycleTime.Ui.ViewModels
             // This is true only for the "no sprue" mode; every other mode, including none chosen,
             // gives null, never false.
             angusslosesSpritzgiessen = 
-                Project?.TypeOfAngussEntformung == Project.ETypeOfAngussEntformung.KeinAnguss 
+                Project?.TypeOfAngussEntformung == Project.ETypeOfAngussEntformung.KeinAngussAbfall 
                 ? true
                 : (bool?) null;
            
@@ -174,7 +172,7 @@ namespace PolCycleTime.Ui.ViewModels
                 if (instance == null)
                 {
                     instance =
-                        new ProjectViewModel(Telvibex.Common.Language.Get.Language.IetfLanguageTag);
+                        new ProjectViewModel(PolCycleTime.Language.Get.Language.IetfLanguageTag);
                 }
 
                 return instance;
@@ -209,11 +207,11 @@ namespace PolCycleTime.Ui.ViewModels
 
                 switch (_project.TypeOfAngussEntformung.Value)
                 {
-                    case Project.ETypeOfAngussEntformung.KeinAnguss:
+                    case Project.ETypeOfAngussEntformung.KeinAngussAbfall:
                         return PolCycleTime.Language.Properties.Resources.keinAngussAbfall;
-                    case Project.ETypeOfAngussEntformung.RaeumlichGetrennt:
+                    case Project.ETypeOfAngussEntformung.AnguesseFormteileGetrennt:
                         return PolCycleTime.Language.Properties.Resources.AnguesseFormteileRaeumlichGetrenntEntformt;
-                    case Project.ETypeOfAngussEntformung.OhneRaeumlicheTrennung:
+                    case Project.ETypeOfAngussEntformung.AnguesseFormteileNichtGetrennt:
                         return PolCycleTime.Language.Properties.Resources.AnguesseFormteileOhneRaeumlicheTrennungEntformt;
                     default:
                         return null;
@@ -234,7 +232,7 @@ namespace PolCycleTime.Ui.ViewModels
                 {
                     case Project.EZykluszeitTypeOfEntformung.Schwerkraft:
                         return PolCycleTime.Language.Properties.Resources.Schwerkraft;
-                    case Project.EZykluszeitTypeOfEntformung.Roboter:
+                    case Project.EZykluszeitTypeOfEntformung.Handlingsgeraet:
                         return PolCycleTime.Language.Properties.Resources.Roboter;
                     case Project.EZykluszeitTypeOfEntformung.Manuell:
                         return PolCycleTime.Language.Properties.Resources.ManuelleEntformung;
@@ -333,11 +331,11 @@ namespace PolCycleTime.Ui.ViewModels
 
                 switch (_project.DeformationBeiEntformung)
                 {
-                    case Project.ETypeOfDeformationBeiEntformung.EherBedeutungslos:
+                    case Project.ETypeOfDeformationBeiEntformung.bedeutungslos:
                         return PolCycleTime.Language.Properties.Resources.EherBedeutungslos;
-                    case Project.ETypeOfDeformationBeiEntformung.MerklicheDeformation:
+                    case Project.ETypeOfDeformationBeiEntformung.merklich:
                         return PolCycleTime.Language.Properties.Resources.Merklich;
-                    case Project.ETypeOfDeformationBeiEntformung.GrossDeformaitonsgefahr:
+                    case Project.ETypeOfDeformationBeiEntformung.gross:
                         return PolCycleTime.Language.Properties.Resources.Gross;
                     default:
                         return null;
@@ -446,8 +444,8 @@ namespace PolCycleTime.Ui.ViewModels
         {
             get
             {
-                return _project?.Ergebnisse?.Where(m => m.TypeOfErgebnis == Ergebnis.ETypeOfErgebnis.Nutzerhinweis 
-                                                        || m.TypeOfErgebnis == Ergebnis.ETypeOfErgebnis.NutzerhinweisInfo).ToList();
+                return _project?.Ergebnisse?.Where(m => m.TypeOfErgebnis == Ergebnis.ETypeOfErgebnis.Hinweis 
+                                                        || m.TypeOfErgebnis == Ergebnis.ETypeOfErgebnis.NutzerHinweis).ToList();
             }
         }
 
@@ -455,7 +453,7 @@ namespace PolCycleTime.Ui.ViewModels
         {
             get
             {
-                return _project?.Ergebnisse?.Where(m => m.TypeOfErgebnis == Ergebnis.ETypeOfErgebnis.NutzerKonflikt).ToList();
+                return _project?.Ergebnisse?.Where(m => m.TypeOfErgebnis == Ergebnis.ETypeOfErgebnis.Konflikt).ToList();
             }
         }
 
@@ -470,11 +468,11 @@ namespace PolCycleTime.Ui.ViewModels
 
                 switch (_project.ErwarteteEinfallStellen)
                 {
-                    case Project.ETypeOfErwarteteEinfallstellen.EherBedeutungslos:
+                    case Project.ETypeOfErwarteteEinfallstellen.bedeutungslos:
                         return PolCycleTime.Language.Properties.Resources.EherBedeutungslos;
-                    case Project.ETypeOfErwarteteEinfallstellen.MerklicheEinfallstellen:
+                    case Project.ETypeOfErwarteteEinfallstellen.merklich:
                         return PolCycleTime.Language.Properties.Resources.Merklich;
-                    case Project.ETypeOfErwarteteEinfallstellen.GrosseEinfallstellen:
+                    case Project.ETypeOfErwarteteEinfallstellen.gross:
                         return PolCycleTime.Language.Properties.Resources.Gross;
                     default:
                         return null;
@@ -493,11 +491,11 @@ namespace PolCycleTime.Ui.ViewModels
 
                 switch (_project.TypeOfFertigungsGenauigkeit.Value)
                 {
-                    case Project.ETypeOfFertigungsGenauigkeit.NormalGefordert:
+                    case Project.ETypeOfFertigungsGenauigkeit.Normalfertigung:
                         return PolCycleTime.Language.Properties.Resources.Normalfertigung_Bezeichnung;
-                    case Project.ETypeOfFertigungsGenauigkeit.GenauGefordert:
+                    case Project.ETypeOfFertigungsGenauigkeit.Genaufertigung:
                         return PolCycleTime.Language.Properties.Resources.Genaufertigung_Bezeichnung;
-                    case Project.ETypeOfFertigungsGenauigkeit.PraezisionGefordert:
+                    case Project.ETypeOfFertigungsGenauigkeit.Praezisionsfertigung:
                         return PolCycleTime.Language.Properties.Resources.Praezisionsfertigung_Bezeichnung;
                     default:
                         return null;
@@ -546,11 +544,11 @@ namespace PolCycleTime.Ui.ViewModels
 
                 switch (_project.FormmasseFliessfaehigkeit.Value)
                 {
-                    case Project.ETypeOfFormmasseFliessfaehigkeit.GeringeFluiditaet:
+                    case Project.ETypeOfFormmasseFliessfaehigkeit.gering:
                         return PolCycleTime.Language.Properties.Resources.Gering;
-                    case Project.ETypeOfFormmasseFliessfaehigkeit.MittlereFluiditaet:
+                    case Project.ETypeOfFormmasseFliessfaehigkeit.mittel:
                         return PolCycleTime.Language.Properties.Resources.Mittel;
-                    case Project.ETypeOfFormmasseFliessfaehigkeit.HoheFluiditaet:
+                    case Project.ETypeOfFormmasseFliessfaehigkeit.gross:
                         return PolCycleTime.Language.Properties.Resources.Gross;
                     default:
                         return null;
@@ -590,11 +588,11 @@ namespace PolCycleTime.Ui.ViewModels
 
                 switch (_project.FliesswiderstandWkzKonturen.Value)
                 {
-                    case Project.ETypeOfFliessWiderstandWkzKonturen.Gering:
+                    case Project.ETypeOfFliessWiderstandWkzKonturen.gering:
                         return PolCycleTime.Language.Properties.Resources.Gering;
-                    case Project.ETypeOfFliessWiderstandWkzKonturen.Mittel:
+                    case Project.ETypeOfFliessWiderstandWkzKonturen.mittel:
                         return PolCycleTime.Language.Properties.Resources.Mittel;
-                    case Project.ETypeOfFliessWiderstandWkzKonturen.Hoch:
+                    case Project.ETypeOfFliessWiderstandWkzKonturen.gross:
                         return PolCycleTime.Language.Properties.Resources.Gross;
                     default:
                         return null;
@@ -673,11 +671,11 @@ namespace PolCycleTime.Ui.ViewModels
 
                 switch (_project.Formteilverzug)
                 {
-                    case Project.ETypeOfFormteilVerzug.EherBedeutungslos:
+                    case Project.ETypeOfFormteilVerzug.bedeutungslos:
                         return PolCycleTime.Language.Properties.Resources.EherBedeutungslos;
-                    case Project.ETypeOfFormteilVerzug.MerklicherVerzug:
+                    case Project.ETypeOfFormteilVerzug.merklich:
                         return PolCycleTime.Language.Properties.Resources.Merklich;
-                    case Project.ETypeOfFormteilVerzug.GrossVerzugsgefahr:
+                    case Project.ETypeOfFormteilVerzug.gross:
                         return PolCycleTime.Language.Properties.Resources.Gross;
                     default:
                         return null;
@@ -900,7 +898,7 @@ namespace PolCycleTime.Ui.ViewModels
                     case Project.ETypeOfZusatzkuehlung.ImTemperierbad:
                         text = PolCycleTime.Language.Properties.Resources.ImTemperierbad;
                         break;
-                    case Project.ETypeOfZusatzkuehlung.MitErkaltungslehre:
+                    case Project.ETypeOfZusatzkuehlung.MitErkaltungsLehre:
                         text = PolCycleTime.Language.Properties.Resources.MitErkaltungslehre;
                         break;
                 }
@@ -920,15 +918,15 @@ namespace PolCycleTime.Ui.ViewModels
 
                 switch (_project.TypeOfWerkzeugKonturWerkstoffe)
                 {
-                    case Project.ETypeOfWerkzeugKonturWerkstoffe.ChromNickelLegierung:
+                    case Project.ETypeOfWerkzeugKonturWerkstoffe.HartNickel:
                         return PolCycleTime.Language.Properties.Resources.NurHartNickel;
-                    case Project.ETypeOfWerkzeugKonturWerkstoffe.AluSpezialLegierung:
+                    case Project.ETypeOfWerkzeugKonturWerkstoffe.AluSpezialLegierungen:
                         return PolCycleTime.Language.Properties.Resources.AluSpezial;
                     case Project.ETypeOfWerkzeugKonturWerkstoffe.ChromStaehle:
                         return PolCycleTime.Language.Properties.Resources.NurChromStaehle;
-                    case Project.ETypeOfWerkzeugKonturWerkstoffe.NichteisenMetall:
+                    case Project.ETypeOfWerkzeugKonturWerkstoffe.NeWerkstoffe:
                         return PolCycleTime.Language.Properties.Resources.NurNeWerkstoffe;
-                    case Project.ETypeOfWerkzeugKonturWerkstoffe.UeblicherStahl:
+                    case Project.ETypeOfWerkzeugKonturWerkstoffe.UeblicheKonturstaehle:
                         return PolCycleTime.Language.Properties.Resources.UeblKonturStaehle;
                     default:
                         return null;
@@ -1017,11 +1015,11 @@ namespace PolCycleTime.Ui.ViewModels
             var nio = UserSettingsProvider.GetValue<int>("Wärmeeindringzahl.Hartnickel");
             return new List<KeyValuePair<Project.ETypeOfWerkzeugKonturWerkstoffe, int>>
             {
-                new KeyValuePair<Project.ETypeOfWerkzeugKonturWerkstoffe, int>(Project.ETypeOfWerkzeugKonturWerkstoffe.UeblicherStahl, wie),
+                new KeyValuePair<Project.ETypeOfWerkzeugKonturWerkstoffe, int>(Project.ETypeOfWerkzeugKonturWerkstoffe.UeblicheKonturstaehle, wie),
                 new KeyValuePair<Project.ETypeOfWerkzeugKonturWerkstoffe, int>(Project.ETypeOfWerkzeugKonturWerkstoffe.ChromStaehle, cr),
-                new KeyValuePair<Project.ETypeOfWerkzeugKonturWerkstoffe, int>(Project.ETypeOfWerkzeugKonturWerkstoffe.NichteisenMetall, ne),
-                new KeyValuePair<Project.ETypeOfWerkzeugKonturWerkstoffe, int>(Project.ETypeOfWerkzeugKonturWerkstoffe.AluSpezialLegierung, alu),
-                new KeyValuePair<Project.ETypeOfWerkzeugKonturWerkstoffe, int>(Project.ETypeOfWerkzeugKonturWerkstoffe.ChromNickelLegierung, nio)
+                new KeyValuePair<Project.ETypeOfWerkzeugKonturWerkstoffe, int>(Project.ETypeOfWerkzeugKonturWerkstoffe.NeWerkstoffe, ne),
+                new KeyValuePair<Project.ETypeOfWerkzeugKonturWerkstoffe, int>(Project.ETypeOfWerkzeugKonturWerkstoffe.AluSpezialLegierungen, alu),
+                new KeyValuePair<Project.ETypeOfWerkzeugKonturWerkstoffe, int>(Project.ETypeOfWerkzeugKonturWerkstoffe.HartNickel, nio)
             };
         }
 
@@ -1495,7 +1493,7 @@ namespace PolCycleTime.Ui.ViewModels
                                 _project.Ergebnisse.Add(new Ergebnis
                                 {
                                     Info = PolCycleTime.Language.Properties.Resources.WkzKonturTempAusserhalbZulBereich,
-                                    TypeOfErgebnis = Ergebnis.ETypeOfErgebnis.NutzerKonflikt
+                                    TypeOfErgebnis = Ergebnis.ETypeOfErgebnis.Konflikt
                                 });
                             }
 
@@ -1509,7 +1507,7 @@ namespace PolCycleTime.Ui.ViewModels
                                     _project.Ergebnisse.Add(new Ergebnis
                                     {
                                         Info = PolCycleTime.Language.Properties.Resources.Konturtemperatur_befindet_sich_ausserhalb_empfohlenen,
-                                        TypeOfErgebnis = Ergebnis.ETypeOfErgebnis.Nutzerhinweis
+                                        TypeOfErgebnis = Ergebnis.ETypeOfErgebnis.Hinweis
                                     });
                                 }
                             }
@@ -1536,7 +1534,7 @@ namespace PolCycleTime.Ui.ViewModels
                             _project.Ergebnisse.Add(new Ergebnis
                             {
                                 Info = PolCycleTime.Language.Properties.Resources.MasseTempAusserhalbZulBereich,
-                                TypeOfErgebnis = Ergebnis.ETypeOfErgebnis.NutzerKonflikt
+                                TypeOfErgebnis = Ergebnis.ETypeOfErgebnis.Konflikt
                             });
                         }
 
@@ -1548,7 +1546,7 @@ namespace PolCycleTime.Ui.ViewModels
                                 _project.Ergebnisse.Add(new Ergebnis
                                 {
                                     Info = PolCycleTime.Language.Properties.Resources.Massetemperatur_befindet_sich_ausserhalb_empfohlenen,
-                                    TypeOfErgebnis = Ergebnis.ETypeOfErgebnis.Nutzerhinweis
+                                    TypeOfErgebnis = Ergebnis.ETypeOfErgebnis.Hinweis
                                 });
                             }
                         }
@@ -1557,7 +1555,7 @@ namespace PolCycleTime.Ui.ViewModels
 
                 if (EntformungsBedingungenInputsOk)
                 {
-                    if (_project.TypeOfAngussEntformung == Project.ETypeOfAngussEntformung.KeinAnguss)
+                    if (_project.TypeOfAngussEntformung == Project.ETypeOfAngussEntformung.KeinAngussAbfall)
                     {
                         // wenn dazu noch Geometrien mit Angussfunktion:
                         if (_project.Geometrien.Any(m => m.Gruppe == GeometrieBase.ETypeOfGeometrieGruppe.Anguss))
@@ -1565,7 +1563,7 @@ namespace PolCycleTime.Ui.ViewModels
                             _project.Ergebnisse.Add(new Ergebnis
                             {
                                 Info = PolCycleTime.Language.Properties.Resources.HinweisWegenEntformungOhneAngussAbfall,
-                                TypeOfErgebnis = Ergebnis.ETypeOfErgebnis.NutzerKonflikt
+                                TypeOfErgebnis = Ergebnis.ETypeOfErgebnis.Konflikt
                             });
                         }
                     }
@@ -1791,13 +1789,13 @@ namespace PolCycleTime.Ui.ViewModels
 
             switch (result.Value)
             {
-                case Project.EFormstoffSteifigkeitHaerte.SteifHart:
+                case Project.EFormstoffSteifigkeitHaerte.EModulGroesser1200:
                     return PolCycleTime.Language.Properties.Resources.EModulGr1200;
-                case Project.EFormstoffSteifigkeitHaerte.Mittel:
+                case Project.EFormstoffSteifigkeitHaerte.EModulGroesser30Bis1200:
                     return PolCycleTime.Language.Properties.Resources.EModul30Bis1200;
-                case Project.EFormstoffSteifigkeitHaerte.Weich:
+                case Project.EFormstoffSteifigkeitHaerte.EModul3bis30:
                     return PolCycleTime.Language.Properties.Resources.EModul3Bis30;
-                case Project.EFormstoffSteifigkeitHaerte.SehrWeich:
+                case Project.EFormstoffSteifigkeitHaerte.EModulKleiner3:
                     return PolCycleTime.Language.Properties.Resources.EModulKl3;
                 default:
                     return null;
@@ -2133,7 +2131,7 @@ namespace PolCycleTime.Ui.ViewModels
             // as soon as they are complete.
             if (_project.AllInputsFuerKuehlzeitBerechnungOk == false)
             {
-                _project.AddNutzerHinweisIfNotExists(new Ergebnis {Info = PolCycleTime.Language.Properties.Resources.Es_fehlen_noch_Eingaben_bzw__Entscheidungen_, TypeOfErgebnis = Ergebnis.ETypeOfErgebnis.NutzerhinweisInfo});
+                _project.AddNutzerHinweisIfNotExists(new Ergebnis {Info = PolCycleTime.Language.Properties.Resources.Es_fehlen_noch_Eingaben_bzw__Entscheidungen_, TypeOfErgebnis = Ergebnis.ETypeOfErgebnis.NutzerHinweis});
             }
             else
             {

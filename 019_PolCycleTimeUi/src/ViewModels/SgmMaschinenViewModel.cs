@@ -8,7 +8,6 @@ using System.Windows.Threading;
 using Telvibex.Common.Wpf.Interfaces;
 using Telvibex.LoggingService;
 using Telvibex.MVVM;
-using Telvibex.PolCycleTime.Common.Infrastructure;
 using Prism.Events;
 using PolCycleTime.Domain;
 using PolCycleTime.Ui.ItemViewModels;

@@ -9,7 +9,6 @@ using System.Windows.Input;
 using Telvibex.Common.Logics;
 using Telvibex.MVVM;
 using Telvibex.PolCycleTime.Common.Domain.CycleTime;
-using Telvibex.PolCycleTime.Common.Logics;
 using PolCycleTime.Domain;
 using PolCycleTime.Domain.DTO;
 using PolCycleTime.Language.Properties;

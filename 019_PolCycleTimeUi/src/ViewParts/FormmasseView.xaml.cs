@@ -1,6 +1,5 @@
 using System.Linq;
 using System.Windows.Controls;
-using PolCycleTime.Domain.DomainObjects;
 using PolCycleTime.Ui.ViewModels;
 using PolCycleTime.Ui.Views;
 

@@ -1,14 +1,12 @@
 using System;
+using System.Linq;
 using System.Windows;
 using Telvibex.Common.App.Settings;
 using Telvibex.Common.App.UI;
 using Telvibex.Common.Wpf.Interfaces;
-using Telvibex.Common.Wpf.Resources;
-using Telvibex.MVVM.Helpers;
 using Visiblox.Charts;
 using PolCycleTime.Ui.PrismEvents;
 using PolCycleTime.Ui.ViewModels;
-using Visiblox.Charts.Printing;
 
 namespace PolCycleTime.Ui.Views
 {
@@ -49,6 +47,20 @@ namespace PolCycleTime.Ui.Views
 
         public bool ForceClose { get; set; }
 
+
+        /// <summary>
+        /// Marks the chosen point in the series of both charts that hold it.
+        /// </summary>
+        private void OnHavetoUpdateTheChart(DataPoint<string, double> dataPoint)
+        {
+            foreach (var series in LineChart.Series.Concat(BarChart.Series))
+            {
+                if (series.DataSeries?.Cast<object>().Contains(dataPoint) == true)
+                {
+                    series.SelectedItem = dataPoint;
+                }
+            }
+        }
 
         /// <summary>
         /// dialogResult is ignored.

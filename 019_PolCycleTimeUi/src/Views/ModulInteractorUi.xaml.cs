@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Windows;
 using System.Windows.Input;
 using Telvibex.Common.App.Settings;
-using Telvibex.Common.Language;
+using PolCycleTime.Language;
 using Telvibex.Common.Wpf.Applications.DataExchange;
 using Telvibex.Common.Wpf.Helper;
 using Telvibex.MVVM;

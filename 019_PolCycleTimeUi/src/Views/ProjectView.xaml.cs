@@ -1,4 +1,3 @@
-using Telvibex.Common.Wpf.Common;
 using PolCycleTime.Ui.PrismEvents;
 using PolCycleTime.Ui.ViewModels;
 using System;

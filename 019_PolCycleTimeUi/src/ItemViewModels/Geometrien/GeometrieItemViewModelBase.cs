@@ -210,10 +210,10 @@ namespace PolCycleTime.Ui.ItemViewModels.Geometrien
                 case GeometrieBase.ETypeOfGeometrie.Vollkugel:
                     result = new VollkugelItemViewModel(geometrie);
                     break;
-                case GeometrieBase.ETypeOfGeometrie.Segment_oder_Prisma:
+                case GeometrieBase.ETypeOfGeometrie.SegmentPrisma:
                     result = new SegmentPrismaItemViewModel(geometrie);
                     break;
-                case GeometrieBase.ETypeOfGeometrie.schirm_Plattenspaltverteiler:
+                case GeometrieBase.ETypeOfGeometrie.SchirmPlattenSpaltVerteiler:
                     result = new SchimrPlattenSpaltVerteilerItemViewModel(geometrie);
                     break;
                 case GeometrieBase.ETypeOfGeometrie.Rundring:
@@ -228,10 +228,10 @@ namespace PolCycleTime.Ui.ItemViewModels.Geometrien
                 case GeometrieBase.ETypeOfGeometrie.Quader:
                     result = new QuaderItemViewModel(geometrie);
                     break;
-                case GeometrieBase.ETypeOfGeometrie.Kugelkalotte:
+                case GeometrieBase.ETypeOfGeometrie.KugelKalotte:
                     result = new KugelkalotteItemViewModel(geometrie);
                     break;
-                case GeometrieBase.ETypeOfGeometrie.KugelAehnlVollkoerper:
+                case GeometrieBase.ETypeOfGeometrie.KugelAehnlicherVollkoerper:
                     result = new KugelAehnlVollkoerperItemViewModel(geometrie);
                     break;
                 case GeometrieBase.ETypeOfGeometrie.KuebelPrisma:
@@ -243,19 +243,19 @@ namespace PolCycleTime.Ui.ItemViewModels.Geometrien
                 case GeometrieBase.ETypeOfGeometrie.Keil:
                     result = new KeilItemViewModel(geometrie);
                     break;
-                case GeometrieBase.ETypeOfGeometrie.Kegelstumpf:
+                case GeometrieBase.ETypeOfGeometrie.KegelStumpf:
                     result = new KegelstumpfItemViewModel(geometrie);
                     break;
                 case GeometrieBase.ETypeOfGeometrie.Hohlzylinder:
                     result = new HohlzylinderItemViewModel(geometrie);
                     break;
-                case GeometrieBase.ETypeOfGeometrie.HohlProfilKonstanterWanddicke:
+                case GeometrieBase.ETypeOfGeometrie.HohlProfileKonstWanddicke:
                     result = new HohlProfilKonstanterWanddickeViewModel(geometrie);
                     break;
-                case GeometrieBase.ETypeOfGeometrie.HohlKugel:
+                case GeometrieBase.ETypeOfGeometrie.Hohlkugel:
                     result = new HohlKugelItemViewModel(geometrie);
                     break;
-                case GeometrieBase.ETypeOfGeometrie.HohlKegelStumpf:
+                case GeometrieBase.ETypeOfGeometrie.HohlkegelStumpf:
                     result = new HohlKegelStumpfItemViewModel(geometrie);
                     break;
                 case GeometrieBase.ETypeOfGeometrie.EllipsenPrisma:
@@ -264,22 +264,22 @@ namespace PolCycleTime.Ui.ItemViewModels.Geometrien
                 case GeometrieBase.ETypeOfGeometrie.UnendlichePlatte:
                     result = new UnendlichePlatteItemViewModel(geometrie);
                     break;
-                case GeometrieBase.ETypeOfGeometrie.GekruemmtePlatten:
+                case GeometrieBase.ETypeOfGeometrie.GekruemmtePlatte:
                     result = new GekruemmtePlatteItemViewModel(geometrie);
                     break;
-                case GeometrieBase.ETypeOfGeometrie.KanalverteilerRund:
+                case GeometrieBase.ETypeOfGeometrie.KanalVerteilerRund:
                     result = new KanalverteilerRundItemViewModel(geometrie);
                     break;
-                case GeometrieBase.ETypeOfGeometrie.KegelStangenverteiler:
+                case GeometrieBase.ETypeOfGeometrie.KegelStangenVerteiler:
                     result = new KegelStangenverteilerItemViewModel(geometrie);
                     break;
-                case GeometrieBase.ETypeOfGeometrie.KanalverteilerRechteckig:
+                case GeometrieBase.ETypeOfGeometrie.KanalVerteilerTrapezAbgerundet:
                     result = new KanalverteilerRundItemViewModel(geometrie);
                     break;
-                case GeometrieBase.ETypeOfGeometrie.KanalverteilerTrapezfoermig:
+                case GeometrieBase.ETypeOfGeometrie.KanalVerteilerTrapez:
                     result = new KanalverteilerTrapezItemViewModel(geometrie);
                     break;
-                case GeometrieBase.ETypeOfGeometrie.KanalverteilerKreissegment:
+                case GeometrieBase.ETypeOfGeometrie.KanalVerteilerKreissegment:
                     result = new KanalverteilerKreissegmentItemViewModel(geometrie);
                     break;
                 default:

@@ -8,7 +8,6 @@ using Telvibex.LoggingService;
 using Telvibex.MVVM;
 using Telvibex.PrismServices;
 using PolCycleTime.Domain;
-using PolCycleTime.Modules.SharedUi.Classes;
 using OwnDataPrintOverview = PolCycleTime.Ui.Printing.OwnData.FlowDocReaderOwnDataView;
 
 namespace PolCycleTime.Ui.ViewModels.OwnData

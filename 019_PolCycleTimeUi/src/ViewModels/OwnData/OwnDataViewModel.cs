@@ -6,7 +6,6 @@ using System.Windows;
 using System.Windows.Input;
 using System.Windows.Threading;
 using Telvibex.MVVM;
-using Telvibex.PolCycleTime.Common.Infrastructure;
 using Telvibex.Common.Wpf.Helper;
 using Telvibex.LoggingService;
 using Prism.Events;

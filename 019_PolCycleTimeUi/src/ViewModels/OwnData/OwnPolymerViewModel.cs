@@ -6,9 +6,7 @@ using Telvibex.Constants.Enums;
 using Telvibex.MVVM;
 using Telvibex.PolCycleTime.Common.Domain.Geometrien;
 using PolCycleTime.DataModel.Core;
-using PolCycleTime.Modules.SharedUi.Classes;
 using PolCycleTime.Ui.PrismEvents;
-using PolCycleTime.Ui.Modules.CycleTime.Classes;
 using Telvibex.PrismServices;
 
 namespace PolCycleTime.Ui.ViewModels.OwnData
@@ -56,7 +54,7 @@ namespace PolCycleTime.Ui.ViewModels.OwnData
             {
                 // Shown only for amorphous thermoplastics; a null polymer or null structure
                 // collapses it.
-                if (Polymer?.TypeOfPolymerStruktur != EPolymerStruktur.AmorphesThermoPlast)
+                if (Polymer?.TypeOfPolymerStruktur != EPolymerStruktur.AmorpherThermoplast)
                 {
                     return Visibility.Collapsed;
                 }
@@ -70,7 +68,7 @@ namespace PolCycleTime.Ui.ViewModels.OwnData
             get
             {
                 // Shown only for elastomers; a null polymer or null structure collapses it.
-                if (Polymer?.TypeOfPolymerStruktur != EPolymerStruktur.Elastomer)
+                if (Polymer?.TypeOfPolymerStruktur != EPolymerStruktur.AmorpherThermoplastElastomer)
                 {
                     return Visibility.Collapsed;
                 }

@@ -33,7 +33,7 @@ namespace PolCycleTime.Ui.ViewModels.OwnData
         {
             // The description language follows the UI language tag: any tag starting with "de"
             // uses the German text, and every other tag uses the English one.
-            var ietf = Telvibex.Common.Language.Get.Language.IetfLanguageTag.ToLower();
+            var ietf = PolCycleTime.Language.Get.Language.IetfLanguageTag.ToLower();
             Zusatzstoff.Designation = itemViewModel.DomainZusatzStoff.ZusatzStoff.Kuerzel;
             Zusatzstoff.Description = ietf.StartsWith("de")
                 ? itemViewModel.DomainZusatzStoff.ZusatzStoff.Beschreibung
