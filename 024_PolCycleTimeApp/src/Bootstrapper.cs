@@ -6,6 +6,7 @@ using Prism.Unity;
 using Telvibex.ClimateNet48.DataService;
 using Telvibex.LoggingService;
 using Telvibex.PrismServices;
+using PolCycleTimeNet48.DataService;
 
 namespace PolCycleTime.App
 {
@@ -26,6 +27,7 @@ namespace PolCycleTime.App
             PrismServiceManager.Instance.RegisterInstance<ILoggingService>(new FileLoggingService(LogFilePath));
             // The modules resolve the data services by their classes; one instance each serves the program.
             PrismServiceManager.Instance.RegisterType<Net48DataServiceClimate, Net48DataServiceClimate>("", singleton: true);
+            PrismServiceManager.Instance.RegisterType<Net48DataServicePolCycleTime, Net48DataServicePolCycleTime>("", singleton: true);
             return container;
         }
     }
