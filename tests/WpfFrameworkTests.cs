@@ -38,7 +38,7 @@ namespace PolCycleTime.Tests
                 System.Threading.Thread.Sleep(20);
             }
             Assert.Equal(2, shown.Count);
-            Assert.Contains("Ihre Entscheidung Klima hat sich geändert. Prüfen/Korrigieren Sie ggf. Ihre Eingabe(n) bezüglich 'Wassergehalt'.", shown);
+            Assert.Contains("Ihre Entscheidung 'Klima' hat sich geändert. Prüfen/Korrigieren Sie ggf. Ihre Eingabe(n) bezüglich 'Wassergehalt'.", shown);
 
             provider.EnablePropertyChangedEvents(false, true);
             Assert.Empty(shown);

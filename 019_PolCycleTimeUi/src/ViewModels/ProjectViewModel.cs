@@ -1447,7 +1447,7 @@ namespace PolCycleTime.Ui.ViewModels
             {
                 MessageBox.Show(WindowsHelper.GetAppMainWindow(),
                     dialogText,
-                    Telvibex.Common.Language.Properties.Resources.DemoVersion,
+                    PolCycleTime.Language.Properties.Resources.DemoVersion,
                     MessageBoxButton.OK, MessageBoxImage.Information);
             }
         }

@@ -256,7 +256,7 @@ namespace PolCycleTime.Ui.Views
             bool allowed = InteractorCycleTime.Instance.CheckAgainstDemoVersion(args, projectViewModel.Project, out message);
             if (!string.IsNullOrWhiteSpace(message))
             {
-               MessageBox.Show(WindowsHelper.GetAppMainWindow(), message, Telvibex.Common.Language.Properties.Resources.DemoVersion, MessageBoxButton.OK, MessageBoxImage.Asterisk);
+               MessageBox.Show(WindowsHelper.GetAppMainWindow(), message, PolCycleTime.Language.Properties.Resources.DemoVersion, MessageBoxButton.OK, MessageBoxImage.Asterisk);
             }
             return allowed;
          };

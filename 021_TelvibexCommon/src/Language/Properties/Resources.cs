@@ -38,9 +38,6 @@ namespace Telvibex.Common.Language.Properties
         /// <summary>amorpher thermoplastischer Elastomer</summary>
         public static string amorpher_thermoplastischer_Elastomer => ResourceManager.GetString("amorpher_thermoplastischer_Elastomer", Culture);
 
-        /// <summary>DEMO-Version</summary>
-        public static string DemoVersion => ResourceManager.GetString("DemoVersion", Culture);
-
         /// <summary>Der Wert '{0}' hat sich geändert. Prüfen/Korrigieren Sie ggf. Ihre Eingabe(n) bezüglich '{1}'.</summary>
         public static string Der_Wert__input__hat_sich_geändert__Prüfen_Korrigieren_Sie_ggf__Ihre_Eingabe_n__bezüglich___dep___ => ResourceManager.GetString("Der_Wert__input__hat_sich_geändert__Prüfen_Korrigieren_Sie_ggf__Ihre_Eingabe_n__bezüglich___dep___", Culture);
 
