@@ -134,10 +134,10 @@ namespace PolCycleTime.Ui
 
             if (single != null)
             {
+                // The text names its placeholder "{zusatzStoff.Designation}", which string.Format can't fill.
                 info =
-                    string.Format(
-                        Resources.Zusatzstoff_mit_der_Bezeichnung___zusatzStoff_Designation___existiert_bereits_in_der_Datenbank_,
-                        zusatzStoff.Designation);
+                    Resources.Zusatzstoff_mit_der_Bezeichnung___zusatzStoff_Designation___existiert_bereits_in_der_Datenbank_
+                        .Replace("{zusatzStoff.Designation}", zusatzStoff.Designation);
                 return false;
 
             }
@@ -173,10 +173,10 @@ namespace PolCycleTime.Ui
 
             if (single != null)
             {
+                // The text names its placeholder "{zusatzStoff.Designation}", which string.Format can't fill.
                 info =
-                    string.Format(
-                        Resources.Zusatzstoff_mit_der_Bezeichnung___zusatzStoff_Designation___existiert_bereits_in_der_Datenbank_,
-                        maschine.Designation);
+                    Resources.Zusatzstoff_mit_der_Bezeichnung___zusatzStoff_Designation___existiert_bereits_in_der_Datenbank_
+                        .Replace("{zusatzStoff.Designation}", maschine.Designation);
                 return false;
 
             }
