@@ -9,10 +9,8 @@ using Telvibex.PolCycleTime.Common.Domain.CycleTime;
 using Telvibex.PrismEvents;
 using Telvibex.PrismServices;
 using Telvibex.Constants;
-using Telvibex.Interfaces;
 
 using PolCycleTime.DataModel.Core;
-using PolCycleTime.DataModel.Factories;
 using PolCycleTime.Domain;
 using PolCycleTime.Domain.DTO;
 using PolCycleTime.Language;
@@ -26,7 +24,6 @@ using PolCycleTime.Ui.Provider;
 using PolCycleTime.Ui.ViewModels;
 
 using Prism.Events;
-using PolCycleTime.Ui.ViewModels.Go;
 using Telvibex.Common.Logics;
 using Telvibex.Common.Wpf;
 using PolCycleTimeNet48.DataService;
@@ -126,7 +123,7 @@ namespace PolCycleTime.Ui
             }
 
             // The store fills info itself when it refuses.
-            if (_storeProviderOwnData.CanSaveIt(zusatzStoff, ref info) == false)
+            if (_storeProviderOwnData.CanSaveIt(zusatzStoff, out info) == false)
             {
                 return false;
             }
@@ -137,10 +134,10 @@ namespace PolCycleTime.Ui
 
             if (single != null)
             {
+                // The text names its placeholder "{zusatzStoff.Designation}", which string.Format can't fill.
                 info =
-                    string.Format(
-                        Resources.Zusatzstoff_mit_der_Bezeichnung___zusatzStoff_Designation___existiert_bereits_in_der_Datenbank_,
-                        zusatzStoff.Designation);
+                    Resources.Zusatzstoff_mit_der_Bezeichnung___zusatzStoff_Designation___existiert_bereits_in_der_Datenbank_
+                        .Replace("{zusatzStoff.Designation}", zusatzStoff.Designation);
                 return false;
 
             }
@@ -167,7 +164,7 @@ namespace PolCycleTime.Ui
                 return false;
             }
 
-            if (_storeProviderOwnData.CanSaveIt(maschine, ref info) == false)
+            if (_storeProviderOwnData.CanSaveIt(maschine, out info) == false)
             {
                 return false;
             }
@@ -176,10 +173,10 @@ namespace PolCycleTime.Ui
 
             if (single != null)
             {
+                // The text names its placeholder "{zusatzStoff.Designation}", which string.Format can't fill.
                 info =
-                    string.Format(
-                        Resources.Zusatzstoff_mit_der_Bezeichnung___zusatzStoff_Designation___existiert_bereits_in_der_Datenbank_,
-                        maschine.Designation);
+                    Resources.Zusatzstoff_mit_der_Bezeichnung___zusatzStoff_Designation___existiert_bereits_in_der_Datenbank_
+                        .Replace("{zusatzStoff.Designation}", maschine.Designation);
                 return false;
 
             }
@@ -207,7 +204,7 @@ namespace PolCycleTime.Ui
                 return false;
             }
 
-            if (_storeProviderOwnData.CanSaveIt(polymer, ref info) == false)
+            if (_storeProviderOwnData.CanSaveIt(polymer, out info) == false)
             {
                 return false;
             }

@@ -8,6 +8,7 @@ using PolCycleTime.Provider;
 using Telvibex.ClimateNet48.DataService;
 using Telvibex.LoggingService;
 using Telvibex.PrismServices;
+using PolCycleTimeNet48.DataService;
 
 namespace PolCycleTime.App
 {
