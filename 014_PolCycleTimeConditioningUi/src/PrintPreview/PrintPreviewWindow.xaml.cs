@@ -8,7 +8,7 @@ namespace PolCycleTime.Conditioning.Ui.PrintPreview
         public PrintPreviewWindow(IModulInteractorUi mainUi)
         {
             InitializeComponent();
-            UiHelper.MergeWithMainWindowResourceDictionary(Resources);
+            Telvibex.Common.App.UI.UiHelper.MergeWithMainWindowResourceDictionary(Resources);
             FlowDocReader.MainUi = mainUi;
         }
     }

@@ -8,7 +8,7 @@ namespace PolCycleTime.Conditioning.Ui.PrintPreview.OwnData
         public PrintPreviewOwnDataWindow()
         {
             InitializeComponent();
-            UiHelper.MergeWithMainWindowResourceDictionary(Resources);
+            Telvibex.Common.App.UI.UiHelper.MergeWithMainWindowResourceDictionary(Resources);
             Loaded += (sender, args) =>
             {
                 //Falls es wieder neu geladen wird!

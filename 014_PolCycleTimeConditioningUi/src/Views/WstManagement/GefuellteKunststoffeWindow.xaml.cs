@@ -1,5 +1,7 @@
 using Telvibex.Common.App.UI;
 using Telvibex.Common.Wpf.Interfaces;
+using PolCycleTime.Conditioning.Ui.ViewModels.WstManagement;
+using PolCycleTime.Modules.SharedUi.ViewModels;
 using System.Windows;
 
 namespace PolCycleTime.Conditioning.Ui.Views.WstManagement
@@ -12,7 +14,7 @@ namespace PolCycleTime.Conditioning.Ui.Views.WstManagement
 		public GefüllteKunststoffeWindow()
 		{
 			InitializeComponent();
-			UiHelper.MergeWithMainWindowResourceDictionary(this.Resources);
+			Telvibex.Common.App.UI.UiHelper.MergeWithMainWindowResourceDictionary(this.Resources);
 		}
 
 		public bool IsModal
@@ -30,6 +32,29 @@ namespace PolCycleTime.Conditioning.Ui.Views.WstManagement
 			{
 				DialogResult = dialogResult;
 				this.Close();
+			}
+		}
+
+		private void PolymerUebernehmen_OnClick(object sender, RoutedEventArgs e)
+		{
+			var viewModel = DataContext as GefüllteKunststoffeViewModel;
+			viewModel?.SetInputValues(viewModel.GetDbPolymerData(DatabasePolymerComboBox.SelectedItem as string));
+		}
+
+		private void ZusatzstoffHinzufuegen_OnClick(object sender, RoutedEventArgs e)
+		{
+			var viewModel = DataContext as GefüllteKunststoffeViewModel;
+			if (MöglicheZusatzstoffeListBox.SelectedItem is ZusatzstoffItemViewModel item && viewModel?.CurrentAssignedZusatzstoffItemViewModels.Contains(item) == false)
+			{
+				viewModel.AddZusatzStoffToAssignedItems(item);
+			}
+		}
+
+		private void ZusatzstoffLoeschen_OnClick(object sender, RoutedEventArgs e)
+		{
+			if (AssignedZusatzstoffeListBox.SelectedItem is ZusatzstoffItemViewModel item)
+			{
+				(DataContext as GefüllteKunststoffeViewModel)?.RemoveZusatzstoffFromAssignedItems(item);
 			}
 		}
 	}

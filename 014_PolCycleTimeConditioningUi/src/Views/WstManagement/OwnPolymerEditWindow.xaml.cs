@@ -13,7 +13,7 @@ namespace PolCycleTime.Conditioning.Ui.Views.WstManagement
 			InitializeComponent();
 			// Merges the main window's resources so shared styles resolve in this separate
 			// top-level window.
-			UiHelper.MergeWithMainWindowResourceDictionary(this.Resources);
+			Telvibex.Common.App.UI.UiHelper.MergeWithMainWindowResourceDictionary(this.Resources);
 		}
 	}
 }
