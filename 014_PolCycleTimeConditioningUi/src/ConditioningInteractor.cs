@@ -53,7 +53,7 @@ namespace PolCycleTime.Conditioning.Ui
         {
             if (_defaultWerkstoffDataProvider.GetPolymer(polymer.Bezeichnung) != null)
             {
-                failedInfo = string.Format(Resources.Polymer_mit_der_Bezeichnung_existiert, polymer.Bezeichnung);
+                failedInfo = string.Format(Resources.Polymer_mit_der_Bezeichnung___0___existiert_bereits_, polymer.Bezeichnung);
                 return _ownWerkstoffDataProvider.GetPolymers();
             }
             return _ownWerkstoffDataProvider.AddPolymer(polymer, out failedInfo);
@@ -255,7 +255,7 @@ namespace PolCycleTime.Conditioning.Ui
         {
             if (_defaultWerkstoffDataProvider.GetPolymer(polymer.Bezeichnung) != null)
             {
-                failedInfo = string.Format(Resources.Polymer_mit_der_Bezeichnung_existiert, polymer.Bezeichnung);
+                failedInfo = string.Format(Resources.Polymer_mit_der_Bezeichnung___0___existiert_bereits_, polymer.Bezeichnung);
                 return _ownWerkstoffDataProvider.GetPolymers();
             }
             return _ownWerkstoffDataProvider.UpdatePolymer(polymer, oldBezeichnung, out failedInfo);

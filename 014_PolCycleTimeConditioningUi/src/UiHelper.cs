@@ -4,7 +4,7 @@ using PolCycleTime.Conditioning.Ui.ViewModels.WstManagement;
 using Telvibex.Common.Language.Properties;
 using Telvibex.Common.Wpf.Helper;
 using Telvibex.PolCycleTime.Common.Domain.Geometrien;
-using Telvibex.PolCycleTime.Common.Domain.Konditionierung.ConditioningProject;
+using static Telvibex.PolCycleTime.Common.Domain.Konditionierung.ConditioningProject;
 using PolCycleTime.Conditioning.Ui.Views.WstManagement;
 using System;
 using System.Collections.Generic;

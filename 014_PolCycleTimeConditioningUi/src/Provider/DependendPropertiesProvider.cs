@@ -34,14 +34,14 @@ namespace PolCycleTime.Conditioning.Ui.Provider
             // and adds no note.
             bool isInput = true;
 
-            if (propertyName == nameof(ConditioningViewModel.KlimaDaten))
+            if (propertyName == nameof(ConditioningProject.KlimaDaten))
             {
                 isInput = false;
                 inputCombined = PL.Resources.zur_Klima__Anwendungsbedingung;
                 message = PL.Resources.gewünschter_mittlerer_Wassergehalt;
             }
 
-            else if (propertyName == nameof(ConditioningViewModel.SelectedPolymerItem))
+            else if (propertyName == nameof(ProjectViewModel.SelectedPolymerItem))
             {
                 isInput = false;
                 inputCombined = PL.Resources.zum_Polymer;

@@ -316,7 +316,7 @@ namespace PolCycleTime.Conditioning.Ui.ViewModels
                                 {
                                     Minimum = _selectedMinValue,
                                     Maximum = _selectedMaxValue,
-                                    TypeOfData = _conditionTemperaturIsChecked ? ChartDataSettings.ETypeOfData.Temperatur : ChartDataSettings.ETypeOfData.AnfangsWassgerGehalt,
+                                    TypeOfData = _conditionTemperaturIsChecked ? ChartDataSettings.ETypeOfData.KonditioniertTemperatur : ChartDataSettings.ETypeOfData.AnfangsWassergehalt,
                                 },
                             };
         }

@@ -2,7 +2,6 @@ using System;
 using System.Windows;
 using System.Windows.Controls;
 using LiveCharts;
-using LiveCharts.Helpers;
 using PolCycleTime.Conditioning.Ui.ViewModels;
 using PolCycleTime.Language.Properties;
 

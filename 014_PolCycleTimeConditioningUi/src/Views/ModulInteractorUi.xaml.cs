@@ -16,7 +16,6 @@ using Telvibex.PolCycleTime.Common.Domain.Geometrien;
 using Telvibex.Common.Wpf.Applications.Provider;
 using Telvibex.Common.App.Interfaces;
 using Telvibex.Common.App.DTOs;
-using Telvibex.PolCycleTime.Domain.Geometrien;
 using Telvibex.PrismEvents;
 using Telvibex.PrismServices;
 using PolCycleTime.Conditioning.Ui.DataExchangeItems;
@@ -269,7 +268,7 @@ namespace PolCycleTime.Conditioning.Ui.Views
             var geometrieUriTuples = GeometrienUiManager.CreateGeometrieImageUriTuples(_interactor.GeometrieChanged(geometrie, typeOfEditChange),
                 (g) => { return _interactor.IsGeometrieUseable(g); });
 
-            _projectViewModel.UpdateGeometries(geometrieUriTuples, Language.IetfLanguageTag);
+            _projectViewModel.UpdateGeometries(geometrieUriTuples, _mainViewModel.Language);
 
             // Any geometry change, whatever its edit type, ends in a fresh calculation and
             // publication of results.
@@ -540,7 +539,7 @@ namespace PolCycleTime.Conditioning.Ui.Views
             // after geometry edits.
             var geometrieUriTuples = GeometrienUiManager.CreateGeometrieImageUriTuples(project.Geometries, (g) => { return _interactor.IsGeometrieUseable(g); });
 
-            _projectViewModel.UpdateGeometries(geometrieUriTuples, Language.IetfLanguageTag);
+            _projectViewModel.UpdateGeometries(geometrieUriTuples, _mainViewModel.Language);
 
             NewRegistrationForProjectViewModelPropertyChanges(_projectViewModel);
 

@@ -41,11 +41,11 @@ namespace PolCycleTime.Conditioning.Ui.Views.WstManagement
         }
 
         /// <summary>
-        /// Call only after the view has loaded, because the view model is created then.
+        /// Before the view has loaded there is no view model yet; it reads the own polymers when it is created.
         /// </summary>
         public void OwnPolymersAdded(List<ConditioningPolymer> ownPolymers)
         {
-            _viewModel.UpdatePolymerViewModels(ownPolymers);
+            _viewModel?.UpdatePolymerViewModels(ownPolymers);
         }
 
         private WerkstoffManagementViewModel CreateAndInitViewModel()
