@@ -4,7 +4,6 @@ using Telvibex.Common.Language.Properties;
 using Telvibex.Common.Provider;
 using Telvibex.PolCycleTime.Common.Domain.Konditionierung;
 using PolCycleTime.Modules.SharedUi.ViewModels;
-using Prism.Regions;
 using System.Linq;
 using PL=PolCycleTime.Language.Properties;
 using System.Windows;

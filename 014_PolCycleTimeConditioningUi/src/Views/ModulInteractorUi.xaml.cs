@@ -3,6 +3,7 @@ using Telvibex.PolCycleTime.Common.Domain.Konditionierung;
 using Telvibex.Common.Language.Properties;
 using Telvibex.Common.Wpf.Applications.DataExchange;
 using Telvibex.Common.Wpf.Applications.Views;
+using Telvibex.Common.Wpf.Helper;
 using System;
 using System.ComponentModel;
 using System.Globalization;
@@ -13,9 +14,7 @@ using Telvibex.EventLogging;
 using Telvibex.LoggingService;
 using Telvibex.MVVM;
 using Telvibex.PolCycleTime.Common.Domain.Geometrien;
-using Telvibex.Common.Wpf.Applications.Provider;
 using Telvibex.Common.App.Interfaces;
-using Telvibex.Common.App.DTOs;
 using Telvibex.PrismEvents;
 using Telvibex.PrismServices;
 using PolCycleTime.Conditioning.Ui.DataExchangeItems;
@@ -28,10 +27,8 @@ using System.Collections.Generic;
 using System.Windows.Input;
 using Prism.Events;
 using System.Reflection;
-using Telvibex.PolCycleTime.Common.Domain.Tables;
 using PolCycleTime.Conditioning.Ui.Provider;
 using Telvibex.Climate.Wpf;
-using Telvibex.DataContainer.Tables;
 using Newtonsoft.Json;
 
 namespace PolCycleTime.Conditioning.Ui.Views

@@ -9,7 +9,6 @@ using Telvibex.MVVM;
 using Telvibex.PolCycleTime.Common.Domain.Konditionierung;
 using Telvibex.PrismServices;
 using PolCycleTime.Conditioning.Ui.PrintPreview.OwnData;
-using PolCycleTime.Conditioning.Ui.PrintPreview.PolymerSpecificInputData;
 using PolCycleTime.Conditioning.Ui.Provider;
 namespace PolCycleTime.Conditioning.Ui.ViewModels.WstManagement
 {
