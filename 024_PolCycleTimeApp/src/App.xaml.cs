@@ -1,5 +1,7 @@
+using System.IO;
 using System.Windows;
 using Prism.Events;
+using Telvibex.Common.App.Settings;
 using Telvibex.PrismEvents;
 using Telvibex.PrismServices;
 
@@ -10,6 +12,12 @@ namespace PolCycleTime.App
         private void OnStartup(object sender, StartupEventArgs e)
         {
             Bootstrapper.Run();
+
+            // The conditioning module keeps the own polymers in the folder this setting names; without one, the user's
+            // folder of the program.
+            if (string.IsNullOrWhiteSpace(UserSettingsProvider.GetValue("Folder.EigeneKunststoffe.Konditionierung")))
+                UserSettingsProvider.SetValue("Folder.EigeneKunststoffe.Konditionierung", Path.GetDirectoryName(UserSettingsProvider.UserSettingsFilePath));
+            Directory.CreateDirectory(UserSettingsProvider.GetValue("Folder.EigeneKunststoffe.Konditionierung"));
 
             var mainWindow = new MainWindow();
             MainWindow = mainWindow;
