@@ -35,9 +35,9 @@ namespace PolCycleTime.Conditioning.Ui
             {
                 // Indoor conditioning maps to the room-climate text, outdoor to the
                 // open-air-climate text.
-                case ETypeOfKonditionierung.InnenKonditionierung:
+                case ETypeOfKonditionierung.Konditionierung_Klimaschrank:
                     return PolCycleTime.Language.Properties.Resources.Raumklima;
-                case ETypeOfKonditionierung.AussenKonditionerung:
+                case ETypeOfKonditionierung.Konditionierung_Freiluftklima:
                     return PolCycleTime.Language.Properties.Resources.Freiluftklima;
                 default:
                     return null;

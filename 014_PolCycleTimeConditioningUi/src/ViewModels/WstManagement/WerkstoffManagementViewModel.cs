@@ -8,7 +8,6 @@ using PolCycleTime.Conditioning.Ui.Views.WstManagement;
 using PolCycleTime.Conditioning.Ui.Tuples;
 using PolCycleTime.Language.Properties;
 using PolCycleTime.Modules.SharedUi.ViewModels;
-using PolCycleTime.Modules.SharedUi.Windows;
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
