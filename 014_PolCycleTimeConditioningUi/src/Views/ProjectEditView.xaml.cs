@@ -69,7 +69,7 @@ namespace PolCycleTime.Conditioning.Ui.Views
             if (OnGeometrieIsUseable?.Invoke(typeOfGeometrie) == false)
             {
                 MessageBox.Show(PolCycleTime.Language.Properties.Resources.Die_gewählte_Geometrie_kann_in_der_DEMO_Version_nicht_verwendet_werden__Bitte_wählen_Sie__ggf__eine_andere_Geometrie_aus_,
-                    Telvibex.Common.Language.Properties.Resources.DemoVersion, MessageBoxButton.OK, MessageBoxImage.Warning);
+                    PolCycleTime.Language.Properties.Resources.DemoVersion, MessageBoxButton.OK, MessageBoxImage.Warning);
                 return;
             }
 
@@ -81,9 +81,7 @@ namespace PolCycleTime.Conditioning.Ui.Views
 
             geometrieWin.DataContext = geometrie;
             geometrieWin.Owner = Application.Current.MainWindow;
-            geometrieWin.ShowDialog();
-
-            if (ProjectViewModel.EingabenAreValid(geometrie))
+            if (geometrieWin.ShowDialog() == true && ProjectViewModel.EingabenAreValid(geometrie))
             {
                 (DataContext as ProjectViewModel)?.AddGeometrie(geometrie);
             }
