@@ -272,7 +272,9 @@ namespace PolCycleTime.Tests
             Assert.Contains("\"DataVersion\": \"1.0\"", json);
             Assert.Contains("$type", json);
 
-            interactor.CreateNewProjectInstance();
+            // A new start loads it.
+            var calculated = interactor.Calculation().BestimmendeKonditionierzeit;
+            interactor = StartInteractor();
             var invalidData = false;
             var loaded = interactor.LoadProject(file, out var dataVersion, () => invalidData = true);
             Assert.False(invalidData);
@@ -283,12 +285,20 @@ namespace PolCycleTime.Tests
             Assert.Equal(project.MittlererWassergehalt, loaded.MittlererWassergehalt);
             Assert.Equal(new[] { typeof(Zylinder), typeof(Hohlkugel) }, loaded.Geometries.Select(m => m.GetType()));
             Assert.Equal(18, ((Hohlkugel)loaded.Geometries[1]).Ri);
-            Assert.Equal(interactor.Calculation(project, out _).BestimmendeKonditionierzeit, interactor.Calculation().BestimmendeKonditionierzeit);
+            Assert.Equal(calculated, interactor.Calculation().BestimmendeKonditionierzeit);
+
+            // The toolbar's save hands no path: it writes the loaded file, and nothing for a new project.
+            interactor.SaveUpdatedProjectManagementData(new ProjectManagementBaseData { Name = "Gehäuse 2" });
+            Assert.Contains("Gehäuse 2", File.ReadAllText(file));
+            interactor.CreateNewProjectInstance();
+            interactor.SaveUpdatedProjectManagementData(new ProjectManagementBaseData { Name = "Neues Projekt" });
+            Assert.DoesNotContain("Neues Projekt", File.ReadAllText(file));
+            interactor.LoadProject(file, out _, null);
 
             File.WriteAllText(file, "{ kein Projekt");
             Assert.Null(interactor.LoadProject(file, out _, () => invalidData = true));
             Assert.True(invalidData);
-            Assert.Same(loaded, interactor.GetProjectInstance());
+            Assert.Equal("Gehäuse 2", interactor.GetProjectInstance().Name);
         }
 
         [Fact]

@@ -225,6 +225,8 @@ namespace PolCycleTime.Conditioning.Ui
         {
             var project = new ConditioningProject();
             _stateProvider.SetProject(project);
+            // A new project has no file yet, so a save without a path writes none.
+            _storeProvider.ResetProjectFilePath(null);
             return project;
         }
 

@@ -72,6 +72,8 @@ namespace PolCycleTime.Conditioning.Ui.Provider
                     return onHaveToMigrate?.Invoke(dataVersion, jsonText, projectJsonSerializerSettings);
                 var dataContainer = JsonConvert.DeserializeObject<ConditioningProjectDataContainer>(
                     jsonText, projectJsonSerializerSettings);
+                // A later save without a path goes to the loaded file.
+                _filePathProject = filePath;
                 return dataContainer.Project;
 
             }

@@ -42,6 +42,8 @@ namespace PolCycleTime.Conditioning.Ui.Views
             {
                 _chartViewModel.OnChartValueRangeChanged = (geometrie, chartDataSettings) => _interactorUi?.CreateChartsData(geometrie, chartDataSettings, out _);
                 _resultsViewModel.OnNewCalculationResultsReceived = UpdateCharts;
+                // The charts know the project before the first result, since choosing their axis reads it.
+                UpdateCharts(null);
             }
 
             Loaded += (sender, args) =>
