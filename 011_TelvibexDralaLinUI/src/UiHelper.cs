@@ -42,6 +42,7 @@ namespace Telvibex.DralaLin.UI
 
     public void UpdateLanguage(string language)
     {
+      Language.Properties.Resources.Culture = System.Globalization.CultureInfo.GetCultureInfo(language);
     }
   }
 }

@@ -1,12 +1,14 @@
 using System;
 using System.IO;
+using PolCycleTimeNet48.DataService;
 using Prism.Events;
 using Prism.Ioc;
 using Prism.Unity;
-using Telvibex.ClimateNet48.DataService;
 using PolCycleTime.Provider;
+using Telvibex.ClimateNet48.DataService;
 using Telvibex.LoggingService;
 using Telvibex.PrismServices;
+using PolCycleTimeNet48.DataService;
 
 namespace PolCycleTime.App
 {
@@ -27,6 +29,7 @@ namespace PolCycleTime.App
             PrismServiceManager.Instance.RegisterInstance<ILoggingService>(new FileLoggingService(LogFilePath));
             // The modules resolve the data services by their classes; one instance each serves the program.
             PrismServiceManager.Instance.RegisterType<Net48DataServiceClimate, Net48DataServiceClimate>("", singleton: true);
+            PrismServiceManager.Instance.RegisterType<Net48DataServicePolCycleTime, Net48DataServicePolCycleTime>("", singleton: true);
             InstallConditioningPolymerData();
             return container;
         }
