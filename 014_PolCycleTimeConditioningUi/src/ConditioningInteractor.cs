@@ -53,7 +53,7 @@ namespace PolCycleTime.Conditioning.Ui
         {
             if (_defaultWerkstoffDataProvider.GetPolymer(polymer.Bezeichnung) != null)
             {
-                failedInfo = string.Format(Resources.Polymer_mit_der_Bezeichnung_existiert, polymer.Bezeichnung);
+                failedInfo = string.Format(Resources.Polymer_mit_der_Bezeichnung___0___existiert_bereits_, polymer.Bezeichnung);
                 return _ownWerkstoffDataProvider.GetPolymers();
             }
             return _ownWerkstoffDataProvider.AddPolymer(polymer, out failedInfo);
@@ -225,6 +225,8 @@ namespace PolCycleTime.Conditioning.Ui
         {
             var project = new ConditioningProject();
             _stateProvider.SetProject(project);
+            // A new project has no file yet, so a save without a path writes none.
+            _storeProvider.ResetProjectFilePath(null);
             return project;
         }
 
@@ -255,7 +257,7 @@ namespace PolCycleTime.Conditioning.Ui
         {
             if (_defaultWerkstoffDataProvider.GetPolymer(polymer.Bezeichnung) != null)
             {
-                failedInfo = string.Format(Resources.Polymer_mit_der_Bezeichnung_existiert, polymer.Bezeichnung);
+                failedInfo = string.Format(Resources.Polymer_mit_der_Bezeichnung___0___existiert_bereits_, polymer.Bezeichnung);
                 return _ownWerkstoffDataProvider.GetPolymers();
             }
             return _ownWerkstoffDataProvider.UpdatePolymer(polymer, oldBezeichnung, out failedInfo);

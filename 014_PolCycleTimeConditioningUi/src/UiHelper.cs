@@ -4,7 +4,7 @@ using PolCycleTime.Conditioning.Ui.ViewModels.WstManagement;
 using Telvibex.Common.Language.Properties;
 using Telvibex.Common.Wpf.Helper;
 using Telvibex.PolCycleTime.Common.Domain.Geometrien;
-using Telvibex.PolCycleTime.Common.Domain.Konditionierung.ConditioningProject;
+using static Telvibex.PolCycleTime.Common.Domain.Konditionierung.ConditioningProject;
 using PolCycleTime.Conditioning.Ui.Views.WstManagement;
 using System;
 using System.Collections.Generic;
@@ -35,9 +35,9 @@ namespace PolCycleTime.Conditioning.Ui
             {
                 // Indoor conditioning maps to the room-climate text, outdoor to the
                 // open-air-climate text.
-                case ETypeOfKonditionierung.InnenKonditionierung:
+                case ETypeOfKonditionierung.Konditionierung_Klimaschrank:
                     return PolCycleTime.Language.Properties.Resources.Raumklima;
-                case ETypeOfKonditionierung.AussenKonditionerung:
+                case ETypeOfKonditionierung.Konditionierung_Freiluftklima:
                     return PolCycleTime.Language.Properties.Resources.Freiluftklima;
                 default:
                     return null;

@@ -3,6 +3,7 @@ using Telvibex.PolCycleTime.Common.Domain.Konditionierung;
 using Telvibex.Common.Language.Properties;
 using Telvibex.Common.Wpf.Applications.DataExchange;
 using Telvibex.Common.Wpf.Applications.Views;
+using Telvibex.Common.Wpf.Helper;
 using System;
 using System.ComponentModel;
 using System.Globalization;
@@ -14,7 +15,6 @@ using Telvibex.LoggingService;
 using Telvibex.MVVM;
 using Telvibex.PolCycleTime.Common.Domain.Geometrien;
 using Telvibex.Common.App.Interfaces;
-using Telvibex.PolCycleTime.Domain.Geometrien;
 using Telvibex.PrismEvents;
 using Telvibex.PrismServices;
 using PolCycleTime.Conditioning.Ui.DataExchangeItems;
@@ -27,10 +27,8 @@ using System.Collections.Generic;
 using System.Windows.Input;
 using Prism.Events;
 using System.Reflection;
-using Telvibex.PolCycleTime.Common.Domain.Tables;
 using PolCycleTime.Conditioning.Ui.Provider;
 using Telvibex.Climate.Wpf;
-using Telvibex.DataContainer.Tables;
 using Newtonsoft.Json;
 
 namespace PolCycleTime.Conditioning.Ui.Views
@@ -267,7 +265,7 @@ namespace PolCycleTime.Conditioning.Ui.Views
             var geometrieUriTuples = GeometrienUiManager.CreateGeometrieImageUriTuples(_interactor.GeometrieChanged(geometrie, typeOfEditChange),
                 (g) => { return _interactor.IsGeometrieUseable(g); });
 
-            _projectViewModel.UpdateGeometries(geometrieUriTuples, Language.IetfLanguageTag);
+            _projectViewModel.UpdateGeometries(geometrieUriTuples, _mainViewModel.Language);
 
             // Any geometry change, whatever its edit type, ends in a fresh calculation and
             // publication of results.
@@ -538,7 +536,7 @@ namespace PolCycleTime.Conditioning.Ui.Views
             // after geometry edits.
             var geometrieUriTuples = GeometrienUiManager.CreateGeometrieImageUriTuples(project.Geometries, (g) => { return _interactor.IsGeometrieUseable(g); });
 
-            _projectViewModel.UpdateGeometries(geometrieUriTuples, Language.IetfLanguageTag);
+            _projectViewModel.UpdateGeometries(geometrieUriTuples, _mainViewModel.Language);
 
             NewRegistrationForProjectViewModelPropertyChanges(_projectViewModel);
 
