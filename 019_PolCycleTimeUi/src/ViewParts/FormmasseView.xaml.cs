@@ -66,6 +66,21 @@ namespace PolCycleTime.Ui.ViewParts
             }
         }
 
+        private void ShowZusatzstoffAuswahlWindow_OnClick(object sender, System.Windows.RoutedEventArgs e)
+        {
+            var zusatzstoffSelectViewModel = new ZusatzstoffSelectViewModel();
+            var zusatzstoffSelectWin = new ZusatzstoffSelectWindow
+            {
+                DataContext = zusatzstoffSelectViewModel,
+                Owner = System.Windows.Application.Current.MainWindow
+            };
+            // The chosen additive takes the same way as one added in the additive management.
+            if ((zusatzstoffSelectWin.ShowDialog() ?? false) && zusatzstoffSelectViewModel.SelectedZusatzstoffItem != null)
+            {
+                ZusatzstoffeManagementView_OnZusatzStoffAdded(this, zusatzstoffSelectViewModel.SelectedZusatzstoffItem);
+            }
+        }
+
         private void ZusatzstoffeManagementView_OnZusatzStoffAdded(object sender, PolCycleTime.Modules.SharedUi.ViewModels.ZusatzstoffItemViewModel newItem)
         {
             var projectViewModel = this.DataContext as ProjectViewModel;
