@@ -55,6 +55,7 @@ namespace PolCycleTime.Ui.Views
             // still null.
             InteractorCycleTime.Instance.Init(this, UserSettingsProvider.GetValue("Folder.OwnData"));
             RegisterForUiActions();
+            _cycleTimeMainViewModel.InteractorUi = this;
             // Registered last, so demo-version checks only start once every earlier step has
             // succeeded.
             RegisterForProjectPropertyChanges(ProjectViewModel.Instance);
