@@ -27,7 +27,7 @@ namespace Telvibex.DralaLin.Interaction
         private readonly ILoggingService _loggingService =
             PrismServiceManager.Instance.Resolve<ILoggingService>();
 
-        private readonly string[] _valuesOfConstantNames = Constants.GetAllPublicConstantValues().ToArray();
+        private readonly string[] _valuesOfConstantNames = Definitions.Constants.GetAllPublicConstantValues().ToArray();
 
         private DemoVersionProvider _demoVersionProvider = DemoVersionProvider.Instance;
         private ProjectStoreProvider _projectStoreProvider;
