@@ -84,6 +84,12 @@ namespace PolCycleTime.Ui.ViewParts
         private void ZusatzstoffeManagementView_OnZusatzStoffAdded(object sender, PolCycleTime.Modules.SharedUi.ViewModels.ZusatzstoffItemViewModel newItem)
         {
             var projectViewModel = this.DataContext as ProjectViewModel;
+            // As for polymers: the demo version refuses an additive it may not use.
+            if (projectViewModel?.CheckAndInformZusatzstoffIsUseable(newItem) == false)
+            {
+                return;
+            }
+
             projectViewModel?.AddZusatzstoffItemToAssignedItems(newItem);
         }
 
