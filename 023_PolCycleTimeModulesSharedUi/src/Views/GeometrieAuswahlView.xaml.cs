@@ -17,13 +17,17 @@ namespace PolCycleTime.Modules.SharedUi.Views
     /// The geometry picker: every geometry type with its image, grouped into moulded-part and sprue
     /// geometries. A double click or the add button publishes SelectGeometrieToAddEvent with the type
     /// of the window the picker sits in. GeometrienShowEvent(true) narrows the list to the demo
-    /// geometries; AngussGeometrienAuswaehlbar false hides the sprue geometries.
+    /// geometries; AngussGeometrienAuswaehlbar false hides the sprue geometries. In the demo version
+    /// (IsDemoVersion) only the demo geometries can be added.
     /// </summary>
     public partial class GeometrieAuswahlView : UserControl
     {
         public static readonly DependencyProperty AngussGeometrienAuswaehlbarProperty = DependencyProperty.Register(
             nameof(AngussGeometrienAuswaehlbar), typeof(bool), typeof(GeometrieAuswahlView),
             new PropertyMetadata(true, (d, e) => ((GeometrieAuswahlView)d).RefreshFilter()));
+
+        public static readonly DependencyProperty IsDemoVersionProperty = DependencyProperty.Register(
+            nameof(IsDemoVersion), typeof(bool), typeof(GeometrieAuswahlView), new PropertyMetadata(true));
 
         private readonly IEventAggregator _eventAggregator;
         private readonly ICollectionView _view;
@@ -52,6 +56,12 @@ namespace PolCycleTime.Modules.SharedUi.Views
             set => SetValue(AngussGeometrienAuswaehlbarProperty, value);
         }
 
+        public bool IsDemoVersion
+        {
+            get => (bool)GetValue(IsDemoVersionProperty);
+            set => SetValue(IsDemoVersionProperty, value);
+        }
+
         private bool IsShown(object obj)
         {
             var item = (GeometrieAuswahlItem)obj;
@@ -76,6 +86,11 @@ namespace PolCycleTime.Modules.SharedUi.Views
         {
             if (!(ListBoxGeometrien.SelectedItem is GeometrieAuswahlItem item))
                 return;
+            if (IsDemoVersion && !GeometrienUiManager.IsDemoGeometrie(item.TypeOfGeometrie))
+            {
+                MessageBox.Show(PolCycleTime.Language.Properties.Resources.Die_gewählte_Geometrie_kann_in_der_DEMO_Version_nicht_verwendet_werden__Bitte_wählen_Sie__ggf__eine_andere_Geometrie_aus_);
+                return;
+            }
 
             _eventAggregator.GetEvent<SelectGeometrieToAddEvent>().Publish(new PayloadSelectGeometrieToAdd
             {
