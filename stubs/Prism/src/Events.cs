@@ -50,18 +50,6 @@ namespace Prism.Events
         }
     }
 
-    public class PubSubEvent : EventBase
-    {
-        public void Subscribe(Action action) => Add(action);
-
-        public void Unsubscribe(Action action) => Remove(action);
-
-        public void Publish()
-        {
-            foreach (Action subscriber in Subscribers()) subscriber();
-        }
-    }
-
     public class PubSubEvent<TPayload> : EventBase
     {
         public void Subscribe(Action<TPayload> action) => Add(action);
