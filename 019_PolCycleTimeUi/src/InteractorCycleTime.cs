@@ -169,14 +169,11 @@ namespace PolCycleTime.Ui
                 return false;
             }
 
-            string single = CycleTimeGuiManager.Instance.AlleZusatzstoffItems.Where(m => m.IsOwnZusatzstoff == false).Select(x => x.DomainZusatzStoff.ZusatzStoff.Kuerzel).SingleOrDefault(m => m == maschine.Designation);
+            string single = CycleTimeGuiManager.Instance.AlleSgMaschinen.Where(m => m.IsOwnMaschine == false).Select(x => x.Maschine.Bezeichnung).SingleOrDefault(m => m == maschine.Designation);
 
             if (single != null)
             {
-                // The text names its placeholder "{zusatzStoff.Designation}", which string.Format can't fill.
-                info =
-                    Resources.Zusatzstoff_mit_der_Bezeichnung___zusatzStoff_Designation___existiert_bereits_in_der_Datenbank_
-                        .Replace("{zusatzStoff.Designation}", maschine.Designation);
+                info = string.Format(Resources.SG_Maschine_mit_der_Bezeichnung___0___existiert_bereits_, maschine.Designation);
                 return false;
 
             }

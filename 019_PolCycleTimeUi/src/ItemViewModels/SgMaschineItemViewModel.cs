@@ -99,7 +99,7 @@ namespace PolCycleTime.Ui.ItemViewModels
 			    double result;
 			    // Unlike the integer properties, an unparsable dry-cycle time gives null instead
 			    // of throwing.
-			    if (eigenschaftsWert == null || !double.TryParse(eigenschaftsWert.WertVon, out result))
+			    if (eigenschaftsWert == null || !double.TryParse(eigenschaftsWert.WertVon, System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out result))
 			    {
 				    return null;
 			    }

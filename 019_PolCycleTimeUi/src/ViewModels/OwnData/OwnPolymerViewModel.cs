@@ -52,9 +52,9 @@ namespace PolCycleTime.Ui.ViewModels.OwnData
         {
             get
             {
-                // Shown only for amorphous thermoplastics; a null polymer or null structure
-                // collapses it.
-                if (Polymer?.TypeOfPolymerStruktur != EPolymerStruktur.AmorpherThermoplast)
+                // Shown only for amorphous thermoplastic elastomers, which DmPolymer.DataAreValid
+                // asks it of; a null polymer or null structure collapses it.
+                if (Polymer?.TypeOfPolymerStruktur != EPolymerStruktur.AmorpherThermoplastElastomer)
                 {
                     return Visibility.Collapsed;
                 }
@@ -67,8 +67,9 @@ namespace PolCycleTime.Ui.ViewModels.OwnData
         {
             get
             {
-                // Shown only for elastomers; a null polymer or null structure collapses it.
-                if (Polymer?.TypeOfPolymerStruktur != EPolymerStruktur.AmorpherThermoplastElastomer)
+                // Shown only for amorphous thermoplastics, which DmPolymer.DataAreValid asks it
+                // of; a null polymer or null structure collapses it.
+                if (Polymer?.TypeOfPolymerStruktur != EPolymerStruktur.AmorpherThermoplast)
                 {
                     return Visibility.Collapsed;
                 }
