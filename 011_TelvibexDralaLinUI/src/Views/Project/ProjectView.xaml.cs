@@ -144,6 +144,13 @@ public partial class ProjectView : IProjectView
         }
 
 
+        // Developers see the calculation log (LoggingEvent entries) beside the project.
+        if (Telvibex.Common.App.Settings.UserSettingsProvider.UserIsTelvibexDeveloper() == true && this._ergebnisListWindow == null)
+        {
+            this._ergebnisListWindow = new ErgebnisListWindow();
+            this._ergebnisListWindow.Show();
+        }
+
         this.ViewWasInitialized = true;
     }
 
