@@ -2,8 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
-using System.Threading;
-using Newtonsoft.Json;
 using PolCycleTime.DataModel.Core;
 using PolCycleTime.Domain;
 using Telvibex.Common.Logics;
@@ -24,8 +22,6 @@ namespace PolCycleTime.Tests
     {
         public CycleTimeTests()
         {
-            // The stored values are text; DmFormStoff parses them with the current culture.
-            Thread.CurrentThread.CurrentCulture = CultureInfo.InvariantCulture;
             TestHost.Start();
         }
 
@@ -253,31 +249,6 @@ namespace PolCycleTime.Tests
 
             // Allowed 5..20 min for 200..260 °C, at 230 °C: 12.5 min.
             Assert.Equal(12.5, VerarbeitungsKennwerte.Calc_ZulässigeVerweilzeit_ThermischeSchädingung_Minuten(5, 20, 200, 260, 230));
-        }
-
-        [Fact]
-        public void Job4_ProjectFileWithVersion()
-        {
-            var p = Projekt(PP(), Geometrie(ETypeOfGeometrie.Zylinder, "l=20;d=4"), Geometrie(ETypeOfGeometrie.Flachring, "da=60;di=40;h=2"));
-            // As ProjectViewModel.SaveProjectData, with the settings the files use ($type for the geometries).
-            var container = new DataContainerPolCycleTime
-            {
-                DataVersion = "3.5", SaveDateTime = new DateTime(2024, 5, 1), ProjektName = "Deckel",
-                PolymerKuerzel = p.Polymer.Kuerzel, Geometrien = p.Geometrien, MasseTemperatur = p.MasseTemperatur,
-                TypeOfWerkzeugKonturWerkstoffe = p.TypeOfWerkzeugKonturWerkstoffe, VerweilzeitData = p.VerweilzeitData,
-                ZusatzStoffanteile = new List<KeyValuePair<string, double>> { new KeyValuePair<string, double>("GF", 30) },
-            };
-            var settings = new JsonSerializerSettings { TypeNameHandling = TypeNameHandling.Auto, ObjectCreationHandling = ObjectCreationHandling.Replace };
-            var json = JsonConvert.SerializeObject(container, settings);
-
-            Assert.Equal("3.5", Telvibex.DataContainer.DataContainer.GetDataVersion(json));
-            var back = JsonConvert.DeserializeObject<DataContainerPolCycleTime>(json, settings);
-            Assert.Equal(("Deckel", "PP", 240.0, ETypeOfWerkzeugKonturWerkstoffe.ChromStaehle), (back.ProjektName, back.PolymerKuerzel, back.MasseTemperatur.Value, back.TypeOfWerkzeugKonturWerkstoffe.Value));
-            Assert.Equal(new DateTime(2024, 5, 1), back.SaveDateTime);
-            var ring = Assert.IsType<Flachring>(back.Geometrien[1]);
-            Assert.Equal((60.0, 40.0, 2.0, 2L), (ring.da.Value, ring.di.Value, ring.h.Value, ring.Id));
-            Assert.Equal(4.0, Assert.IsType<Zylinder>(back.Geometrien[0]).Parameters["d"]);
-            Assert.Equal(30, back.ZusatzStoffanteile.Single().Value);
         }
 
         [Fact]

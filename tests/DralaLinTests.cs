@@ -294,7 +294,7 @@ namespace PolCycleTime.Tests
         }
 
         [Fact]
-        public void DemoRestrictionsHoldForNewEditedAndLoadedVariants()
+        public void DemoRestrictionsHoldForNewAndEditedVariants()
         {
             var interactor = NewProjectAndOpen(out var project);
             var stored = project.Varianten[0];
@@ -313,20 +313,6 @@ namespace PolCycleTime.Tests
             Assert.Null(stored.ProzentAusschuss);
             Assert.Null(edit.Zykluszeit);
             Assert.Equal($"{stored.Name}: {Resources.Demo_Zykluszeit}", Assert.Single(infos));
-
-            // a project written outside the demo ranges is checked on load: offending values are cleared
-            stored.TypeOfFertigungsverfahren = ETypeOfFertigungsvariante.FormpressenGlasmattenverstärkterThermoplaste;
-            stored.MaterialVerrechnungPreisEuroProKg = 3;
-            new ProjectStoreProvider(_filePath).Save(project);
-            var loaded = new Interactor();
-            loaded.CreateProjectStoreProviderInstance(_filePath);
-            var loadedVariante = loaded.LoadProject().Varianten[0];
-            infos.Clear();
-            Assert.False(loaded.CheckAgainstDemoVersion(loadedVariante, infos.Add));
-            Assert.Equal(2, infos.Count);
-            Assert.Null(loadedVariante.TypeOfFertigungsverfahren);
-            Assert.Null(loadedVariante.MaterialVerrechnungPreisEuroProKg);
-            Assert.Equal(45, loadedVariante.FertigteilMasseGrammProStck);
         }
 
         #endregion

@@ -1,5 +1,9 @@
 using PolCycleTime.App;
 using Telvibex.PrismServices;
+using Xunit;
+
+// The tests share the program's singletons and user settings (saved to a file): one at a time.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 namespace PolCycleTime.Tests
 {
