@@ -26,8 +26,13 @@ namespace PolCycleTime.Tests
     /// <summary>
     /// The conditioning module's jobs through ConditioningInteractor, started as ModulInteractorUi starts it.
     /// </summary>
-    public class ConditioningUiTests
+    public class ConditioningUiTests : IDisposable
     {
+        // The user's own-polymer folder, set back so that a later save of the settings doesn't keep the test folder.
+        private readonly string _ownFolder = UserSettingsProvider.GetValue("Folder.EigeneKunststoffe.Konditionierung");
+
+        public void Dispose() => UserSettingsProvider.SetValue("Folder.EigeneKunststoffe.Konditionierung", _ownFolder);
+
         /// <summary>
         /// What ModulInteractorUi hands the view models as IInteractorUi: the interactor's answers.
         /// </summary>
