@@ -158,6 +158,41 @@ namespace PolCycleTime.Tests
             { ETypeOfGeometrie.EllipsenPrisma, "a=8;b=4;l=40" },
         };
 
+        /// <summary>
+        /// Cooling times in s of AlleGeometrien for PP as the model computes them (its K, Q, M and contour thickness
+        /// per geometry, the KF1/KF2 factors of GeometrieBase): a changed factor of any geometry shows here.
+        /// </summary>
+        private static readonly Dictionary<ETypeOfGeometrie, double> KuehlzeitenPP = new Dictionary<ETypeOfGeometrie, double>
+        {
+            { ETypeOfGeometrie.KegelStangenVerteiler, 9.61 },
+            { ETypeOfGeometrie.KanalVerteilerRund, 13.84 },
+            { ETypeOfGeometrie.KanalVerteilerTrapezAbgerundet, 13.84 },
+            { ETypeOfGeometrie.KanalVerteilerTrapez, 5.25 },
+            { ETypeOfGeometrie.KanalVerteilerKreissegment, 6.57 },
+            { ETypeOfGeometrie.SchirmPlattenSpaltVerteiler, 3.76 },
+            { ETypeOfGeometrie.UnendlichePlatte, 9.05 },
+            { ETypeOfGeometrie.GekruemmtePlatte, 9.40 },
+            { ETypeOfGeometrie.HohlProfileKonstWanddicke, 9.05 },
+            { ETypeOfGeometrie.Quader, 9.00 },
+            { ETypeOfGeometrie.Keilstumpf, 14.03 },
+            { ETypeOfGeometrie.Keil, 6.21 },
+            { ETypeOfGeometrie.RundeckPrisma, 32.34 },
+            { ETypeOfGeometrie.SegmentPrisma, 60.50 },
+            { ETypeOfGeometrie.Zylinder, 17.63 },
+            { ETypeOfGeometrie.Scheibe, 8.98 },
+            { ETypeOfGeometrie.KegelStumpf, 27.32 },
+            { ETypeOfGeometrie.KuebelPrisma, 136.39 },
+            { ETypeOfGeometrie.Hohlzylinder, 9.04 },
+            { ETypeOfGeometrie.HohlkegelStumpf, 9.04 },
+            { ETypeOfGeometrie.Vollkugel, 26.72 },
+            { ETypeOfGeometrie.KugelAehnlicherVollkoerper, 24.59 },
+            { ETypeOfGeometrie.KugelKalotte, 27.38 },
+            { ETypeOfGeometrie.Hohlkugel, 9.20 },
+            { ETypeOfGeometrie.Rundring, 17.89 },
+            { ETypeOfGeometrie.Flachring, 8.78 },
+            { ETypeOfGeometrie.EllipsenPrisma, 30.92 },
+        };
+
         #endregion
 
         #region Jobs
@@ -173,6 +208,9 @@ namespace PolCycleTime.Tests
                 Assert.True(p.AllInputsFuerKuehlzeitBerechnungOk);
                 foreach (var g in p.Geometrien)
                     Assert.True(g.Kuehlzeit > 0 && g.Kuehlzeit < 200, $"{formStoff.Polymere.Kuerzel} {g.TypeOfGeometrie}: {g.Kuehlzeit}");
+                if (formStoff.Polymere.Kuerzel == "PP")
+                    foreach (var g in p.Geometrien)
+                        Assert.True(Math.Abs(KuehlzeitenPP[g.TypeOfGeometrie] - g.Kuehlzeit.Value) < 0.01, $"PP {g.TypeOfGeometrie}: {g.Kuehlzeit}");
                 // Handling device: 2 s demoulding + 1.5 * 3 s dry cycle.
                 Assert.Equal(6.5, p.EntformzeitUndTrockenlaufzeit);
                 Assert.Equal(p.Geometrien.Max(g => g.Kuehlzeit) + 6.5, Zykluszeit(p));
