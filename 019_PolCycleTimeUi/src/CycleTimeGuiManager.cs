@@ -581,7 +581,7 @@ namespace PolCycleTime.Ui
         }
 
         /// <summary>
-        /// The domain classes parse the stored text with the current culture, so it is written so.
+        /// The domain classes parse the stored text in the invariant format the database uses, so it is written so.
         /// </summary>
         private static void AddStoffEigenschaftswert(ICollection<StoffEigenschaftswert> werte, string key, double? von, double? bis)
         {
@@ -591,8 +591,8 @@ namespace PolCycleTime.Ui
             werte.Add(new StoffEigenschaftswert
             {
                 Stoffeigenschaften = new Stoffeigenschaft { Key = key, Name = key },
-                WertVon = von?.ToString(CultureInfo.CurrentCulture),
-                WertBis = bis?.ToString(CultureInfo.CurrentCulture)
+                WertVon = von?.ToString(CultureInfo.InvariantCulture),
+                WertBis = bis?.ToString(CultureInfo.InvariantCulture)
             });
         }
 
@@ -604,8 +604,8 @@ namespace PolCycleTime.Ui
             formStoff.VerarbeitungsEigenschaftsWertes.Add(new VerarbeitungsEigenschaftsWert
             {
                 VerarbeitungsEigenschaften = new VerarbeitungsEigenschaft { Bezeichnung = bezeichnung },
-                WertVon = von?.ToString(CultureInfo.CurrentCulture),
-                WertBis = bis?.ToString(CultureInfo.CurrentCulture)
+                WertVon = von?.ToString(CultureInfo.InvariantCulture),
+                WertBis = bis?.ToString(CultureInfo.InvariantCulture)
             });
         }
 
@@ -617,7 +617,7 @@ namespace PolCycleTime.Ui
             maschine.MaschinenEigenschaftsWertes.Add(new MaschinenEigenschaftsWert
             {
                 MaschinenEigenschaften = new MaschinenEigenschaft { Key = key, Name = key },
-                WertVon = wert.Value.ToString(CultureInfo.CurrentCulture)
+                WertVon = wert.Value.ToString(CultureInfo.InvariantCulture)
             });
         }
 
