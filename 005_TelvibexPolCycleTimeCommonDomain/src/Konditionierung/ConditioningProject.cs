@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using Newtonsoft.Json;
+using Telvibex.Common;
 using Telvibex.DataModel.Core.Climate;
 using Telvibex.PolCycleTime.Common.Domain.Geometrien;
 
@@ -62,7 +63,7 @@ namespace Telvibex.PolCycleTime.Common.Domain.Konditionierung
         /// </summary>
         public ConditioningProject Clone()
         {
-            var clone = JsonConvert.DeserializeObject<ConditioningProject>(JsonConvert.SerializeObject(this, CloneSettings), CloneSettings);
+            var clone = JsonHelper.Clone(this, CloneSettings);
             clone.KlimaDaten = KlimaDaten;
             return clone;
         }
