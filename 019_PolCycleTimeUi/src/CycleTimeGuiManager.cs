@@ -5,7 +5,6 @@ using System.Linq;
 using System.Reflection;
 using System.Windows;
 using System.Windows.Media;
-using System.Windows.Media.Imaging;
 using Newtonsoft.Json;
 using PolCycleTime.DataModel.Core;
 using PolCycleTime.Domain;
@@ -22,6 +21,7 @@ using PolCycleTime.Ui.Views.OwnData;
 using PolCycleTimeNet48.DataService;
 using Prism.Events;
 using Telvibex.Common.App.Settings;
+using Telvibex.Common.Wpf;
 using Telvibex.Common.Wpf.Helper;
 using Telvibex.Constants;
 using Telvibex.LoggingService;
@@ -249,7 +249,7 @@ namespace PolCycleTime.Ui
 
         public ImageSource GetImageSource(ETypeOfGeometrie typeOfGeometrie)
         {
-            return new BitmapImage(new Uri(GeometrienUiManager.GetImageUriString(typeOfGeometrie)));
+            return Images.GetBitmapImageFromResources(GeometrienUiManager.GetImageUriString(typeOfGeometrie));
         }
 
         /// <summary>

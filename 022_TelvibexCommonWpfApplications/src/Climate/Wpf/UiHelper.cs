@@ -1,6 +1,7 @@
 using System;
 using System.Linq;
 using System.Windows.Media;
+using Telvibex.Common.Wpf.Helper;
 
 namespace Telvibex.Climate.Wpf
 {
@@ -14,7 +15,7 @@ namespace Telvibex.Climate.Wpf
         public static SolidColorBrush GetBrush(string colorTable, string koeppen)
         {
             var color = GetColorString(colorTable, koeppen);
-            return color == null ? null : new SolidColorBrush((Color)ColorConverter.ConvertFromString(color));
+            return color == null ? null : new SolidColorBrush(color.ColorFromHexString());
         }
 
         internal static string GetColorString(string colorTable, string koeppen)

@@ -4,7 +4,7 @@ using System.Globalization;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Data;
-using System.Windows.Media.Imaging;
+using Telvibex.Common.Wpf;
 using Telvibex.PolCycleTime.Common.Domain.Geometrien;
 
 namespace PolCycleTime.Modules.SharedUi.Views.Geometrien
@@ -32,7 +32,7 @@ namespace PolCycleTime.Modules.SharedUi.Views.Geometrien
             if (geometrie == null)
                 return;
 
-            GeometrieImage.Source = new BitmapImage(new Uri(GeometrienUiManager.GetImageUriString(geometrie.TypeOfGeometrie)));
+            GeometrieImage.Source = Images.GetBitmapImageFromResources(GeometrienUiManager.GetImageUriString(geometrie.TypeOfGeometrie));
 
             var row = 0;
             foreach (var parameterName in geometrie.Parameters.Keys)
