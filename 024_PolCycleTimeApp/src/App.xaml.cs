@@ -13,11 +13,14 @@ namespace PolCycleTime.App
         {
             Bootstrapper.Run();
 
-            // The conditioning module keeps the own polymers in the folder this setting names; without one, the user's
-            // folder of the program.
-            if (string.IsNullOrWhiteSpace(UserSettingsProvider.GetValue("Folder.EigeneKunststoffe.Konditionierung")))
-                UserSettingsProvider.SetValue("Folder.EigeneKunststoffe.Konditionierung", Path.GetDirectoryName(UserSettingsProvider.UserSettingsFilePath));
-            Directory.CreateDirectory(UserSettingsProvider.GetValue("Folder.EigeneKunststoffe.Konditionierung"));
+            // The conditioning and the cycle-time module keep their own data in the folder these settings name; without
+            // one, the user's folder of the program.
+            foreach (string folderSetting in new[] { "Folder.EigeneKunststoffe.Konditionierung", "Folder.OwnData" })
+            {
+                if (string.IsNullOrWhiteSpace(UserSettingsProvider.GetValue(folderSetting)))
+                    UserSettingsProvider.SetValue(folderSetting, Path.GetDirectoryName(UserSettingsProvider.UserSettingsFilePath));
+                Directory.CreateDirectory(UserSettingsProvider.GetValue(folderSetting));
+            }
 
             var mainWindow = new MainWindow();
             MainWindow = mainWindow;

@@ -229,7 +229,7 @@ namespace PolCycleTime.Ui.Views
       {
          ProjectManagementBaseData baseData;
          // Without base data from the event, a record is built from the current project stamped
-         // with the current time; its FilePath stays unset, so SaveProject receives null.
+         // with the current time and the current project file; a project without one is not written.
          if (e.OriginalSource is ProjectManagementBaseData)
          {
             baseData = e.OriginalSource as ProjectManagementBaseData;
@@ -242,6 +242,7 @@ namespace PolCycleTime.Ui.Views
             baseData.Bearbeiter = project.Bearbeiter;
             baseData.Beschreibung = project.Beschreibung;
             baseData.Name = project.Name;
+            baseData.FilePath = ProjectViewModel.Instance.CurrentProjectFilePath;
          }
          _cycleTimeMainViewModel.UpdateTabItemHeaderText(baseData?.Name);
          ProjectViewModel.Instance.SaveProject(baseData?.FilePath);
