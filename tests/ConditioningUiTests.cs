@@ -167,13 +167,20 @@ namespace PolCycleTime.Tests
             project.KlimaId = null;
             AssertInvalid(Resources.Es_fehlen_noch_Eingaben_bzw__Entscheidungen_);
 
-            // Nothing left to take up takes no time; the saturation itself is reached only after infinite time: no result.
+            // Nothing left to take up takes no time; the saturation itself is reached only after infinite time: invalid,
+            // and the charts skip every point.
             project.KlimaId = 1;
             project.MittlererWassergehalt = project.AnfangsWassergehalt;
             Assert.Equal(0, interactor.Calculation().BestimmendeKonditionierzeit);
             project.MittlererWassergehalt = 9.5;
-            Assert.Null(interactor.Calculation(project, out var invalid));
-            Assert.False(invalid);
+            AssertInvalid(Resources.Daten_sind_nicht_vollständig__nicht_konsistent_oder_fehlerhaft_);
+            var data = interactor.CreateChartsData(project, project.Geometries[0], new List<ChartDataSettings>
+            {
+                new ChartDataSettings { TypeOfData = ChartDataSettings.ETypeOfData.KonditioniertTemperatur, Minimum = 20, Maximum = 30 },
+                new ChartDataSettings { TypeOfData = ChartDataSettings.ETypeOfData.AnfangsWassergehalt, Minimum = 0.2, Maximum = 9.5 },
+            });
+            Assert.Empty(data.Temperatur_KonditionierZeit);
+            Assert.Empty(data.AnfangsFeuchte_KonditionierZeit);
         }
 
         [Fact]
@@ -263,6 +270,48 @@ namespace PolCycleTime.Tests
             viewModel.RemoveZusatzstoffFromAssignedItems(talkum);
             Assert.Equal(6.65, viewModel.ResultWasserSättigungsKonzentration.Value, 9);
             Assert.Equal(1.25601e-7, viewModel.ResultBasisDiffKoeffizient.Value, 11);
+        }
+
+        [Fact]
+        public void FilledPlasticWithAFillerWithoutShareHasNoResultUntilTheShareIsTyped()
+        {
+            var interactor = StartInteractor();
+            var viewModel = new GefüllteKunststoffeViewModel(null, interactor.GetZusatzstoffDaten(), "de", null);
+            viewModel.SetInputValues(viewModel.GetDbPolymerData("PA6"));
+            var glasfaser = viewModel.MöglicheZusatzstoffItems.Single(m => m.Kuerzel == "GF");
+            var talkum = viewModel.MöglicheZusatzstoffItems.Single(m => m.Kuerzel == "TD");
+            glasfaser.MasseAnteilProzent = 30;
+            viewModel.AddZusatzStoffToAssignedItems(glasfaser);
+            Assert.Equal(6.65, viewModel.ResultWasserSättigungsKonzentration.Value, 9);
+
+            viewModel.AddZusatzStoffToAssignedItems(talkum);
+            Assert.Null(viewModel.ResultWasserSättigungsKonzentration);
+            Assert.Null(viewModel.ResultBasisDiffKoeffizient);
+
+            talkum.MasseAnteilProzent = 10;
+            Assert.Equal(5.7, viewModel.ResultWasserSättigungsKonzentration.Value, 9);
+            Assert.Equal(1.41894e-7, viewModel.ResultBasisDiffKoeffizient.Value, 11);
+        }
+
+        [Fact]
+        public void FilledPlasticRecalculatesWhenAnAssignedShareChanges()
+        {
+            var interactor = StartInteractor();
+            GefüllteKunststoffeViewModel FilledWithGlassFibre(double share)
+            {
+                var viewModel = new GefüllteKunststoffeViewModel(null, interactor.GetZusatzstoffDaten(), "de", null);
+                viewModel.SetInputValues(viewModel.GetDbPolymerData("PA6"));
+                var glasfaser = viewModel.MöglicheZusatzstoffItems.Single(m => m.Kuerzel == "GF");
+                glasfaser.MasseAnteilProzent = share;
+                viewModel.AddZusatzStoffToAssignedItems(glasfaser);
+                return viewModel;
+            }
+
+            var changed = FilledWithGlassFibre(30);
+            changed.CurrentAssignedZusatzstoffItemViewModels.Single().MasseAnteilProzent = 20;
+            var direct = FilledWithGlassFibre(20);
+            Assert.Equal(7.6, changed.ResultWasserSättigungsKonzentration.Value, 9);
+            Assert.Equal(direct.ResultBasisDiffKoeffizient, changed.ResultBasisDiffKoeffizient);
         }
 
         [Fact]

@@ -161,11 +161,13 @@ namespace PolCycleTime.Conditioning.Ui
                 }
 
                 // Picks the geometry that decides the conditioning time for the whole project. If
-                // none is found, null is returned with invalid still false, so callers that only
-                // check the flag will dereference a null result.
+                // none has a time (a target mean equal to saturation), the input is invalid.
                 var resultsOfBestimmendeGeometrie = conditioningResults.GetResultsOfBestimmendeGeometrie();
                 if (resultsOfBestimmendeGeometrie == null)
-                    return null;
+                {
+                    invalid = true;
+                    return new ConditioningResults {InvalidInfo = Resources.Daten_sind_nicht_vollständig__nicht_konsistent_oder_fehlerhaft_, LastCalculation = DateTime.Now};
+                }
 
                 conditioningResults.BestimmendeKonditionierzeit = resultsOfBestimmendeGeometrie.Konditionierzeit;
                 conditioningResults.BestimmendeGeometrie = resultsOfBestimmendeGeometrie?.Geometrie;

@@ -68,6 +68,15 @@ namespace PolCycleTime.Conditioning.Ui.ViewModels.WstManagement
                     }
                 }
             }
+            // A changed share of an assigned filler recalculates, as adding or removing one does.
+            foreach (var item in MöglicheZusatzstoffItems)
+            {
+                item.PropertyChanged += (sender, e) =>
+                {
+                    if (e.PropertyName == nameof(ZusatzstoffItemViewModel.MasseAnteilProzent) && CurrentAssignedZusatzstoffItemViewModels.Contains(item))
+                        CalculationValuesForOwnGefüllterKunststoff();
+                };
+            }
             // Runs once after all inputs are set so that stored data shows results at once; it
             // does nothing unless all inputs are present.
             CalculationValuesForOwnGefüllterKunststoff();
@@ -327,8 +336,13 @@ namespace PolCycleTime.Conditioning.Ui.ViewModels.WstManagement
             OnPropertyChanged(nameof(ResultWasserSättigungsKonzentration));
 
 
-            // Throws if the total mass fraction is null, which happens when any filler lacks a
-            // share factor or mass percentage.
+            // The total mass fraction is null when any filler lacks a share factor or mass
+            // percentage: then there is no result.
+            if (!gesamtMasseanteilAnZusatzStoffen.HasValue)
+            {
+                ResultBasisDiffKoeffizient = null;
+                return false;
+            }
             CalcBasisDiffKoeffizient(gesamtMasseanteilAnZusatzStoffen.Value, PolymerDichte.Value,
                 PolymerWärmeleitzahl.Value, PolymerBasisDiffusionsKoeffizient.Value, PolymerWärmekapazität.Value,
                 out _resultBasisDiffKoeffizient);
@@ -341,7 +355,7 @@ namespace PolCycleTime.Conditioning.Ui.ViewModels.WstManagement
         private void CalcWasserSättigungsKonzentration(out double? gesamtMasseanteilAnZusatzStoffen, out double? resultWasserSättigungsKonzentration)
         {
             // alle Zusatzstoffe berechnen
-            gesamtMasseanteilAnZusatzStoffen = CurrentAssignedZusatzstoffItemViewModels.Sum(m =>
+            gesamtMasseanteilAnZusatzStoffen = CurrentAssignedZusatzstoffItemViewModels.Aggregate((double?)0, (summe, m) =>
             {
                 // wenn es Eigenschaftszuordnung gibt, dann Eigenschaftszuordnung nehmen
                 var anteilfaktorFürSättigungsfeuchteStoffEigenschaftszuordnung =
@@ -354,7 +368,7 @@ namespace PolCycleTime.Conditioning.Ui.ViewModels.WstManagement
                 if (!(anteilfaktorFürSättigungsfeuchteStoffEigenschaftszuordnung.HasValue) || !m.MasseAnteilProzent.HasValue)
                     return null;
 
-                return anteilfaktorFürSättigungsfeuchteStoffEigenschaftszuordnung.Value
+                return summe + anteilfaktorFürSättigungsfeuchteStoffEigenschaftszuordnung.Value
                         * m.MasseAnteilProzent.Value * 0.01;
             });
 
