@@ -115,9 +115,6 @@ namespace PolCycleTime.Tests
             return p;
         }
 
-        /// <summary>ProjectViewModel.ResultierendeZykluszeit: longest cooling time plus demoulding and dry-cycle time.</summary>
-        private static double? Zykluszeit(Project p) => p.Geometrien.Max(g => g.Kuehlzeit) + p.EntformzeitUndTrockenlaufzeit;
-
         private static GeometrieBase Geometrie(ETypeOfGeometrie typ, string werte)
         {
             var g = GeometrieBase.CreateGeometrieInstance(typ.ToString(), typ.ToString());
@@ -213,7 +210,6 @@ namespace PolCycleTime.Tests
                         Assert.True(Math.Abs(KuehlzeitenPP[g.TypeOfGeometrie] - g.Kuehlzeit.Value) < 0.01, $"PP {g.TypeOfGeometrie}: {g.Kuehlzeit}");
                 // Handling device: 2 s demoulding + 1.5 * 3 s dry cycle.
                 Assert.Equal(6.5, p.EntformzeitUndTrockenlaufzeit);
-                Assert.Equal(p.Geometrien.Max(g => g.Kuehlzeit) + 6.5, Zykluszeit(p));
             }
 
             // A 2 mm plate: semi-crystalline PP takes longer than amorphous PS (heat of fusion).

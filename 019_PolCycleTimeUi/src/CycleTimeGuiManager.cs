@@ -41,7 +41,7 @@ namespace PolCycleTime.Ui
     /// </summary>
     public class CycleTimeGuiManager
     {
-        #region private members
+        #region Fields
 
         private static CycleTimeGuiManager _instance;
 
@@ -53,7 +53,7 @@ namespace PolCycleTime.Ui
 
         #endregion
 
-        #region constructors
+        #region Konstruktor
 
         private CycleTimeGuiManager()
         {
@@ -69,7 +69,7 @@ namespace PolCycleTime.Ui
 
         #endregion
 
-        #region public properties
+        #region Properties
 
         public static CycleTimeGuiManager Instance => _instance ?? (_instance = new CycleTimeGuiManager());
 
@@ -119,7 +119,7 @@ namespace PolCycleTime.Ui
 
         #endregion
 
-        #region public methods
+        #region Methods
 
         /// <summary>
         /// Joins the module's event aggregator, follows the licence state and reads the machines of
@@ -374,7 +374,7 @@ namespace PolCycleTime.Ui
 
         #endregion
 
-        #region own data (static)
+        #region static Functions
 
         public static void InputAndAddOwnPolymer(ICycleTimeInteractorUi interactorUi, IEventAggregator eventAggregator)
         {
@@ -420,15 +420,9 @@ namespace PolCycleTime.Ui
 
             var copy = new DmPolymer();
             copy.UpdateMembers(polymer);
-            var viewModel = new OwnPolymerViewModel(copy);
-            if (!ShowOwnDataWindow(Resources.eigene_Polymer_Daten, viewModel,
-                    () => InteractorCycleTime.Instance.DataAreValidToUpdate(copy, out var info) ? null : info))
-                return null;
-
-            var polymers = interactorUi?.OnEditedOwnPolymer?.Invoke(copy, polymer.Designation);
-            eventAggregator?.GetEvent<OwnPolymerListChanged>().Publish(polymers);
-            eventAggregator?.GetEvent<OwnPolymerDataChanged>().Publish(copy);
-            return polymers;
+            return EditOwnData(Resources.eigene_Polymer_Daten, new OwnPolymerViewModel(copy), copy, polymer.Designation,
+                () => InteractorCycleTime.Instance.DataAreValidToUpdate(copy, out var info) ? null : info, interactorUi?.OnEditedOwnPolymer,
+                eventAggregator?.GetEvent<OwnPolymerListChanged>(), eventAggregator?.GetEvent<OwnPolymerDataChanged>());
         }
 
         public static List<Additive> EditOwnZusatzstoff(Additive zusatzstoff, ICycleTimeInteractorUi interactorUi, IEventAggregator eventAggregator)
@@ -438,15 +432,9 @@ namespace PolCycleTime.Ui
 
             var copy = new Additive();
             copy.UpdateMembers(zusatzstoff);
-            var viewModel = new OwnZusatzstoffViewModel(copy);
-            if (!ShowOwnDataWindow(Resources.eigene_Zusatzstoff_Daten, viewModel,
-                    () => InteractorCycleTime.Instance.DataAreValidToUpdate(copy, out var info) ? null : info))
-                return null;
-
-            var zusatzstoffe = interactorUi?.OnEditedOwnZusatzstoff?.Invoke(copy, zusatzstoff.Designation);
-            eventAggregator?.GetEvent<OwnZusatzstoffListChanged>().Publish(zusatzstoffe);
-            eventAggregator?.GetEvent<OwnZusatzstoffDataChanged>().Publish(copy);
-            return zusatzstoffe;
+            return EditOwnData(Resources.eigene_Zusatzstoff_Daten, new OwnZusatzstoffViewModel(copy), copy, zusatzstoff.Designation,
+                () => InteractorCycleTime.Instance.DataAreValidToUpdate(copy, out var info) ? null : info, interactorUi?.OnEditedOwnZusatzstoff,
+                eventAggregator?.GetEvent<OwnZusatzstoffListChanged>(), eventAggregator?.GetEvent<OwnZusatzstoffDataChanged>());
         }
 
         public static List<SgMaschine> EditOwnMaschine(SgMaschine maschine, ICycleTimeInteractorUi interactorUi, IEventAggregator eventAggregator)
@@ -456,15 +444,9 @@ namespace PolCycleTime.Ui
 
             var copy = new SgMaschine();
             copy.UpdateMembers(maschine);
-            var viewModel = new OwnSgMaschineViewModel(copy);
-            if (!ShowOwnDataWindow(Resources.eigene_SG_Maschinen, viewModel,
-                    () => InteractorCycleTime.Instance.DataAreValidToUpdate(copy, out var info) ? null : info))
-                return null;
-
-            var maschinen = interactorUi?.OnEditedOwnMaschine?.Invoke(copy, maschine.Designation);
-            eventAggregator?.GetEvent<OwnSgMaschineListChanged>().Publish(maschinen);
-            eventAggregator?.GetEvent<OwnSgMaschineDataChanged>().Publish(copy);
-            return maschinen;
+            return EditOwnData(Resources.eigene_SG_Maschinen, new OwnSgMaschineViewModel(copy), copy, maschine.Designation,
+                () => InteractorCycleTime.Instance.DataAreValidToUpdate(copy, out var info) ? null : info, interactorUi?.OnEditedOwnMaschine,
+                eventAggregator?.GetEvent<OwnSgMaschineListChanged>(), eventAggregator?.GetEvent<OwnSgMaschineDataChanged>());
         }
 
         /// <summary>
@@ -496,7 +478,7 @@ namespace PolCycleTime.Ui
 
         #endregion
 
-        #region private methods
+        #region Private Methods
 
         private void OnLicenseChecked(LicenseCheckedPayload payload)
         {
@@ -516,6 +498,19 @@ namespace PolCycleTime.Ui
                 Owner = WindowsHelper.GetCurrentFirstActiveWindow()
             };
             return window.ShowDialog() == true;
+        }
+
+        /// <summary>After OK the copy replaces the entry of that designation; both changes are published.</summary>
+        private static List<T> EditOwnData<T>(string title, object viewModel, T copy, string designation, Func<string> validate,
+            Func<T, string, List<T>> onEdited, PubSubEvent<List<T>> listChanged, PubSubEvent<T> dataChanged)
+        {
+            if (!ShowOwnDataWindow(title, viewModel, validate))
+                return null;
+
+            var list = onEdited?.Invoke(copy, designation);
+            listChanged?.Publish(list);
+            dataChanged?.Publish(copy);
+            return list;
         }
 
         /// <summary>

@@ -8,7 +8,6 @@ using PolCycleTime.Provider;
 using Telvibex.ClimateNet48.DataService;
 using Telvibex.LoggingService;
 using Telvibex.PrismServices;
-using PolCycleTimeNet48.DataService;
 
 namespace PolCycleTime.App
 {

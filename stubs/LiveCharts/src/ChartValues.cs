@@ -14,10 +14,6 @@ namespace LiveCharts.Defaults
 {
     public class ObservablePoint
     {
-        public ObservablePoint()
-        {
-        }
-
         public ObservablePoint(double x, double y)
         {
             X = x;

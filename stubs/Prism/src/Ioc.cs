@@ -24,11 +24,6 @@ namespace Prism.Ioc
     {
     }
 
-    public interface IContainerExtension<out TContainer> : IContainerExtension
-    {
-        TContainer Instance { get; }
-    }
-
     public static class ContainerExtensionMethods
     {
         public static T Resolve<T>(this IContainerProvider provider) => (T)provider.Resolve(typeof(T));
@@ -50,9 +45,7 @@ namespace Prism.Ioc
         private static Func<IContainerExtension> _factory;
         private static IContainerExtension _current;
 
-        public static IContainerProvider Current => Container;
-
-        public static IContainerExtension Container => _current ?? (_current = _factory?.Invoke());
+        public static IContainerProvider Current => _current ?? (_current = _factory?.Invoke());
 
         public static void SetContainerExtension(Func<IContainerExtension> factory)
         {

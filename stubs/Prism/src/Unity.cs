@@ -7,30 +7,25 @@ using Unity.Lifetime;
 
 namespace Prism.Unity
 {
-    public class UnityContainerExtension : IContainerExtension<IUnityContainer>
+    public class UnityContainerExtension : IContainerExtension
     {
-        public UnityContainerExtension() : this(new UnityContainer())
-        {
-        }
+        private readonly IUnityContainer _container = new UnityContainer();
 
         /// <summary>The extension registers itself, so the container hands it out as provider and extension.</summary>
-        public UnityContainerExtension(IUnityContainer container)
+        public UnityContainerExtension()
         {
-            Instance = container;
-            Instance.RegisterInstance<IContainerExtension>(this);
-            Instance.RegisterInstance<IContainerProvider>(this);
+            _container.RegisterInstance<IContainerExtension>(this);
+            _container.RegisterInstance<IContainerProvider>(this);
         }
 
-        public IUnityContainer Instance { get; }
+        public object Resolve(Type type) => _container.Resolve(type);
 
-        public object Resolve(Type type) => Instance.Resolve(type);
+        public object Resolve(Type type, string name) => _container.Resolve(type, name);
 
-        public object Resolve(Type type, string name) => Instance.Resolve(type, name);
+        public void RegisterInstance(Type type, object instance) => _container.RegisterInstance(type, instance);
 
-        public void RegisterInstance(Type type, object instance) => Instance.RegisterInstance(type, instance);
+        public void Register(Type from, Type to, string name) => _container.RegisterType(from, to, name);
 
-        public void Register(Type from, Type to, string name) => Instance.RegisterType(from, to, name);
-
-        public void RegisterSingleton(Type from, Type to, string name) => Instance.RegisterType(from, to, name, new ContainerControlledLifetimeManager());
+        public void RegisterSingleton(Type from, Type to, string name) => _container.RegisterType(from, to, name, new ContainerControlledLifetimeManager());
     }
 }
