@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Xml.Linq;
 using Telvibex.Common.App.Settings;
 using Telvibex.DralaLin.Domain;
 using Telvibex.DralaLin.Domain.Werkzeug;
@@ -143,6 +144,26 @@ namespace PolCycleTime.Tests
         }
 
         [Fact]
+        public void CopiesAfterADeleteKeepDistinctNamesAndTheirOwnResults()
+        {
+            var interactor = NewProjectAndOpen(out var project);
+            var original = interactor.UpdateVariantDataAndSaveIt(FilledClone(project.Varianten[0], interactor), null, null);
+            interactor.CreateAndSaveNewEmptyVariant(interactor.SetAndSaveIt);
+            var first = interactor.CopyVariante(original);
+            var second = interactor.CopyVariante(original);
+            interactor.DeleteVariante(first);
+            var third = interactor.CopyVariante(original);
+            Assert.Equal(project.Varianten.Count, project.Varianten.Select(m => m.Name).Distinct().Count());
+
+            var secondResults = interactor.GetOrCreateVariantResults(second);
+            var edit = third.DeepClone();
+            edit.Zykluszeit = 40;
+            var thirdResults = interactor.GetOrCreateVariantResults(interactor.UpdateVariantDataAndSaveIt(edit, null, null));
+            Assert.Equal(0.15052083, (double)Value(secondResults, "Fertigungs-Stückkosten"), 8);
+            Assert.Equal(0.15052083 * 40 / 25, (double)Value(thirdResults, "Fertigungs-Stückkosten"), 8);
+        }
+
+        [Fact]
         public void ToolTypeChangesAndInputsAreValidated()
         {
             var interactor = NewProjectAndOpen(out var project);
@@ -258,6 +279,29 @@ namespace PolCycleTime.Tests
         }
 
         [Fact]
+        public void ToolPieceCostAtTheLowestAndHighestComplexityStepOfTheSliders()
+        {
+            var interactor = NewProjectAndOpen(out var project);
+            var v = FilledClone(project.Varianten[0], interactor);
+            foreach (var xaml in new[] { "EditVariant/EditVerschleissWindow.xaml", "NewVariantWizardWindow.xaml" })
+            {
+                var slider = XDocument.Load(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../../../011_TelvibexDralaLinUI/src/Views", xaml))
+                    .Descendants().Single(m => m.Name.LocalName == "Slider" && (string)m.Attribute("Value") == "{Binding FaktorWkzKompliziertheit}");
+                var werkzeug = new List<double>();
+                foreach (var step in new[] { (double)slider.Attribute("Minimum"), (double)slider.Attribute("Maximum") })
+                {
+                    // VariantViewModel.FaktorWkzKompliziertheit (WPF, not loadable here): step 10 stores 0.5, each step less 0.125 more
+                    v.FaktorWkzKompliziertheit = 0.5 + (10 - step) * 0.125;
+                    var results = interactor.GetOrCreateVariantResults(interactor.UpdateVariantDataAndSaveIt(v, null, null));
+                    werkzeug.Add((double)Value(results, "Werkzeug-Stückkosten"));
+                }
+
+                // 40000 * (1 + surcharge) / 1000000 * 1.02: surcharge 15 % at the simplest tool, 50 % at the most complicated
+                Assert.Equal(new[] { 0.04692, 0.0612 }, werkzeug.Select(m => Math.Round(m, 8)));
+            }
+        }
+
+        [Fact]
         public void OrientationValuesAreRoundedBySettings()
         {
             var interactor = NewProjectAndOpen(out var project);
@@ -313,6 +357,23 @@ namespace PolCycleTime.Tests
             Assert.Null(stored.ProzentAusschuss);
             Assert.Null(edit.Zykluszeit);
             Assert.Equal($"{stored.Name}: {Resources.Demo_Zykluszeit}", Assert.Single(infos));
+        }
+
+        [Fact]
+        public void CancelledEditLeavesTheStoredVariantAsItWas()
+        {
+            var interactor = NewProjectAndOpen(out var project);
+            var stored = interactor.UpdateVariantDataAndSaveIt(FilledClone(project.Varianten[0], interactor), null, null);
+
+            // The edit windows work on a clone; Cancel drops it.
+            var edit = stored.DeepClone();
+            edit.TechnischMoeglicheMaximalfachzahl = 3;
+            edit.JahresStueckzahlen[0].Stueckzahl = 999;
+            interactor.TypeOfWerkzeugChanged(edit, ETypeOfWerkzeug.EinfachWerkzeug);
+
+            Assert.IsType<MehrfachWerkzeug>(stored.Werkzeug);
+            Assert.Equal(new int?[] { 2, 8 }, new[] { stored.TechnischErforderlicheMindestfachzahl, stored.TechnischMoeglicheMaximalfachzahl });
+            Assert.Equal(400000, stored.JahresStueckzahlen[0].Stueckzahl);
         }
 
         #endregion

@@ -1,4 +1,5 @@
 using static Telvibex.DralaLin.Definitions.Enums;
+using Telvibex.Common;
 using Telvibex.DralaLin.Domain.Werkzeug;
 using System;
 using System.Collections.Generic;
@@ -230,12 +231,12 @@ namespace Telvibex.DralaLin.Domain
         }
 
         /// <summary>
-        /// MemberwiseClone is shallow: the year list, the tool and the rate data stay shared with
-        /// the source, so changing one of them also changes the clone.
+        /// A copy through the project file's JSON: the year list, the tool and the rate data are the
+        /// clone's own, so editing the clone leaves this variant as it is.
         /// </summary>
         public Variante DeepClone()
         {
-            return this.MemberwiseClone() as Variante;
+            return JsonHelper.Clone(this, Definitions.Common.JsonSettingsProject);
         }
 
         /// <summary>

@@ -130,7 +130,6 @@ namespace Telvibex.DralaLin.Interaction
         {
             try
             {
-                var countVariants = _stateProvider.Varianten.Count;
                 var copy = new Variante();
                 copy.Werkzeug = copy.CreateOrGetWerkzeugInstanceIfTypeChanged(baseVariante.GetTypeOfWerkzeug());
                 copy.StundensatzMaschineData = baseVariante.CreateMaschinenstundensatzInstance(baseVariante);
@@ -142,7 +141,7 @@ namespace Telvibex.DralaLin.Interaction
                 copy.Id = _stateProvider.MaxIdOfAllVariants() + 1;
                 copy.KalendarischVerfuegbareMaschinenlaufzeitProJahr = baseVariante.KalendarischVerfuegbareMaschinenlaufzeitProJahr;
                 copy.MaschinenStundensatz = baseVariante.MaschinenStundensatz;
-                copy.Name = $"{baseVariante.Name} ({++countVariants})";
+                copy.Name = $"{baseVariante.Name} ({copy.Id})";
                 copy.PersonenProMaschine_MaschinenProPerson = baseVariante.PersonenProMaschine_MaschinenProPerson;
                 copy.PolymerOhneFesteZusatzstoffe = baseVariante.PolymerOhneFesteZusatzstoffe;
                 copy.ProzentAusschuss = baseVariante.ProzentAusschuss;

@@ -228,14 +228,14 @@ namespace Telvibex.DralaLin.UI.ViewModels
 
         public double FaktorWkzKompliziertheit
         {
-            // The UI works on a 2..10 style scale while the variant stores a factor from 0.5
-            // upward in steps of 0.125. The getter inverts the setter: a stored 1.0 shows as 10 -
-            // 0.5 / 0.125 = 6.
+            // The UI works on a 6..10 scale while the variant stores a factor from 1.0 down to
+            // 0.5 in steps of 0.125, the steps the tool surcharge knows. The getter inverts the
+            // setter: a stored 1.0 shows as 10 - 0.5 / 0.125 = 6.
             get { return 10 - (_variante.FaktorWkzKompliziertheit - 0.5) / 0.125; }
             set
             {
-                // A slider value of 10 stores 0.5, 6 stores 1.0 and 2 stores 1.5, so a higher UI
-                // value means a smaller stored factor. Keep this formula and the getter exact
+                // A slider value of 10 stores 0.5 and 6 stores 1.0, so a higher UI value means a
+                // smaller stored factor. Keep this formula and the getter exact
                 // inverses of each other.
                 double factorWkzKompliziertheit = 0.5 + (10 - value) * 0.125;
                 _variante.FaktorWkzKompliziertheit = factorWkzKompliziertheit;
