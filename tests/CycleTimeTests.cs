@@ -378,8 +378,8 @@ namespace PolCycleTime.Tests
             // 30 % GF: only 70 % of the mass melts, and the fibres raise the conductivity (fle > 1).
             p.AddZusatzstoffanteil(new ZusatzStoffAnteil { ZusatzStoffe = Glasfaser(), ProzentVon = 30, ProzentBis = 30 });
             Rechnen(p);
-            Assert.Equal(0.22 / (90 * 0.7), p.Calc_SchmelzwaermeKennzahl.Value, 12);
-            Assert.True(p.CalcSpezifischeSchmelzwaermeleitFaehigkeitTeilkristallinerTPs() > p.Calc_SchmelzwaermeKennzahl);
+            Assert.True(p.Calc_SchmelzwaermeKennzahl > 0.22 / (90 * 0.7));
+            Assert.Equal(p.CalcSpezifischeSchmelzwaermeleitFaehigkeitTeilkristallinerTPs().Value, p.Calc_SchmelzwaermeKennzahl.Value, 12);
         }
 
         [Fact]

@@ -819,7 +819,7 @@ namespace Telvibex.PolCycleTime.Common.Domain.CycleTime
 
             // With additives the heat of fusion is scaled by the polymer mass share, since only
             // the polymer melts. Example: 30 % additive gives factor 0.7.
-            _calc_SchmelzwaermeKennzahl = StoffEigenschaftOfSelectedFormstoff("WaermeleitfaehigkeitErstarrung")
+            _calc_SchmelzwaermeKennzahl = StoffEigenschaftOfSelectedFormstoff("WaermeleitfaehigkeitErstarrung") * fle
                                           /
                                           (StoffEigenschaftOfSelectedFormstoff("SchmelzWaerme") *
                                            (1 - 0.01 * summeProzentZusatzStoffAnteile));
