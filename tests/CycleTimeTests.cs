@@ -254,6 +254,13 @@ namespace PolCycleTime.Tests
             Assert.Equal(new[] { Ergebnis.ETypeOfErgebnis.NutzerHinweis, Ergebnis.ETypeOfErgebnis.Hinweis }, p.Ergebnisse.Select(e => e.TypeOfErgebnis).ToArray());
             Assert.NotNull(p.Geometrien[0].Kuehlzeit);
 
+            // A contour too warm for a thin amorphous wall to reach its demoulding temperature: a note, no cooling time.
+            var warm = Projekt(PS(), Geometrie(ETypeOfGeometrie.UnendlichePlatte, "s=1.5"));
+            warm.KonturTemperatur = 70;
+            Rechnen(warm);
+            Assert.NotNull(warm.Geometrien[0].KonfliktHinweis);
+            Assert.Null(warm.Geometrien[0].Kuehlzeit);
+
             // Missing inputs: nothing recommended, nothing computed.
             var offen = Projekt(PP(), Geometrie(ETypeOfGeometrie.UnendlichePlatte, "s=2"));
             offen.FormmasseFliessfaehigkeit = null;

@@ -580,6 +580,7 @@ namespace Telvibex.PolCycleTime.Common.Domain.Geometrien
                         _konfliktHinweis =
                             string.Format(Resources.ErforderlicherAbkuehlungsgradNichtErreichbar, project.KonturTemperatur.Value,
                                 maxWkzKonturTemp);
+                        return;
                     }
 
                     _tempAusgleichsZahl = _tempAusgleichsZahl /
