@@ -83,9 +83,9 @@ namespace Telvibex.PolCycleTime.Common.Domain.Geometrien
         {
             GeometrieBase.ETypeOfBasisGeometrie typeOfBasisGeometrie = this.GetTypeOfBasisGeometrie();
             double? dicke = this.CalculateKuehlzeitbestimmendeKonturDicke();
-            // Guards on the thickness and the base body type only. The Quader and cylinder cases
+            // Guards on the thickness, the base body type and the length. The Quader and cylinder cases
             // read _l.Value, which throws if l is not set.
-            if (!(dicke.HasValue && typeOfBasisGeometrie != ETypeOfBasisGeometrie.Undef))
+            if (!(dicke.HasValue && typeOfBasisGeometrie != ETypeOfBasisGeometrie.Undef && this._l.HasValue))
                 return null;
 
             switch (typeOfBasisGeometrie)
@@ -105,9 +105,8 @@ namespace Telvibex.PolCycleTime.Common.Domain.Geometrien
         {
             GeometrieBase.ETypeOfBasisGeometrie typeOfBasisGeometrie = this.GetTypeOfBasisGeometrie();
             double? dicke = this.CalculateKuehlzeitbestimmendeKonturDicke();
-            // Uses the same guard as CalculateG1; an unset l throws InvalidOperationException in
-            // the cylinder cases.
-            if (!(dicke.HasValue && typeOfBasisGeometrie != ETypeOfBasisGeometrie.Undef))
+            // Uses the same guard as CalculateG1.
+            if (!(dicke.HasValue && typeOfBasisGeometrie != ETypeOfBasisGeometrie.Undef && this._l.HasValue))
                 return null;
 
             switch (typeOfBasisGeometrie)
