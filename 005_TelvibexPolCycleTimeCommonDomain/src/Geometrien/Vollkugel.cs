@@ -51,8 +51,8 @@ namespace Telvibex.PolCycleTime.Common.Domain.Geometrien
 
         public override double? CalculateKuehlzeitbestimmendeKonturDicke()
         {
-            // Half of d; throws when d is unset. Example: d=10 gives 5.
-            return _d.Value / 2;
+            // Half of d; null when d is unset. Example: d=10 gives 5.
+            return _d / 2;
         }
 
         public override double? CalculateM()
