@@ -449,6 +449,8 @@ namespace PolCycleTime.Tests
             Assert.False(v.Werkzeug.InputsValid(out failedInfo));
             Assert.Equal(Resources.CheckInputs_MaximalFachzhalDurch2Teilbar, failedInfo);
 
+            Assert.False(new MehrfachWerkzeugPaarweise { TechnischMoeglicheMaximalFachzahl = 8 }.InputsValid(out failedInfo));
+
             // a multiple tool needs a maximum above 1, though no message tells so
             Assert.False(new MehrfachWerkzeug { TechnischErforderlMindestFachzahl = 1, TechnischMoeglicheMaximalFachzahl = 1 }.InputsValid(out failedInfo));
             Assert.Null(failedInfo);

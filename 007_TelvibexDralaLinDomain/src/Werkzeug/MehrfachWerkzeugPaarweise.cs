@@ -9,7 +9,8 @@ namespace Telvibex.DralaLin.Domain.Werkzeug
     {
         public override bool InputsValid(out string failedInfo)
         {
-            if (base.InputsValid(out failedInfo))
+            bool baseValid = base.InputsValid(out failedInfo);
+            if (baseValid)
             {
                 // A minimum of 1 is allowed even though it is odd. For example, min 3 fails and
                 // min 2 passes.
@@ -27,7 +28,7 @@ namespace Telvibex.DralaLin.Domain.Werkzeug
             }
             // Also false when the base check failed without a message, for example when a count is
             // missing.
-            return string.IsNullOrWhiteSpace(failedInfo);
+            return baseValid && string.IsNullOrWhiteSpace(failedInfo);
         }
     }
 }
