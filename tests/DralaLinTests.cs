@@ -186,7 +186,7 @@ namespace PolCycleTime.Tests
             v.TechnischErforderlicheMindestfachzahl = 2;
             v.TechnischMoeglicheMaximalfachzahl = 8;
             v.TechnischeFachzahlFuerCalculation = 3;
-            Assert.True(interactor.WerkzeugInputsAreValid(v, out var failedInfo));
+            Assert.False(interactor.WerkzeugInputsAreValid(v, out var failedInfo));
             Assert.Equal(Resources.Die_gewählte_Fachzhal_muss_durch_2_teilbar_sein_, failedInfo);
             v.TechnischeFachzahlFuerCalculation = 4;
             interactor.WerkzeugInputsAreValid(v, out failedInfo);
@@ -330,6 +330,7 @@ namespace PolCycleTime.Tests
             {
                 UserSettingsProvider.SetValue("RundungVerschleissStandzahl", 5);
                 Assert.Equal(4700000, interactor.GetVerschleissStandzahl_Orientierung(v, true));
+                Assert.Equal(4700000, interactor.GetVerschleissStandzahl_Orientierung(v, false));
             }
             finally
             {

@@ -123,7 +123,7 @@ namespace Telvibex.DralaLin.Interaction
 
             InputsAreValidForWerkzeug(variante, out failedInfo);
 
-            return true;
+            return string.IsNullOrWhiteSpace(failedInfo);
         }
 
         public Variante CopyVariante(Variante baseVariante)
@@ -252,7 +252,7 @@ namespace Telvibex.DralaLin.Interaction
                 if (forceRecalculate)
                 {
                     CalculationOrientierungswerte(variante, "Angußabfall-Zuschlag", ref result);
-                    _stateProvider.InsertOrUpdateResult("Angußabfall-Zuschlag", result);
+                    _stateProvider.InsertOrUpdateResult(variante.Name, result);
                 }
                 else
                     result = _stateProvider.GetResult(variante.Name, "Angußabfall-Zuschlag");
@@ -280,7 +280,7 @@ namespace Telvibex.DralaLin.Interaction
                 if (forceRecalculate)
                 {
                     CalculationOrientierungswerte(variante, "Formkontur-Kosten", ref result);
-                    _stateProvider.InsertOrUpdateResult("Formkontur-Kosten", result);
+                    _stateProvider.InsertOrUpdateResult(variante.Name, result);
                 }
                 else
                     result = _stateProvider.GetResult(variante.Name, "Formkontur-Kosten");
@@ -345,7 +345,7 @@ namespace Telvibex.DralaLin.Interaction
                 if (forceRecalculate)
                 {
                     CalculationOrientierungswerte(variante, "Qualitäts-Sicherungs-Zuschlagssatz", ref result);
-                    _stateProvider.InsertOrUpdateResult("Qualitäts-Sicherungs-Zuschlagssatz", result);
+                    _stateProvider.InsertOrUpdateResult(variante.Name, result);
                 }
                 else
                     result = _stateProvider.GetResult(variante.Name, "Qualitäts-Sicherungs-Zuschlagssatz");
@@ -367,7 +367,7 @@ namespace Telvibex.DralaLin.Interaction
                 if (forceRecalculate)
                 {
                     CalculationOrientierungswerte(variante, "Stillstandzeiten in % (Orientierungswert)", ref result);
-                    _stateProvider.InsertOrUpdateResult("Stillstandzeiten in % (Orientierungswert)", result);
+                    _stateProvider.InsertOrUpdateResult(variante.Name, result);
                 }
                 else
                     result = _stateProvider.GetResult(variante.Name, "Stillstandzeiten in % (Orientierungswert)");
@@ -391,7 +391,7 @@ namespace Telvibex.DralaLin.Interaction
                 if (forceRecalculate)
                 {
                     CalculationOrientierungswerte(variante, "Stückzahl für Werkzeugabschreibung", ref result);
-                    _stateProvider.InsertOrUpdateResult("Stückzahl für Werkzeugabschreibung", result);
+                    _stateProvider.InsertOrUpdateResult(variante.Name, result);
                 }
                 else
                     result = _stateProvider.GetResult(variante.Name, "Stückzahl für Werkzeugabschreibung");
@@ -413,7 +413,7 @@ namespace Telvibex.DralaLin.Interaction
                 if (forceRecalculate)
                 {
                     CalculationOrientierungswerte(variante, "Verschleiß-Standzahl (Abschätzung)", ref result);
-                    _stateProvider.InsertOrUpdateResult("Verschleiß-Standzahl (Abschätzung)", result);
+                    _stateProvider.InsertOrUpdateResult(variante.Name, result);
                 }
                 else
                     result = _stateProvider.GetResult(variante.Name, "Verschleiß-Standzahl (Abschätzung)");
@@ -435,7 +435,7 @@ namespace Telvibex.DralaLin.Interaction
                 if (forceRecalculate)
                 {
                     CalculationOrientierungswerte(variante, "Kalkulations-Werkzeug-Kosten", ref result);
-                    _stateProvider.InsertOrUpdateResult("Kalkulations-Werkzeug-Kosten", result);
+                    _stateProvider.InsertOrUpdateResult(variante.Name, result);
                 }
                 else
                     result = _stateProvider.GetResult(variante.Name, "Kalkulations-Werkzeug-Kosten");
@@ -628,7 +628,7 @@ namespace Telvibex.DralaLin.Interaction
                 variante.TechnischeFachzahlFuerCalculation % 2 != 0)
                 failedInfo = Resources.Die_gewählte_Fachzhal_muss_durch_2_teilbar_sein_;
 
-            return true;
+            return string.IsNullOrWhiteSpace(failedInfo);
         }
 
         private bool Calculation(Variante variante, string nameOfResult, ref Result result)
