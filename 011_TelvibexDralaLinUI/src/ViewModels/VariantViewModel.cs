@@ -940,6 +940,10 @@ namespace Telvibex.DralaLin.UI.ViewModels
                 NotifyPropertyChanged(m => MaschinenStundensatzDetailsAsText);
 
                 NotifyPropertyChanged(m => HaveToInputFertigungsKostenZuschlagsatz);
+                NotifyPropertyChanged(m => IsMaschinenStundensatz2Oder3);
+                NotifyPropertyChanged(m => IsMaschinenStundensatz3);
+                NotifyPropertyChanged(m => IsMaschinenStundensatzCalculated);
+                NotifyPropertyChanged(m => TypeOfMaschinenstundensatzAsText);
             }
         }
 
@@ -1727,6 +1731,19 @@ namespace Telvibex.DralaLin.UI.ViewModels
             NotifyPropertyChanged(m => WirtschaftlicheLosgroesze);
             NotifyPropertyChanged(m => WkzStueckkosten);
             NotifyPropertyChanged(m => Zykluszeit);
+            NotifyPropertyChanged(m => PersonenProMaschine_MaschinenProPerson);
+            NotifyPropertyChanged(m => PolymerOhneFesteZusatzstoffe);
+            NotifyPropertyChanged(m => SelectedColor);
+            NotifyPropertyChanged(m => TypeOfAngussAnschnitt);
+            NotifyPropertyChanged(m => TypeOfEinspritzdruckBereich);
+            NotifyPropertyChanged(m => TypeOfFertigungsToleranzanforderung);
+            NotifyPropertyChanged(m => TypeOfHaerteZustandWkzKonturteile);
+            NotifyPropertyChanged(m => TypeOfKonturOberflaechenBeschaffenheit);
+            NotifyPropertyChanged(m => TypeOfMaschinenBedienung);
+            NotifyPropertyChanged(m => TypeOfPressdruckBereich);
+            NotifyPropertyChanged(m => TypeOfRitzhaerteNachMohs);
+            NotifyPropertyChanged(m => TypeOfSchichtSystem);
+            NotifyPropertyChanged(m => WerkzeugKostenFürKalkulation_Orientierung);
             NotifyPropertyChanged("Item[]");
         }
 
