@@ -44,7 +44,7 @@ namespace PolCycleTime.Conditioning.Ui.Provider
 
         public void ResetProjectFilePath(string filePath)
         {
-            _filePathProject = null;
+            _filePathProject = filePath;
         }
 
         private static readonly JsonSerializerSettings projectJsonSerializerSettings =
