@@ -193,10 +193,10 @@ namespace PolCycleTime.Conditioning.Ui.ViewModels
             set
             {
                 // Values above the polymer's water saturation concentration are refused and the
-                // project keeps its old value. A non-null value requires SelectedPolymerItem to be
-                // set. For example, with a saturation of 3.0, entering 3.5 shows the warning and
+                // project keeps its old value. Without a selected polymer no limit applies.
+                // For example, with a saturation of 3.0, entering 3.5 shows the warning and
                 // leaves the old value.
-                if (value != null && value > SelectedPolymerItem.Polymer.WassersättigungsKonzentration)
+                if (value != null && value > SelectedPolymerItem?.Polymer.WassersättigungsKonzentration)
                 {
                     MessageBox.Show(Resources.Der_Wert_ist_größer_als_die_Wassersättigungskonzentration_des_Kunststoffes_, Resources.Hinweis,
                                     MessageBoxButton.OK, MessageBoxImage.Warning);
