@@ -104,8 +104,9 @@ namespace PolCycleTime.Conditioning.Ui.Views
                 // are wired up.
                 _dependendPropertiesProvider.EnablePropertyChangedEvents(true, true);
             }
-            catch (Exception)
+            catch (Exception exception)
             {
+                _loggingService?.ErrorFormat(GetType(), MethodInfo.GetCurrentMethod()?.Name + ": " + exception.Message);
             }
         }
 
@@ -344,6 +345,11 @@ namespace PolCycleTime.Conditioning.Ui.Views
             catch (Exception exception)
             {
                 _loggingService?.ErrorFormat(GetType(), MethodInfo.GetCurrentMethod()?.Name + ": " + exception.Message);
+                if (_projectViewModel != null)
+                {
+                    _projectViewModel.ProjectResultsEventPublishingEnabled = true;
+                }
+                _dependendPropertiesProvider?.EnablePropertyChangedEvents(true, true);
             }
         }
 
