@@ -241,6 +241,13 @@ namespace PolCycleTime.Tests
             store.CreateTheFileIfNotExists();
             Assert.Equal(9.2, store.GetPolymer("PA6 feucht").WassersättigungsKonzentration);
 
+            // A file that can't be read is passed on, not overwritten with an empty list.
+            var text = File.ReadAllText(file);
+            File.WriteAllText(file, text.Substring(0, text.Length / 2));
+            Assert.ThrowsAny<Exception>(() => new StoreProviderConditioning(Path.GetDirectoryName(file), Path.GetFileName(file)).CreateTheFileIfNotExists());
+            Assert.Equal(text.Substring(0, text.Length / 2), File.ReadAllText(file));
+            File.WriteAllText(file, text);
+
             Assert.Empty(interactor.DeleteOwnPolymer(edited.Single(), out info));
             Assert.Equal(5, interactor.ReadAllDefaultWerkstoffdaten().Count);
         }

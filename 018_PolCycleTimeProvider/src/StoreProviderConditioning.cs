@@ -58,7 +58,7 @@ namespace PolCycleTime.Provider
         /// </summary>
         public void CreateTheFileIfNotExists()
         {
-            // Load returns false when the file is empty or unreadable. In that case an empty
+            // Load returns false when the file is empty. In that case an empty
             // container is written to the file and then read back.
             if (!Load())
             {
@@ -170,9 +170,9 @@ namespace PolCycleTime.Provider
             }
             catch (Exception)
             {
-                // Any read or parse failure, such as malformed JSON or denied access, is reported
-                // as false rather than thrown.
-                return false;
+                // Any read or parse failure, such as malformed JSON or denied access, is passed
+                // on to the caller so the existing file is not overwritten.
+                throw;
             }
         }
 

@@ -196,7 +196,7 @@ namespace PolCycleTime.Provider
             if (File.Exists(_filePath))
             {
                 var json = File.ReadAllText(_filePath);
-                // Deserializer exceptions reach the constructor here, unlike in Load of the
+                // Deserializer exceptions reach the constructor here, as in Load of the
                 // conditioning store. Lists missing from the JSON stay whatever OwnDataContainer
                 // initializes them to.
                 _ownDataContainer = JsonConvert.DeserializeObject<OwnDataContainer>(json);
