@@ -215,15 +215,20 @@ namespace PolCycleTime.Provider
 
         private void SaveChanges()
         {
+            // serialize JSON to a string and then write string to a temporary file
+            var json = JsonConvert.SerializeObject(_ownDataContainer);
+            var tempPath = _filePath + ".tmp";
+            File.WriteAllText(tempPath, json);
+
             if (File.Exists(_filePath))
             {
-                // Deleting first means a failed write leaves no file at all.
-                File.Delete(_filePath);
+                // The old file is only swapped out once the new content is fully written.
+                File.Replace(tempPath, _filePath, null);
             }
-
-            // serialize JSON to a string and then write string to a file
-            var json = JsonConvert.SerializeObject(_ownDataContainer);
-            File.WriteAllText(_filePath, json);
+            else
+            {
+                File.Move(tempPath, _filePath);
+            }
         }
 
         #endregion Methods/Functions
