@@ -206,9 +206,9 @@ namespace PolCycleTime.Ui
                 return false;
             }
 
-            // Throws InvalidOperationException if two built-in materials share the same polymer
-            // abbreviation.
-            var single = CycleTimeGuiManager.Instance.AlleFormstoffItems.Where(m => m.IsOwnFormStoff == false).Select(x => x.DomainFormstoff.FormStoff.Polymere.Kuerzel).SingleOrDefault(m => m == polymer.Designation);
+            // Several built-in materials may share the same polymer abbreviation; any match
+            // counts as a clash.
+            var single = CycleTimeGuiManager.Instance.AlleFormstoffItems.Where(m => m.IsOwnFormStoff == false).Select(x => x.DomainFormstoff.FormStoff.Polymere.Kuerzel).FirstOrDefault(m => m == polymer.Designation);
 
             if (single != null)
             {
