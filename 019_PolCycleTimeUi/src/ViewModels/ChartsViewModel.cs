@@ -433,10 +433,12 @@ namespace PolCycleTime.Ui.ViewModels
                 var index = this._xValues.IndexOf(previousTuple);
 
                 // If the project value lies above every grid point, no tuple is >= it, and the
-                // method returns without adding or marking anything. SelectedLineChartDataPoint
-                // then finds no selected tuple and returns null.
+                // project value is appended as the last, selected point.
                 if (index < 0 || previousTuple is null)
+                {
+                    this._xValues.Add(new Tuple<string, double?, bool>(temperatur.ToString("N1"), kuehlzeit, true));
                     return;
+                }
 
                 // A project value within 0.001 of a grid point replaces that point, so no label
                 // appears twice. For example, with a grid of 200, 205, 210 and a project value of
