@@ -138,7 +138,7 @@ namespace PolCycleTime.Ui.ViewModels
             dto = Project.DomainZusatzStoffAnteile
                 .Select(m => new ZusatzStoffId_MasseAnteilProzent_Dichte_Dto
                 (
-                    m.ZusatzStoffAnteil.Id, 
+                    m.ZusatzStoffAnteil.ZusatzStoffe.Id, 
                     m.ZusatzStoffAnteil.ProzentVon, 
                     m.GetStoffeigenschaftswertVon("Dichte").Value
                 ))
@@ -1184,6 +1184,7 @@ namespace PolCycleTime.Ui.ViewModels
                 // A failed load is only logged; the user gets no message, and the project stays in
                 // whatever state it had reached.
                 _loggingService?.ErrorFormat(GetType(), $"{MethodBase.GetCurrentMethod()?.Name}: {e.Message}");
+                RegisterOfProjectPropertyChanges(true);
             }
         }
 
@@ -1463,24 +1464,16 @@ namespace PolCycleTime.Ui.ViewModels
                         // The contour temperature is only checked against the polymer range when
                         // the user has not accepted an uneven part surface; null counts as not
                         // accepted.
-                        if (_project?.KuehlzeitReduzierung_AkzeptiereUnruhigeFtOberflaeche != true)
+                        if (_project?.KuehlzeitReduzierung_AkzeptiereUnruhigeFtOberflaeche != true
+                            && FormmasseVEigenschaftsWert(nameof(Project.KonturTemperatur), false) != null
+                            && FormmasseVEigenschaftsWert(nameof(Project.KonturTemperatur), true) != null)
                         {
+                            // The condition above requires both polymer range values, so a
+                            // missing one skips only this check, not the ones below.
                             var maxKonturTemp = FormmasseVEigenschaftsWert(
                                 nameof(Project.KonturTemperatur), false);
-                            if (maxKonturTemp == null)
-                            {
-                                // Each return here ends the whole method, so the mass-temperature
-                                // and sprue checks below are skipped as well whenever a polymer
-                                // range value is missing.
-                                return;
-                            }
-
                             var minWert = FormmasseVEigenschaftsWert(
                                 nameof(Project.KonturTemperatur), true);
-                            if (minWert == null)
-                            {
-                                return;
-                            }
 
                             var konturTemp = _project.KonturTemperatur.Value;
 
@@ -1701,6 +1694,13 @@ namespace PolCycleTime.Ui.ViewModels
         {
             var list = CycleTimeGuiManager.Instance.AlleFormstoffItems;
             list = list.OrderBy(m => m.DomainFormstoff.FormStoff.Polymere.Kuerzel).ToList();
+            for (int i = _currentFilteredFormstoffItems.Count - 1; i >= 0; i--)
+            {
+                if (!list.Contains(_currentFilteredFormstoffItems[i]))
+                {
+                    _currentFilteredFormstoffItems.RemoveAt(i);
+                }
+            }
             if (_showOnlyPolymereUndZusatzStoffeDerDemoVersion)
             {
                 // Counts back one after RemoveAt so the item that moves up into slot i is not
@@ -1717,7 +1717,7 @@ namespace PolCycleTime.Ui.ViewModels
             else
             {
                 // Without the demo filter, every item not yet listed is added at its sorted place.
-                // Items that are already shown stay as they are.
+                // Items that are already shown and still in the full list stay as they are.
                 foreach (var item in list)
                 {
                     AddItemAsSorted(item);
@@ -1903,7 +1903,7 @@ namespace PolCycleTime.Ui.ViewModels
                 // created before this call.
                 if (deserializedData == null)
                 {
-                    return;
+                    throw new InvalidDataException(filePath);
                 }
 
                 // Problems found while applying the file are shown to the user as information
@@ -1925,6 +1925,7 @@ namespace PolCycleTime.Ui.ViewModels
             catch (Exception e)
             {
                 _loggingService?.ErrorFormat(GetType(), "{0}: {1}", MethodBase.GetCurrentMethod()?.Name, e.Message);
+                throw;
             }
         }
 
