@@ -29,8 +29,8 @@ namespace PolCycleTime.Ui.Views
       private ICommand _cmdSaveProjectAs;
 
       /// <summary>
-      /// Each step below is wrapped in one try with an empty catch, so any failure skips every
-      /// later step silently; a failure before the view model is set leaves DataContext null and no
+      /// Each step below is wrapped in one try whose catch shows the error, so any failure skips every
+      /// later step; a failure before the view model is set leaves DataContext null and no
       /// events subscribed.
       /// </summary>
       public ModulInteractorUi()
@@ -60,8 +60,9 @@ namespace PolCycleTime.Ui.Views
             // succeeded.
             RegisterForProjectPropertyChanges(ProjectViewModel.Instance);
          }
-         catch (Exception)
+         catch (Exception ex)
          {
+            MessageBox.Show(ex.Message, string.Empty, MessageBoxButton.OK, MessageBoxImage.Error);
          }
       }
 
