@@ -178,19 +178,12 @@ namespace PolCycleTime.Provider
 
         private void SaveChanges()
         {
-            if (File.Exists(_filePath))
-            {
-                // The file is deleted before the write. If serialization or writing fails after
-                // this, the file is gone until the next successful save.
-                File.Delete(_filePath);
-            }
-
             // The timestamp is set on every save, including the empty file created at first start.
             _conditioningDataContainer.SaveDateTime = DateTime.Now;
 
             // serialize JSON to a string and then write string to a file
             var json = JsonConvert.SerializeObject(_conditioningDataContainer, Formatting.Indented);
-            File.WriteAllText(_filePath, json);
+            StoreProviderOwnData.WriteThroughTemporaryFile(_filePath, json);
         }
 
         #endregion Methods/Functions

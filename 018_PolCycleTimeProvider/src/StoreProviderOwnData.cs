@@ -215,19 +215,27 @@ namespace PolCycleTime.Provider
 
         private void SaveChanges()
         {
-            // serialize JSON to a string and then write string to a temporary file
+            // serialize JSON to a string and then write string to a file
             var json = JsonConvert.SerializeObject(_ownDataContainer);
-            var tempPath = _filePath + ".tmp";
+            WriteThroughTemporaryFile(_filePath, json);
+        }
+
+        /// <summary>
+        /// The text goes to a temporary file first, and the old file is only swapped out once the
+        /// new content is fully written.
+        /// </summary>
+        internal static void WriteThroughTemporaryFile(string filePath, string json)
+        {
+            var tempPath = filePath + ".tmp";
             File.WriteAllText(tempPath, json);
 
-            if (File.Exists(_filePath))
+            if (File.Exists(filePath))
             {
-                // The old file is only swapped out once the new content is fully written.
-                File.Replace(tempPath, _filePath, null);
+                File.Replace(tempPath, filePath, null);
             }
             else
             {
-                File.Move(tempPath, _filePath);
+                File.Move(tempPath, filePath);
             }
         }
 
