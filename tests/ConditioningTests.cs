@@ -25,7 +25,7 @@ namespace PolCycleTime.Tests
         }
 
         [Fact]
-        public void Job6_OwnCycleTimeData()
+        public void OwnCycleTimeData()
         {
             var ordner = NeuerOrdner();
             var store = new StoreProviderOwnData(ordner);

@@ -195,7 +195,7 @@ namespace PolCycleTime.Tests
         #region Jobs
 
         [Fact]
-        public void Job1_CoolingTimeOfEveryGeometryAndCycleTime_AmorphousSemiCrystallineWithAndWithoutAdditive()
+        public void CoolingTimeOfEveryGeometryAndCycleTime_AmorphousSemiCrystallineWithAndWithoutAdditive()
         {
             Assert.Equal(Enum.GetValues(typeof(ETypeOfGeometrie)).Length, AlleGeometrien.Count);
 
@@ -228,7 +228,7 @@ namespace PolCycleTime.Tests
         }
 
         [Fact]
-        public void Job2_RecommendedRangesPressureHintsAndConflicts()
+        public void RecommendedRangesPressureHintsAndConflicts()
         {
             var p = Rechnen(Projekt(PP(), Geometrie(ETypeOfGeometrie.UnendlichePlatte, "s=2")));
             // No quality demand (comparison number 0): lower halves of the material ranges.
@@ -273,7 +273,7 @@ namespace PolCycleTime.Tests
         }
 
         [Fact]
-        public void Job3_ResidenceTime()
+        public void ResidenceTime()
         {
             // As VerweilzeitViewModel: melt density from the polymer's specific volume, with 30 % GF.
             var spezVolumen = new DmFormStoff(PP()).GetSpezVolumenImSchmelzzustand();
@@ -293,7 +293,7 @@ namespace PolCycleTime.Tests
         }
 
         [Fact]
-        public void Job5_LibraryCalculations()
+        public void LibraryCalculations()
         {
             // Container: water column of 2 m gives 19620 N/m²; hoop stress of a 1000 mm tank with a 2 mm wall.
             var p = Behälterberechnungen.MaxWanddruck_Npm2(1.0, 2000);
