@@ -390,7 +390,7 @@ namespace PolCycleTime.Conditioning.Ui
             var zusatzstoffe = PrismServiceManager.Instance.Resolve<PolCycleTimeNet48.DataService.Net48DataServicePolCycleTime>().ReadAllZusatzstoffe();
             _stateProvider.SetZusatzStoffe(zusatzstoffe);
 
-            var folderpath = (string) Telvibex.Common.App.Settings.UserSettingsProvider.GetValue<string>("Folder.EigeneKunststoffe.Konditionierung");
+            var folderpath = Telvibex.Common.App.Settings.UserSettingsProvider.GetValue<string>("Folder.EigeneKunststoffe.Konditionierung");
             _ownWerkstoffDataProvider = new StoreProviderConditioning(folderpath, "PolCyleTime_Conditioning_OwnPolymerData.json");
             _ownWerkstoffDataProvider.CreateTheFileIfNotExists();
         }

@@ -151,8 +151,8 @@ namespace PolCycleTime.Ui.ViewModels
                 new MasseTemperaturen_Dto()
                 {
                     Gewählt = Project.MasseTemperatur,
-                    Min = min == null ? (double?)null : min,
-                    Max = max == null ? (double?)null : max
+                    Min = min,
+                    Max = max
                 };
             dtoMasseTemperaturen = dtoMasse;
         }
