@@ -384,14 +384,14 @@ namespace PolCycleTime.Conditioning.Ui
             // users; own polymers go to the folder from the user settings. Both files are created
             // when they do not exist yet.
             _defaultWerkstoffDataProvider
-                = new StoreProviderConditioning(file_Predicate_DataPath, "PolCyleTime_Conditioning_PolymerData.json");
+                = new StoreProviderConditioning(file_Predicate_DataPath, StoreProviderConditioning.FILENAME_CONDITIONING_POLYMER_DATA);
             _defaultWerkstoffDataProvider.CreateTheFileIfNotExists();
 
             var zusatzstoffe = PrismServiceManager.Instance.Resolve<PolCycleTimeNet48.DataService.Net48DataServicePolCycleTime>().ReadAllZusatzstoffe();
             _stateProvider.SetZusatzStoffe(zusatzstoffe);
 
             var folderpath = Telvibex.Common.App.Settings.UserSettingsProvider.GetValue<string>("Folder.EigeneKunststoffe.Konditionierung");
-            _ownWerkstoffDataProvider = new StoreProviderConditioning(folderpath, "PolCyleTime_Conditioning_OwnPolymerData.json");
+            _ownWerkstoffDataProvider = new StoreProviderConditioning(folderpath, StoreProviderConditioning.FILENAME_OWN_CONDITIONING_DATA);
             _ownWerkstoffDataProvider.CreateTheFileIfNotExists();
         }
 

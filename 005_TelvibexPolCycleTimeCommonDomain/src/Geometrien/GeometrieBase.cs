@@ -621,7 +621,7 @@ namespace Telvibex.PolCycleTime.Common.Domain.Geometrien
                 // Structure codes 20, 25 and 40 are the semicrystalline classes, the same set
                 // CalcMittlereEntformTemperaturFuerAnguss uses. Only these get a latent-heat term;
                 // for all other classes KF2 stays 0.
-                if (project.RelatedDomainFormStoff.FormStoff.Polymere.PolymerStruktur == 20 || project.RelatedDomainFormStoff.FormStoff.Polymere.PolymerStruktur == 40 || project.RelatedDomainFormStoff.FormStoff.Polymere.PolymerStruktur == 25)
+                if (project.RelatedDomainFormStoff.FormStoff.Polymere.PolymerStruktur == PolymerStruktur.TeilkristallineThermoplaste || project.RelatedDomainFormStoff.FormStoff.Polymere.PolymerStruktur == PolymerStruktur.Thermotrope || project.RelatedDomainFormStoff.FormStoff.Polymere.PolymerStruktur == PolymerStruktur.Elastoplaste)
                 {
                     var spezifischeSchmelzwaermeleitFaehigkeitTeilkristallinerTPs = project.CalcSpezifischeSchmelzwaermeleitFaehigkeitTeilkristallinerTPs();
                     var formmasseMitNukleierungsmittel = project.FormmasseEnthaeltNukleierungsmittel.Value;
@@ -700,7 +700,7 @@ namespace Telvibex.PolCycleTime.Common.Domain.Geometrien
         private double? CalcMittlereEntformTemperaturFuerAnguss(Project project)
         {
             double entformTemp;
-            if (project.RelatedDomainFormStoff.FormStoff.Polymere.PolymerStruktur == 10)
+            if (project.RelatedDomainFormStoff.FormStoff.Polymere.PolymerStruktur == PolymerStruktur.AmorpheThermoplaste)
                 // amorph
             {
                 entformTemp = project.RelatedDomainFormStoff.GetStoffeigenschaftswertVon_De(@"GlasTemperatur").Value;
@@ -722,9 +722,9 @@ namespace Telvibex.PolCycleTime.Common.Domain.Geometrien
                 return entformTemp;
             }
 
-            if (project.RelatedDomainFormStoff.FormStoff.Polymere.PolymerStruktur == 20 ||
-                project.RelatedDomainFormStoff.FormStoff.Polymere.PolymerStruktur == 40 ||
-                project.RelatedDomainFormStoff.FormStoff.Polymere.PolymerStruktur == 25 // teilkristallin
+            if (project.RelatedDomainFormStoff.FormStoff.Polymere.PolymerStruktur == PolymerStruktur.TeilkristallineThermoplaste ||
+                project.RelatedDomainFormStoff.FormStoff.Polymere.PolymerStruktur == PolymerStruktur.Thermotrope ||
+                project.RelatedDomainFormStoff.FormStoff.Polymere.PolymerStruktur == PolymerStruktur.Elastoplaste // teilkristallin
                 )
             {
                 entformTemp = project.RelatedDomainFormStoff.GetStoffeigenschaftswertVon_De(@"SchmelzTemperatur").Value;
@@ -749,7 +749,7 @@ namespace Telvibex.PolCycleTime.Common.Domain.Geometrien
             DmFormStoff myDmFormStoff = project.RelatedDomainFormStoff;
 
             // amorph?
-            if (myDmFormStoff.FormStoff.Polymere.PolymerStruktur == 10)
+            if (myDmFormStoff.FormStoff.Polymere.PolymerStruktur == PolymerStruktur.AmorpheThermoplaste)
             {
                 double tGlas = myDmFormStoff.GetStoffeigenschaftswertVon_De(@"GlasTemperatur").Value;
                 double parameter = 0.7 * multiplikator * 10;
@@ -763,12 +763,12 @@ namespace Telvibex.PolCycleTime.Common.Domain.Geometrien
                 entformTempInFormteilMitte = (fliessTemp - parameter);
             }
             // teil-kristallin?
-            else if (myDmFormStoff.FormStoff.Polymere.PolymerStruktur == 20 || myDmFormStoff.FormStoff.Polymere.PolymerStruktur == 25 ||
-                     myDmFormStoff.FormStoff.Polymere.PolymerStruktur == 40)
+            else if (myDmFormStoff.FormStoff.Polymere.PolymerStruktur == PolymerStruktur.TeilkristallineThermoplaste || myDmFormStoff.FormStoff.Polymere.PolymerStruktur == PolymerStruktur.Elastoplaste ||
+                     myDmFormStoff.FormStoff.Polymere.PolymerStruktur == PolymerStruktur.Thermotrope)
             {
                 double erstarrungsTemp;
-                if (myDmFormStoff.FormStoff.Polymere.PolymerStruktur == 20 ||
-                    myDmFormStoff.FormStoff.Polymere.PolymerStruktur == 25)
+                if (myDmFormStoff.FormStoff.Polymere.PolymerStruktur == PolymerStruktur.TeilkristallineThermoplaste ||
+                    myDmFormStoff.FormStoff.Polymere.PolymerStruktur == PolymerStruktur.Elastoplaste)
                 {
                     var formmasseMitNukleierungsmittel = project.FormmasseEnthaeltNukleierungsmittel.Value;
                     erstarrungsTemp = GetErstarrungsTemperaturAbhaengigVonNukleierungsmittel(
