@@ -429,12 +429,12 @@ namespace PolCycleTime.Ui.ViewModels
                 this._projectClone.CalculationIfPossible();
                 var kuehlzeit = this._projectClone.GetKuehlzeitByGeometrieId(this._selectedGeometrieItemPresenterViewModel.GeometrieItemViewModelObject.GeometrieObj.Id);
 
-                var previousTuple = this._xValues.FirstOrDefault(m => Convert.ToDouble(m.Item1) >= temperatur);
-                var index = this._xValues.IndexOf(previousTuple);
+                var nextTuple = this._xValues.FirstOrDefault(m => Convert.ToDouble(m.Item1) >= temperatur);
+                var index = this._xValues.IndexOf(nextTuple);
 
                 // If the project value lies above every grid point, no tuple is >= it, and the
                 // project value is appended as the last, selected point.
-                if (index < 0 || previousTuple is null)
+                if (index < 0 || nextTuple is null)
                 {
                     this._xValues.Add(new Tuple<string, double?, bool>(temperatur.ToString("N1"), kuehlzeit, true));
                     return;
@@ -444,7 +444,7 @@ namespace PolCycleTime.Ui.ViewModels
                 // appears twice. For example, with a grid of 200, 205, 210 and a project value of
                 // 205, the 205 tuple is swapped for one with Item3 = true. A value of 207 is
                 // inserted before 210 instead, and the list grows by one.
-                if (Math.Abs(Convert.ToDouble(previousTuple.Item1) - temperatur) < 0.001)
+                if (Math.Abs(Convert.ToDouble(nextTuple.Item1) - temperatur) < 0.001)
                 {
                     this._xValues.RemoveAt(index);
                     this._xValues.Insert(index, new Tuple<string, double?, bool>(temperatur.ToString("N1"), kuehlzeit, true));
