@@ -12,7 +12,7 @@ using Xunit;
 namespace PolCycleTime.Tests
 {
     /// <summary>
-    /// Conditioning formulas (005 Konditionierung) and the cycle-time own-data store (018); the conditioning jobs run
+    /// Conditioning formulas (Telvibex.PolCycleTime.Common.Domain.Konditionierung) and the cycle-time own-data store; the conditioning jobs run
     /// through ConditioningInteractor in ConditioningUiTests.
     /// </summary>
     public class ConditioningTests

@@ -15,8 +15,8 @@ using static Telvibex.PolCycleTime.Common.Domain.Geometrien.GeometrieBase;
 namespace PolCycleTime.Tests
 {
     /// <summary>
-    /// Cycle-time core (005, 016, 002) driven the way 019's ProjectViewModel joins it: a Project with
-    /// geometries and a DmFormStoff built from 015 entities as the data service returns them.
+    /// Cycle-time core driven the way PolCycleTime.Ui's ProjectViewModel joins it: a Project with
+    /// geometries and a DmFormStoff built from PolCycleTime.DataModel.Core entities as the data service returns them.
     /// </summary>
     public class CycleTimeTests
     {

@@ -285,7 +285,7 @@ namespace PolCycleTime.Tests
             var v = FilledClone(project.Varianten[0], interactor);
             foreach (var xaml in new[] { "EditVariant/EditVerschleissWindow.xaml", "NewVariantWizardWindow.xaml" })
             {
-                var slider = XDocument.Load(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../../../011_TelvibexDralaLinUI/src/Views", xaml))
+                var slider = XDocument.Load(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../../../Telvibex.DralaLin.UI/src/Views", xaml))
                     .Descendants().Single(m => m.Name.LocalName == "Slider" && (string)m.Attribute("Value") == "{Binding FaktorWkzKompliziertheit}");
                 var werkzeug = new List<double>();
                 foreach (var step in new[] { (double)slider.Attribute("Minimum"), (double)slider.Attribute("Maximum") })

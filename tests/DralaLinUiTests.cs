@@ -11,7 +11,7 @@ using static Telvibex.DralaLin.Definitions.Enums;
 namespace PolCycleTime.Tests
 {
     /// <summary>
-    /// The rules of the cost-calculation UI (011) that load without WPF: the input checks the edit windows and
+    /// The rules of the cost-calculation UI that load without WPF: the input checks the edit windows and
     /// wizard pages rest on, the recent-file list of the start view, the values behind the piece-cost chart.
     /// </summary>
     public class DralaLinUiTests
