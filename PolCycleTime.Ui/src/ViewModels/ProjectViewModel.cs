@@ -1461,20 +1461,17 @@ namespace PolCycleTime.Ui.ViewModels
                 {
                     if (_project?.KonturTemperatur != null)
                     {
+                        var maxKonturTemp = FormmasseVEigenschaftsWert(
+                            nameof(Project.KonturTemperatur), false);
+                        var minWert = FormmasseVEigenschaftsWert(
+                            nameof(Project.KonturTemperatur), true);
+
                         // The contour temperature is only checked against the polymer range when
                         // the user has not accepted an uneven part surface; null counts as not
-                        // accepted.
+                        // accepted. A missing range value skips only this check, not the ones below.
                         if (_project?.KuehlzeitReduzierung_AkzeptiereUnruhigeFtOberflaeche != true
-                            && FormmasseVEigenschaftsWert(nameof(Project.KonturTemperatur), false) != null
-                            && FormmasseVEigenschaftsWert(nameof(Project.KonturTemperatur), true) != null)
+                            && maxKonturTemp != null && minWert != null)
                         {
-                            // The condition above requires both polymer range values, so a
-                            // missing one skips only this check, not the ones below.
-                            var maxKonturTemp = FormmasseVEigenschaftsWert(
-                                nameof(Project.KonturTemperatur), false);
-                            var minWert = FormmasseVEigenschaftsWert(
-                                nameof(Project.KonturTemperatur), true);
-
                             var konturTemp = _project.KonturTemperatur.Value;
 
                             // zulaessige Konturtemp:
