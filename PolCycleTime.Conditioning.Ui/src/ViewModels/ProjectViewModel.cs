@@ -477,11 +477,8 @@ namespace PolCycleTime.Conditioning.Ui.ViewModels
             var editGeometrie = (GeometrieBase)JsonConvert.DeserializeObject(JsonConvert.SerializeObject(geometrie), geometrie.GetType());
             geometrieWin.DataContext = editGeometrie;
             geometrieWin.Owner = Application.Current.MainWindow;
-            geometrieWin.ShowDialog();
-
-            // Validation runs however the dialog was closed; only a valid copy is sent as an
-            // update.
-            if (EingabenAreValid(editGeometrie)) 
+            // Only a copy confirmed with OK and valid is sent as an update.
+            if (geometrieWin.ShowDialog() == true && EingabenAreValid(editGeometrie)) 
             {
                 OnGeometrieChanged?.Invoke(geometrie.GetType(), editGeometrie, ETypeOfEditChange.Update);
             }
