@@ -360,6 +360,9 @@ namespace PolCycleTime.Tests
             Assert.Null(interactor.LoadProject(file, out _, () => invalidData = true));
             Assert.True(invalidData);
             Assert.Equal("Gehäuse 2", interactor.GetProjectInstance().Name);
+
+            // A write that fails (here: the path is a folder) reaches the caller instead of passing for saved.
+            Assert.ThrowsAny<Exception>(() => interactor.SaveProjectAs(Path.GetDirectoryName(file)));
         }
 
         [Fact]

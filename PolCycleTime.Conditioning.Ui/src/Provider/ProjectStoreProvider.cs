@@ -107,6 +107,8 @@ namespace PolCycleTime.Conditioning.Ui.Provider
             catch (Exception ex)
             {
                 _loggingService?.ErrorFormat(GetType(), $"{MethodBase.GetCurrentMethod()?.Name}: {ex.Message}");
+                // Passed on, so the caller does not take a failed write for a saved project.
+                throw;
             }
         }
     }

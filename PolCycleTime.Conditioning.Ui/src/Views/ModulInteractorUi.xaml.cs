@@ -487,7 +487,14 @@ namespace PolCycleTime.Conditioning.Ui.Views
         private void ProjectManagementView_OnSaveAsProjectClick(object sender, RoutedEventArgs e)
         {
             var data = e.OriginalSource as Telvibex.Common.Wpf.Applications.DataExchange.ProjectManagementBaseData;
-            _interactor.SaveProjectAs(data?.FilePath);
+            try
+            {
+                _interactor.SaveProjectAs(data?.FilePath);
+            }
+            catch (Exception ex)
+            {
+                MessageBox.Show(ex.Message, Telvibex.Common.Language.Properties.Resources.Fehler, MessageBoxButton.OK, MessageBoxImage.Error);
+            }
         }
 
         /// <summary>
@@ -516,7 +523,14 @@ namespace PolCycleTime.Conditioning.Ui.Views
 
             // New, loaded and default data are all stored through the interactor, and
             // LetzteBearbeitung is set to the current time in the fallback.
-            _interactor.SaveUpdatedProjectManagementData(data);
+            try
+            {
+                _interactor.SaveUpdatedProjectManagementData(data);
+            }
+            catch (Exception ex)
+            {
+                MessageBox.Show(ex.Message, Telvibex.Common.Language.Properties.Resources.Fehler, MessageBoxButton.OK, MessageBoxImage.Error);
+            }
         }
 
         /// <summary>
